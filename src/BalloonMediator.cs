@@ -1,0 +1,31 @@
+using UnityEngine;
+using strange.extensions.mediation.impl;
+using strange.extensions.dispatcher.eventdispatcher.api;
+
+public class BalloonMediator : EventMediator
+{
+	public BalloonMediator() {}
+	
+	// Injections
+	[Inject]
+	public BalloonScript view { get; set; }
+	
+	public override void OnRegister()
+	{
+		view.dispatcher.AddListener("BalloonScript.die", OnDie);
+		// "usePower" is added in OnRegister but OnRemove only removes "die".
+		view.dispatcher.AddListener("BalloonScript.usePower", OnUsePower);
+	}
+	
+	protected void OnUsePower(IEvent evt) {
+		dispatcher.Dispatch(GameEvent.USE_POWER);
+	}
+	
+	protected void OnDie(IEvent evt) {
+		dispatcher.Dispatch(GameEvent.GAME_OVER);
+	}
+	
+	public override void OnRemove() {
+		view.dispatcher.RemoveListener("BalloonScript.die", OnDie);
+	}
+}

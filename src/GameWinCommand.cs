@@ -1,0 +1,45 @@
+using System;
+using strange.extensions.command.impl;
+using UnityEngine;
+using Branono;
+
+/// <summary>
+/// Records a won level, keeps the best score and uses up an explosive balloon.
+/// </summary>
+public class GameWinCommand : EventCommand
+{
+	
+	public GameWinCommand() { }
+	
+	public override void Execute ()
+	{
+		Level.winLevels++;
+
+		Level.currentScore = new VOScore();
+		int score = (int)ScoreUtils.GetScoreFromTime(MoveScript.playedTime);
+		Level.currentScore.Score = score;
+		Level.currentScore.Time = MoveScript.playedTime;
+		
+		// A score of 0 marks a level never won; only its first win tracks reaching it.
+		if(Level.currentLevel.Score == 0){
+			Level.currentLevel.Score = Level.currentScore.Score;
+			Level.currentLevel.Time = Level.currentScore.Time;
+			Tracker.Instance.TrackReachLevel(Level.currentLevel.Id, Convert.ToDouble(Level.currentScore.Score));
+			Level.Save();
+		}else if(Level.currentScore.Score > Level.currentLevel.Score){
+			Level.currentLevel.Score = Level.currentScore.Score;
+			Level.currentLevel.Time = Level.currentScore.Time;
+			Level.Save();
+		}
+
+		if(Balloon.CurrentBalloon.type == BalloonType.EXPLOSIVE) {
+			Balloon.CurrentBalloon.Quantity--;
+			Balloon.Save();
+		}
+		
+		Tracker.Instance.TrackWinLevel(Convert.ToDouble(Level.currentScore.Score));
+		
+		dispatcher.Dispatch(MoPubEvent.HIDE_BANNER);
+		dispatcher.Dispatch(PopupsEvent.WANT_TO_OPEN_POPUP, "WinPopup");
+	}
+}

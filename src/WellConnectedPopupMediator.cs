@@ -1,0 +1,39 @@
+using UnityEngine;
+using strange.extensions.mediation.impl;
+using Branono;
+
+/// <summary>
+/// Popup shown after a successful connection; both buttons simply close it.
+/// </summary>
+public class WellConnectedPopupMediator : EventMediator 
+{
+	[Inject]
+	public WellConnectedPopupView view {get;set;}
+
+	
+	public WellConnectedPopupMediator() 
+	{}
+	
+	public override void OnRegister()
+	{		
+		view.dispatcher.AddListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
+		view.dispatcher.AddListener("WellConnectedPopupView.pressContinueButton", OnConnectionButtonClick);
+		// Tracks that this popup was shown.
+		Tracker.Instance.TrackPush(1);
+		
+	}
+	
+	protected void OnCloseButtonClick (IEvent evt) {
+		dispatcher.Dispatch(PopupsEvent.WANT_TO_CLOSE_POPUPS);
+	}
+	protected void OnConnectionButtonClick (IEvent evt) {
+		dispatcher.Dispatch(PopupsEvent.WANT_TO_CLOSE_POPUPS);
+	}
+	
+	public override void OnRemove()
+	{
+		view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
+		view.dispatcher.RemoveListener("WellConnectedPopupView.pressContinueButton", OnConnectionButtonClick);
+		Time.timeScale = 1;
+	}
+}
