@@ -111,3 +111,97 @@ public enum AdColonyEvent
 		GAME_OVER,
 		GAME_WIN		
 	}
+
+
+//------------------------------------------
+// IN APP PURCHASE
+//------------------------------------------
+	public enum InAppPurchaseEvent
+	{
+		INITIALIZE,
+		GET_PRODUCTS,
+		/// <summary>
+		/// BUY_PRODUCT and PRODUCT_BOUGHT carry the product id.
+		/// </summary>
+		BUY_PRODUCT,
+		PRODUCT_BOUGHT
+	}
+
+	public enum RequestEvent
+	{
+		PRODUCTS_LIST,
+		PRODUCT,
+		PACKS_LIST,
+		PACK
+	}
+
+	/// <summary>
+	/// Answers to RequestEvent: PRODUCT an InAppPurchaseProduct, PACK an InAppPack, and the lists.
+	/// </summary>
+	public enum ResponseEvent
+	{
+		PRODUCTS_LIST,
+		PRODUCT,
+		PACKS_LIST,
+		PACK
+	}
+
+//------------------------------------------
+// MOPUB
+//------------------------------------------
+	public enum MoPubEvent
+	{
+		SHOW_BANNER,
+		SHOW_BANNER_FINISH,
+		HIDE_BANNER,
+		HIDE_BANNER_FINISH,
+		SHOW_INTERSTITIAL
+	}
+
+//------------------------------------------
+// NAVIGATION
+//------------------------------------------
+	public enum NavigationEvent
+	{
+		/// <summary>
+		/// Carries the name of the scene to load.
+		/// </summary>
+		WANT_TO_CHANGE_SCENE
+	}
+
+	public enum NotificationEvent
+	{
+		CREATE_WELCOME_PROCESS
+	}
+
+//------------------------------------------
+// POPUPS
+//------------------------------------------
+	public enum PopupsEvent
+	{
+		PUSH_POPUP,
+		/// <summary>
+		/// Carries the popup's prefab name under Prefabs/Views/Popups.
+		/// </summary>
+		WANT_TO_OPEN_POPUP,
+		WANT_TO_CLOSE_POPUPS
+	}
+
+	public enum SoundsEvent
+	{
+		MUTE_SOUND,
+		MUTE_MUSIC
+	}
+
+//------------------------------------------
+// USER
+//------------------------------------------
+	public enum UserEvent
+	{
+		GET_USER,
+		SEND_USER,
+		UPDATE_USER,
+		USER_UPDATED,
+		UPDATE_LIKE_STATUS,
+		UPDATE_NOTATION_STATUS
+	}

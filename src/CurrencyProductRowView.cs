@@ -1,4 +1,5 @@
 using UnityEngine;
+using strange.extensions.mediation.impl;
 
 /// <summary>
 /// One purchasable row in the coin shop; the buy event carries no payload, so listeners must know

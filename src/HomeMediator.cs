@@ -2,6 +2,7 @@ using UnityEngine;
 using strange.extensions.mediation.impl;
 using Assets.src.Quasario.Services;
 using Branono;
+using strange.extensions.dispatcher.eventdispatcher.api;
 
 /// <summary>
 /// Home scene: it handles start, Facebook login and the info popup.

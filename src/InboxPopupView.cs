@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using strange.extensions.dispatcher.eventdispatcher.api;
 
 /// <summary>
 /// Inbox listing received messages with per-row checkboxes, a select-all toggle and an accept

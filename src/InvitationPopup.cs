@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using strange.extensions.dispatcher.eventdispatcher.api;
 
 /// <summary>
 /// Friend picker that sends invitations, built the same way as the inbox list.

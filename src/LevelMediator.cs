@@ -1,5 +1,6 @@
 using UnityEngine;
 using strange.extensions.mediation.impl;
+using strange.extensions.dispatcher.eventdispatcher.api;
 
 /// <summary>
 /// Level scene: it shows the ad banner on entry and hides it on exit.

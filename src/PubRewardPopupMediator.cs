@@ -1,6 +1,7 @@
 using UnityEngine;
 using strange.extensions.mediation.impl;
 using Branono;
+using strange.extensions.dispatcher.eventdispatcher.api;
 
 /// <summary>
 /// Mediator for the rewarded-ad popup; leaving it always heads back to the map, watching hands off

@@ -23,7 +23,7 @@ public class PurchaseBalloon : EventCommand
             Tracker.Instance.TrackBuy(Balloon.Balloons[type].Id);
             Balloon.Balloons[type].Quantity = 1;
             AudioEngine.Instance.PlaySound("Sounds/Fx/7 Menus/5 money use", false, 1.0f);
-            dispatcher.Dispatch(MapHudView.wantToRefreshCurrencyCount);
+            dispatcher.Dispatch(MapHudView.WANT_TO_REFRESH_CURRENCY_COUNT);
 			dispatcher.Dispatch(BalloonEvent.UPDATED, type);
 			Balloon.Save();
         }

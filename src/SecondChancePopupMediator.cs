@@ -2,6 +2,7 @@ using UnityEngine;
 using strange.extensions.mediation.impl;
 using Branono;
 using Assets.src.Quasario.Services;
+using strange.extensions.dispatcher.eventdispatcher.api;
 
 
 /// <summary>

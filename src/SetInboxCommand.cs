@@ -18,7 +18,7 @@ public class SetInboxCommand : EventCommand
 	public override void Execute ()
 	{
         // Only logs the connection state; the post is sent either way.
-        if(ServiceLocator.Instance.DeviceInfos.DeviceConnectionType == DeviceConnection.NO_CONNECTION)
+        if(ServiceLocator.Instance.DeviceInfos.DeviceConnectionType == DeviceConnectionType.NO)
         { 
             Debug.Log("SetInboxCommand :: Execute -> No Connection");
         }else{

@@ -4,6 +4,7 @@ using Branono.Services;
 
 
 using strange.extensions.mediation.impl;
+using strange.extensions.dispatcher.eventdispatcher.api;
 
 /// <summary>
 /// Settings popup: it mirrors sound, music and Facebook state, and opens localized social pages.

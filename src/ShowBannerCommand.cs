@@ -23,7 +23,7 @@ public class ShowBannerCommand : EventCommand, IMoPubDelegate
 			return;
 		}
 
-		if(ServiceLocator.Instance.DeviceInfos.DeviceConnectionType == DeviceConnexionType.None) {
+		if(ServiceLocator.Instance.DeviceInfos.DeviceConnectionType == DeviceConnectionType.NO) {
 			Debug.Log("ShowBannerCommand :: Execute -> No Connection");
 		}else {
 			Debug.Log("ShowBannerCommand :: Execute");

@@ -20,7 +20,7 @@ public class ShowInterstitialCommand : EventCommand, IMoPubDelegate
 			return;
 		}
 
-		if(ServiceLocator.Instance.DeviceInfos.DeviceConnectionType == DeviceConnexionType.None) {
+		if(ServiceLocator.Instance.DeviceInfos.DeviceConnectionType == DeviceConnectionType.NO) {
 			Debug.Log("ShowInterstitialCommand :: Execute -> No Connection");
 		}else{
 			Debug.Log("ShowInterstitialCommand :: Execute");

@@ -20,7 +20,7 @@ public class ShowRewardPatchCommand : EventCommand
 	{
         // The connection type is only logged here. The video-availability check below decides
         // which path runs.
-        if (ServiceLocator.Instance.DeviceInfos.DeviceConnectionType == DeviceInfos.ConnectionType.NoConnection) {
+        if (ServiceLocator.Instance.DeviceInfos.DeviceConnectionType == DeviceConnectionType.NO) {
             Debug.Log("ShowRewardPatchCommand :: Execute -> No Connection");
         }
         else {

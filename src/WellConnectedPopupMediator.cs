@@ -1,6 +1,7 @@
 using UnityEngine;
 using strange.extensions.mediation.impl;
 using Branono;
+using strange.extensions.dispatcher.eventdispatcher.api;
 
 /// <summary>
 /// Popup shown after a successful connection; both buttons simply close it.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using strange.extensions.mediation.impl;
+using strange.extensions.dispatcher.eventdispatcher.api;
 
 /// <summary>
 /// Closing this popup changes to the map scene instead of closing popups.

@@ -3,6 +3,7 @@ using strange.extensions.mediation.impl;
 using Facebook;
 using Facebook.MiniJSON;
 using Branono;
+using strange.extensions.dispatcher.eventdispatcher.api;
 
 /// <summary>
 /// Win popup: it shows the time played and the score, sends the level milestone analytics, and
@@ -116,7 +117,7 @@ public class WinPopupMediator : EventMediator
 									message, 
 									"//"+Config.Instance.AppCenterUrl+"/img/SP3_Reachanewlevel.png",
 									"reach",
-									"new_level");
+									"new_level", true);
 		dispatcher.Dispatch(FacebookEvent.SHARE, data);
 		Tracker.Instance.TrackVirality(1, System.Convert.ToDouble(1));
 	}

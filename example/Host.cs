@@ -1,0 +1,118 @@
+// Does Unity's part for the game: creates Main, places each scene's layouts when the game loads it, runs frames and
+// turns typed actions into input.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public class Host
+{
+	const float FrameLength = 1f / 30;
+
+	// A fresh world: engine reset, the Main object, the Home scene placed, a few frames run.
+	public static void Start()
+	{
+		Engine.Reset();
+		Engine.LevelLoader = PlaceScene;
+		new GameObject("Main").AddComponent<UnityProjectTemplate.Main>();
+		Application.LoadLevel("Home");
+		Frames(10);
+	}
+
+	public static void Frames(int count)
+	{
+		for (int i = 0; i < count; i++) Engine.Frame(FrameLength);
+	}
+
+	// The scene's objects go under ContainerView/ActivatorView (inactive); the game's Main activates them.
+	public static void PlaceScene(string scene)
+	{
+		GameObject container = new GameObject("ContainerView");
+		container.AddComponent<SwapContainer>();
+		GameObject activator = new GameObject("ActivatorView");
+		activator.SetActive(false);
+		activator.transform.parent = container.transform;
+		bool level = scene != "Home" && scene != "Map" && scene != "Wheel";
+		Place("Scenes/" + (level ? "Level" : scene), activator.transform);
+		foreach (string first in Level.Levels.Keys)
+		{
+			if (first == scene) Place("Scenes/Ftu", activator.transform);
+			break;
+		}
+	}
+
+	static void Place(string path, Transform parent)
+	{
+		GameObject prefab = Resources.Load<GameObject>(path);
+		if (prefab == null)
+		{
+			Console.WriteLine("[host] no layout " + path);
+			return;
+		}
+		// Instantiated inactive so that nothing wakes before its scene is activated.
+		bool active = prefab.activeSelf;
+		prefab.SetActive(false);
+		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		prefab.SetActive(active);
+		go.name = prefab.name;
+		go.transform.parent = parent;
+		go.SetActive(active);
+	}
+
+	// One typed action; false once the user quits.
+	public static bool Do(string line)
+	{
+		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0) return true;
+		string arg = line.Trim().Substring(w[0].Length).Trim();
+		switch (w[0])
+		{
+		case "click":
+			GameObject go = GameObject.Find(arg);
+			if (go == null) Console.WriteLine("[host] no active object " + arg);
+			else UICamera.Notify(go, "OnClick", null);
+			break;
+		case "press":
+		case "drag":
+		case "release":
+			Engine.SetMouse(Number(w, 1), Number(w, 2), w[0] != "release");
+			break;
+		case "contact":
+			GameObject a = GameObject.Find(w.Length > 1 ? w[1] : ""), b = GameObject.Find(w.Length > 2 ? w[2] : "");
+			if (a == null || b == null) Console.WriteLine("[host] no active object " + (a == null ? w[1] : w[2]));
+			else Engine.Contact(a, b);
+			break;
+		case "wait":
+			Engine.Run(Number(w, 1));
+			break;
+		case "show":
+			Show();
+			break;
+		case "quit":
+			Engine.Quit();
+			return false;
+		default:
+			Console.WriteLine("[host] actions: click NAME, press X Y, drag X Y, release X Y, contact A B, wait SECONDS, show, quit");
+			return true;
+		}
+		Frames(3);
+		return true;
+	}
+
+	static float Number(string[] w, int i)
+	{
+		float f;
+		return w.Length > i && float.TryParse(w[i], NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : 0;
+	}
+
+	// The active labels with their text, and the active objects that take clicks.
+	public static void Show()
+	{
+		foreach (GameObject go in Engine.Objects)
+		{
+			if (!go.activeInHierarchy) continue;
+			UILabel label = go.GetComponent<UILabel>();
+			if (label != null) Console.WriteLine("[label] " + go.name + ": " + label.text);
+			if (go.GetComponent<UIEventListener>() != null || go.GetComponent<BoxCollider2D>() != null) Console.WriteLine("[button] " + go.name);
+		}
+	}
+}

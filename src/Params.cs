@@ -1,0 +1,42 @@
+using Boomlagoon.JSON;
+using Branono;
+
+/// <summary>
+/// The player's sound settings, kept in the "params" storage: each flag means "enabled", on at
+/// first.
+/// </summary>
+public class Params
+{
+	private const string STORAGE_NAME = "params";
+
+	private static Params _instance;
+
+	public bool effectVolume = true;
+	public bool musicVolume = true;
+
+	public static Params instance
+	{
+		get
+		{
+			if (_instance == null)
+			{
+				_instance = new Params();
+				JSONObject saved = StorageFactory.createPersistentData(STORAGE_NAME, true).Data as JSONObject;
+				if (saved != null && saved.ContainsKey("effectVolume") && saved.ContainsKey("musicVolume"))
+				{
+					_instance.effectVolume = saved.GetValue("effectVolume").Boolean;
+					_instance.musicVolume = saved.GetValue("musicVolume").Boolean;
+				}
+			}
+			return _instance;
+		}
+	}
+
+	public void Save()
+	{
+		JSONObject data = new JSONObject();
+		data.Add("effectVolume", new JSONValue(effectVolume));
+		data.Add("musicVolume", new JSONValue(musicVolume));
+		StorageFactory.createPersistentData(STORAGE_NAME, true).Save(data);
+	}
+}
