@@ -8,14 +8,20 @@ public class Host
 {
 	const float FrameLength = 1f / 30;
 
-	// A fresh world: engine reset, the Main object, the Home scene placed, a few frames run.
+	// A fresh world: engine reset, the Home scene placed, then the Main object that it holds in Unity, a few frames run.
 	public static void Start()
+	{
+		Begin();
+		Frames(10);
+	}
+
+	public static void Begin()
 	{
 		Engine.Reset();
 		Engine.LevelLoader = PlaceScene;
-		new GameObject("Main").AddComponent<UnityProjectTemplate.Main>();
 		Application.LoadLevel("Home");
-		Frames(10);
+		Frames(1);
+		new GameObject("Main").AddComponent<UnityProjectTemplate.Main>();
 	}
 
 	public static void Frames(int count)

@@ -118,6 +118,8 @@ public class MainContext : MVCSContext
         commandBinder.Bind(FacebookEvent.INVITE).To<FBInviteCommand>();
         commandBinder.Bind(FacebookEvent.SHARE).To<FBShareCommand>();
         commandBinder.Bind(FacebookEvent.CHECK_FIRST_CONNECTION).To<FBCheckFirstConnectionCommand>();
+        commandBinder.Bind(FacebookEvent.REQUEST_PAYMENTS_LIST).To<FBRequestPaymentsListCommand>();
+        commandBinder.Bind(FacebookEvent.BUY_PRODUCT).To<FBBuyProductCommand>();
 
         //Cloud
         injectionBinder.Bind<ICloudService>().To(CloudFactory.createCloudService()).ToSingleton();

@@ -154,7 +154,8 @@ namespace UnityEngine
 						if (c is MonoBehaviour && c.engineOn && !c.engineStarted && !c.engineDestroyed)
 						{
 							c.engineStarted = again = true;
-							Send(c, "Start", null, false);
+							IEnumerator routine = Send(c, "Start", null, false) as IEnumerator;
+							if (routine != null) StartCoroutine((MonoBehaviour)c, routine, null);
 						}
 			}
 		}
@@ -226,7 +227,7 @@ namespace UnityEngine
 		{
 			foreach (Invocation i in invokes.ToArray())
 			{
-				if (!invokes.Contains(i) || i.due > Time.time) continue;
+				if (!invokes.Contains(i) || i.due > Time.time + 1e-4f) continue;
 				if (i.owner.engineDestroyed) { invokes.Remove(i); continue; }
 				if (i.repeat > 0) i.due += i.repeat;
 				else invokes.Remove(i);
@@ -266,7 +267,7 @@ namespace UnityEngine
 			{
 				if (co.done) continue;
 				if (co.owner.engineDestroyed || !co.owner.gameObject.activeInHierarchy) { Finish(co); continue; }
-				if (co.lastFrame == Time.frameCount || (co.waitingFor != null && !co.waitingFor.done) || Time.time < co.waitUntil) continue;
+				if (co.lastFrame == Time.frameCount || (co.waitingFor != null && !co.waitingFor.done) || Time.time + 1e-4f < co.waitUntil) continue;
 				Advance(co);
 			}
 		}
@@ -355,7 +356,7 @@ namespace UnityEngine
 			foreach (Coroutine co in coroutines.ToArray()) if (co.owner == (object)c) Finish(co);
 		}
 
-		// Application.LoadLevel's work, done at the end of the frame as in Unity: roots not kept are engineDestroyed, then the host
+		// Application.LoadLevel's work, done at the end of the frame as in Unity: roots not kept are destroyed, then the host
 		// places the new scene.
 		static void LoadLevelNow()
 		{

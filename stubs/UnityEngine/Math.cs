@@ -92,7 +92,7 @@ namespace UnityEngine
 			set { this = Euler(value); }
 		}
 
-		static float Wrap(float a) { a %= 360; if (a < 0) a += 360; return a; }
+		static float Wrap(float a) { a %= 360; if (a < 0) a += 360; return a == 0 || a >= 359.9999f ? 0 : a; }
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Object: name, null semantics of engineDestroyed objects, Destroy, Instantiate (deep clone).
+// Stand-in for UnityEngine.Object: name, null semantics of destroyed objects, Destroy, Instantiate (deep clone).
 using System;
 using System.Collections;
 using System.Collections.Generic;

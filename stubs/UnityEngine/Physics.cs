@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics components: bodies engineKeep their values and move, turn and slow by them each frame;
+// Stand-in for Unity's physics components: bodies keep their values and move, turn and slow by them each frame;
 // there is no collision solver (contacts come from Engine.Contact).
 using System;
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Transform: parent/engineChildren and local position, rotation and scale, with world values derived.
+// Stand-in for UnityEngine.Transform: parent/children and local position, rotation and scale, with world values derived.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -89,7 +89,7 @@ namespace UnityEngine
 		public Transform GetChild(int index) { return engineChildren[index]; }
 		public IEnumerator GetEnumerator() { return engineChildren.ToArray().GetEnumerator(); }
 
-		// A child path "a/b"; inactive engineChildren are found too.
+		// A child path "a/b"; inactive children are found too.
 		public Transform Find(string name)
 		{
 			Transform t = this;
