@@ -54,9 +54,10 @@ namespace Branono.Services
 			string id = File.Exists(file) ? File.ReadAllText(file).Trim() : "";
 			global::FB.userId = id.Length > 0 ? id : null;
 			global::FB.initialized = true;
+			// As the SDK's, the init answers on a later frame.
 			if (data.OnInitComplete != null)
 			{
-				data.OnInitComplete();
+				HttpServiceComponent.Create("FB.Init", result => data.OnInitComplete()).Answer("");
 			}
 		}
 
