@@ -39,7 +39,7 @@ public class Host
 		activator.transform.parent = container.transform;
 		bool level = scene != "Home" && scene != "Map" && scene != "Wheel";
 		Place("Scenes/" + (level ? "Level" : scene), activator.transform);
-		foreach (string first in Level.Levels.Keys)
+		if (level) foreach (string first in Level.Levels.Keys)
 		{
 			if (first == scene) Place("Scenes/Ftu", activator.transform);
 			break;

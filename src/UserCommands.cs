@@ -16,11 +16,9 @@ public class PassPumpingBalloon : EventCommand
 		// evt.data must be a BalloonType, or this cast throws.
 		BalloonType type = (BalloonType)evt.data;
 
-		// The price comes from Balloon.CurrentBalloon, but the reset below applies to
-		// Balloons[type].
-		if ((userData as UserDataModel).MyUser.CoinCount >= Balloon.CurrentBalloon.PricePassPumping)
+		if ((userData as UserDataModel).MyUser.CoinCount >= Balloon.Balloons[type].PricePassPumping)
 		{
-			(userData as UserDataModel).MyUser.CoinCount -= Balloon.CurrentBalloon.PricePassPumping;
+			(userData as UserDataModel).MyUser.CoinCount -= Balloon.Balloons[type].PricePassPumping;
 			userData.Save();
 			dispatcher.Dispatch(UserEvent.USER_UPDATED, (userData as UserDataModel).MyUser.clone());
 			Tracker.Instance.TrackBuy(50);

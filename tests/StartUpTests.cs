@@ -10,7 +10,7 @@ public class StartUpTests
 	{
 		return world
 			.Serve("pub.json", "[{\"name\":\"startBannerANlevel\",\"value\":\"2\"},{\"name\":\"maxPubRewardPerDay\",\"value\":\"7\"}]")
-			.Serve("level.json", "[{\"order\":\"2\",\"level\":\"002\",\"time\":\"30\"},{\"order\":\"1\",\"level\":\"001\",\"time\":\"\"},{\"order\":\"3\"}]")
+			.Serve("level.json", "[{\"order\":\"2\",\"level\":\"002\",\"time\":\"30\"},{\"order\":\"1\",\"level\":\"001\",\"time\":\"\"},{\"order\":\"3\",\"time\":\"\"}]")
 			.Serve("maniabilitie.json", "[{\"level\":\"1\",\"value\":\"0.5\"}]")
 			.Serve("balloon.json", "[{\"balloon\":\"SHIELD\",\"powerduration\":\"4\",\"startmaniability\":\"2\",\"startlive\":\"4\","
 				+ "\"startpower\":\"2\",\"maxmaniability\":\"5\",\"maxlive\":\"6\",\"maxpower\":\"5\",\"refilltime\":\"600\",\"refillprice\":\"20\",\"price\":\"0\"}]");
@@ -45,6 +45,24 @@ public class StartUpTests
 			Assert.True(world.Shows("startButton"));
 			Assert.False(File.Exists(Path.Combine(world.SaveDir, "appcenter-level.json")));
 			Assert.Equal("001", Level.getNextLevel().SceneName);
+			Assert.Equal(0.9f, BalloonConfig.Instance.maniabilities[2]);
+		}
+	}
+
+	[Fact]
+	public void AStartWithoutServerKeepsTheSavedData()
+	{
+		using (World world = Served(new World()).Start())
+		{
+			string[] files = Directory.GetFiles(world.SaveDir);
+			string[] saved = files.Select(File.ReadAllText).ToArray();
+			Environment.SetEnvironmentVariable("GAME_SERVER_DIR", null);
+			world.Events.Clear();
+			world.Start();
+			Assert.Contains(ApplicationEvent.STARTUP_FINISH, world.Events);
+			Assert.True(world.Shows("startButton"));
+			Assert.Equal(saved, files.Select(File.ReadAllText).ToArray());
+			Assert.Equal(0.5f, BalloonConfig.Instance.maniabilities[1]);
 		}
 	}
 }

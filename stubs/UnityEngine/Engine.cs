@@ -239,7 +239,7 @@ namespace UnityEngine
 		{
 			if (!owner.gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be engineStarted because the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
 			Coroutine co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
@@ -327,6 +327,8 @@ namespace UnityEngine
 			}
 			List<GameObject> tree = new List<GameObject>();
 			Collect(go, tree);
+			// As in Unity, a hierarchy being destroyed is inactive from its OnDisable on: Find no longer sees it.
+			foreach (GameObject g in tree) g.engineDying = true;
 			foreach (GameObject g in tree)
 				foreach (Component c in g.engineComponents.ToArray())
 					if (c.engineOn) { c.engineOn = false; Send(c, "OnDisable", null, false); }

@@ -9,6 +9,7 @@ namespace UnityEngine
 		[NonSerialized] internal List<Component> engineComponents = new List<Component>();
 		[NonSerialized] internal bool enginePrefab;
 		[NonSerialized] internal bool engineKeep;
+		[NonSerialized] internal bool engineDying;
 		internal bool engineActive = true;
 		string tagName = "Untagged";
 		Transform transformComponent;
@@ -41,7 +42,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (engineDestroyed || !engineActive) return false;
+				if (engineDestroyed || engineDying || !engineActive) return false;
 				Transform p = transformComponent.parent;
 				return p == null || p.gameObject.activeInHierarchy;
 			}
