@@ -74,6 +74,8 @@ public class Host
 		{
 		case "click":
 			GameObject go = GameObject.Find(arg);
+			// A click on a part of a button lands on the button's collider, as NGUI's ray would.
+			while (go != null && go.GetComponent<Collider2D>() == null && go.transform.parent != null) go = go.transform.parent.gameObject;
 			if (go == null) Console.WriteLine("[host] no active object " + arg);
 			else UICamera.Notify(go, "OnClick", null);
 			break;
@@ -87,6 +89,12 @@ public class Host
 			if (a == null || b == null) Console.WriteLine("[host] no active object " + (a == null ? w[1] : w[2]));
 			else Engine.Contact(a, b);
 			break;
+		case "send":
+			// A message to a named object's scripts, as a level's hazard sends BalloonScript its Explode.
+			GameObject target = GameObject.Find(w.Length > 1 ? w[1] : "");
+			if (target == null || w.Length < 3) Console.WriteLine("[host] no active object " + arg);
+			else target.SendMessage(w[2]);
+			break;
 		case "wait":
 			Engine.Run(Number(w, 1));
 			break;
@@ -97,7 +105,7 @@ public class Host
 			Engine.Quit();
 			return false;
 		default:
-			Console.WriteLine("[host] actions: click NAME, press X Y, drag X Y, release X Y, contact A B, wait SECONDS, show, quit");
+			Console.WriteLine("[host] actions: click NAME, press X Y, drag X Y, release X Y, contact A B, send NAME MESSAGE, wait SECONDS, show, quit");
 			return true;
 		}
 		Frames(3);

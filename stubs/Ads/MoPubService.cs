@@ -35,8 +35,6 @@ namespace Branono
 
 		public bool InterstitialReady { get; private set; }
 
-		public bool InterstitialVisible { get; private set; }
-
 		public int InterstitialsShown { get; private set; }
 
 		public void CreateBanner()
@@ -107,12 +105,10 @@ namespace Branono
 				return;
 			}
 			InterstitialReady = false;
-			InterstitialVisible = true;
 			InterstitialsShown++;
 			Debug.Log("MoPub: interstitial shown");
 			Later(delegate
 			{
-				InterstitialVisible = false;
 				if (MoPubDelegate != null)
 				{
 					MoPubDelegate.OnInterstitialDismissedEvent();
