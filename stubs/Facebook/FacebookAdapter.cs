@@ -25,7 +25,6 @@ namespace Branono.Services
 	public class FacebookAdapter : IFacebookAdapter
 	{
 		string folder;
-		bool payNextPayment;
 
 		public FacebookAdapter()
 		{
@@ -40,12 +39,6 @@ namespace Branono.Services
 		public bool IsLoggedIn { get { return global::FB.IsLoggedIn; } }
 
 		public string UserId { get { return IsLoggedIn ? global::FB.userId : null; } }
-
-		// Test hook: the next payment answers paid (completed) instead of unpaid.
-		public void PayNextPayment()
-		{
-			payNextPayment = true;
-		}
 
 		public void Init(FacebookInitData data)
 		{
@@ -167,14 +160,6 @@ namespace Branono.Services
 		{
 			Dictionary<string, object> answer = new Dictionary<string, object>();
 			answer["productId"] = data.Product;
-			if (payNextPayment)
-			{
-				payNextPayment = false;
-				answer["quantity"] = data.Quantity;
-				answer["status"] = "completed";
-				Answer(data.Callback, JsonSerializer.Serialize(answer), null);
-				return;
-			}
 			answer["error"] = "Payment for " + data.Product + " not made: unpaid";
 			Answer(data.Callback, null, JsonSerializer.Serialize(answer));
 		}

@@ -72,27 +72,25 @@ namespace UnityEngine
 	public static class Input
 	{
 		static Vector3 position;
-		static bool pressed, down, up;
+		static bool pressed, down;
 
 		public static Vector3 mousePosition { get { return position; } }
 		public static bool GetMouseButton(int button) { return button == 0 && pressed; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 
 		internal static void Set(float x, float y, bool press)
 		{
 			position = new Vector3(x, y, 0);
 			if (press && !pressed) down = true;
-			if (!press && pressed) up = true;
 			pressed = press;
 		}
 
-		internal static void EndFrame() { down = up = false; }
+		internal static void EndFrame() { down = false; }
 
 		internal static void Reset()
 		{
 			position = Vector3.zero;
-			pressed = down = up = false;
+			pressed = down = false;
 		}
 	}
 

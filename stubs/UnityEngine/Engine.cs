@@ -14,7 +14,7 @@ namespace UnityEngine
 		{
 			public MonoBehaviour owner;
 			public string methodName;
-			public float due, repeat;
+			public float due;
 		}
 
 		static List<GameObject> objects = new List<GameObject>();
@@ -208,9 +208,9 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string methodName, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string methodName, float time)
 		{
-			invokes.Add(new Invocation { owner = owner, methodName = methodName, due = Time.time + time, repeat = repeat });
+			invokes.Add(new Invocation { owner = owner, methodName = methodName, due = Time.time + time });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour owner, string methodName)
@@ -229,8 +229,7 @@ namespace UnityEngine
 			{
 				if (!invokes.Contains(i) || i.due > Time.time + 1e-4f) continue;
 				if (i.owner.engineDestroyed) { invokes.Remove(i); continue; }
-				if (i.repeat > 0) i.due += i.repeat;
-				else invokes.Remove(i);
+				invokes.Remove(i);
 				Send(i.owner, i.methodName, null, false);
 			}
 		}

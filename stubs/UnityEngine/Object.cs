@@ -28,7 +28,6 @@ namespace UnityEngine
 		internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.engineDestroyed; }
 
 		public static void Destroy(Object obj) { Engine.Destroy(obj, false); }
-		public static void DestroyImmediate(Object obj) { Engine.Destroy(obj, true); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
