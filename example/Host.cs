@@ -108,7 +108,8 @@ public class Host
 			Console.WriteLine("[host] actions: click NAME, press X Y, drag X Y, release X Y, contact A B, send NAME MESSAGE, wait SECONDS, show, quit");
 			return true;
 		}
-		Frames(3);
+		// A press or release is one frame, so that two taps can make a double tap.
+		Frames(w[0] == "press" || w[0] == "release" ? 1 : 3);
 		return true;
 	}
 

@@ -258,6 +258,10 @@ public class Balloon
 	/// </summary>
 	public static void Save()
 	{
+		if (balloons == null)
+		{
+			Load();
+		}
 		JSONObject data = new JSONObject();
 		data.Add("current", currentType.ToString());
 		foreach (Balloon balloon in Balloons.Values)

@@ -60,9 +60,10 @@ public class PlayTests
 	[Fact]
 	public void PauseThenRestartReloadsTheLevelAndPauseThenQuitGoesToTheMap()
 	{
-		using (World world = Start())
+		using (World world = Start(0))
 		{
 			Play(world);
+			Assert.False(world.Shows("timerSprite"));
 			BalloonScript first = Spawned(world);
 			world.Click("PauseButton");
 			Assert.Equal(0, Time.timeScale);
@@ -152,13 +153,13 @@ public class PlayTests
 	[Fact]
 	public void AWinSavesTheBestScoreAndTimeAndShowsThemThenContinueReachesTheWheel()
 	{
-		using (World world = Start(0))
+		using (World world = Start(70))
 		{
 			Play(world);
-			Assert.False(world.Shows("timerSprite"));
 			world.Run(63);
 			Engine.Contact(world.Find("gag"), world.Find("Gary"));
-			world.Run(1);
+			world.Run(10);
+			Assert.Equal("00:06", world.Text("UITime"));
 			Assert.Equal("01:05", world.Text("timeSpentText"));
 			Assert.Equal("69765", world.Text("scoreText"));
 			Assert.Contains("\"002\":{\"score\":69765", File.ReadAllText(Path.Combine(world.SaveDir, "levels.json")));
