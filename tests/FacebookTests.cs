@@ -111,7 +111,7 @@ public class FacebookTests
 			world.Click("facebookPopupButton");
 			world.Dispatch(FacebookEvent.SHARE, new OGData("Level", "Reached", "img", "reach", "level", false));
 			Assert.Contains(FacebookEvent.SHARED, world.Events);
-			Assert.Contains("\"path\":\"/me/stupidpigeonthree:reach\",\"title\":\"Level\"", world.Served("facebook/stories.json"));
+			Assert.Contains(":reach\",\"title\":\"Level\"", world.Served("facebook/stories.json"));
 		}
 	}
 

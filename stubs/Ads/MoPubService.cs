@@ -17,13 +17,10 @@ namespace Branono
 
 	public class MoPubService
 	{
-		bool online;
 		MoPubFrames frames;
 
-		public MoPubService()
-		{
-			online = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_DIR"));
-		}
+		// Ads load only when the device has a connection.
+		static bool online { get { return ServiceLocator.Instance.DeviceInfos.DeviceConnectionType != DeviceConnectionType.NO; } }
 
 		public IMoPubDelegate MoPubDelegate { get; set; }
 

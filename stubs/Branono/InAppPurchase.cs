@@ -37,7 +37,6 @@ namespace Branono
 		public IInAppPurchaseServiceDelegate BuyProductDelegate { get; set; }
 		public IInAppPurchaseServiceDelegate ConsumeProductDelegate { get; set; }
 		public IInAppPurchaseServiceDelegate GetProductsDelegate { get; set; }
-		public bool Initialized { get; private set; }
 
 		public void Setup(string[] productIdentifiers)
 		{
@@ -46,7 +45,6 @@ namespace Branono
 
 		public void Initialize()
 		{
-			Initialized = true;
 			Debug.Log("InAppPurchaseService :: Initialize -> " + productIds.Length + " product(s)");
 		}
 

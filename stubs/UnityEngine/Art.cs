@@ -43,7 +43,6 @@ namespace UnityEngine
 	{
 		public bool mute { get; set; }
 		public float pitch { get; set; } = 1;
-		public float volume { get; set; } = 1;
 	}
 
 	public class Shader : Object

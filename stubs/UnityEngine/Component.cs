@@ -14,7 +14,6 @@ namespace UnityEngine
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
 		public override string name { get { return engineGo == null ? "" : engineGo.name; } set { if (engineGo != null) engineGo.name = value; } }
 		public string tag { get { return engineGo.tag; } set { engineGo.tag = value; } }
-		public bool CompareTag(string tag) { return engineGo.tag == tag; }
 
 		public Component GetComponent(Type type) { return engineGo.GetComponent(type); }
 		public T GetComponent<T>() { return engineGo.GetComponent<T>(); }

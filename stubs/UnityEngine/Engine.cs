@@ -218,11 +218,6 @@ namespace UnityEngine
 			invokes.RemoveAll(i => i.owner == (object)owner && (methodName == null || i.methodName == methodName));
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-		{
-			return invokes.Exists(i => i.owner == (object)owner && i.methodName == methodName);
-		}
-
 		static void RunInvokes()
 		{
 			foreach (Invocation i in invokes.ToArray())
@@ -245,13 +240,6 @@ namespace UnityEngine
 			coroutines.Add(co);
 			Advance(co);
 			return co;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, string methodName, IEnumerator routine)
-		{
-			foreach (Coroutine co in coroutines.ToArray())
-				if (co.owner == (object)owner && (methodName == null || co.methodName == methodName) && (routine == null || co.routine == routine))
-					Finish(co);
 		}
 
 		static void Finish(Coroutine co)

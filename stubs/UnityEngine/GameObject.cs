@@ -48,7 +48,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool CompareTag(string tag) { return tagName == tag; }
 
 		public void SetActive(bool value)
 		{

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public float mass { get; set; } = 1;
 		public float drag { get; set; }
 		public float angularDrag { get; set; } = 0.05f;
-		public bool isKinematic { get; set; }
 		public Vector2 velocity { get; set; }
 		// Degrees per second, as in Unity 2D.
 		public float angularVelocity { get; set; }
@@ -22,7 +21,6 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
-			if (isKinematic) { force = Vector2.zero; return; }
 			velocity = (velocity + force * (dt / (mass > 0 ? mass : 1))) * Mathf.Clamp01(1 - drag * dt);
 			force = Vector2.zero;
 			angularVelocity *= Mathf.Clamp01(1 - angularDrag * dt);
@@ -37,7 +35,6 @@ namespace UnityEngine
 		public float drag { get; set; }
 		public float angularDrag { get; set; } = 0.05f;
 		public float maxAngularVelocity { get; set; } = 7;
-		public bool isKinematic { get; set; }
 		public Vector3 velocity { get; set; }
 		// Radians per second, as in Unity.
 		public Vector3 angularVelocity { get; set; }
@@ -70,7 +67,6 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
-			if (isKinematic) return;
 			velocity = velocity * Mathf.Clamp01(1 - drag * dt);
 			angularVelocity = angularVelocity * Mathf.Clamp01(1 - angularDrag * dt);
 			transform.position = transform.position + velocity * dt;

@@ -26,12 +26,7 @@ namespace UnityEngine
 					foreach (JsonProperty p in doc.RootElement.EnumerateObject())
 					{
 						if (p.Value.ValueKind == JsonValueKind.String) values[p.Name] = p.Value.GetString();
-						else if (p.Value.ValueKind == JsonValueKind.Number)
-						{
-							string raw = p.Value.GetRawText();
-							if (raw.IndexOfAny(new char[] { '.', 'e', 'E' }) < 0) values[p.Name] = p.Value.GetInt32();
-							else values[p.Name] = p.Value.GetSingle();
-						}
+						else if (p.Value.ValueKind == JsonValueKind.Number) values[p.Name] = p.Value.GetInt32();
 					}
 				}
 				return values;
@@ -45,25 +40,14 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetString(string key, string value) { Values[key] = value ?? ""; }
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
 		public static void SetInt(string key, int value) { Values[key] = value; }
-
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 
 		public static void Save()
 		{
 			JsonObject o = new JsonObject();
 			foreach (KeyValuePair<string, object> p in Values)
 			{
-				if (p.Value is float)
-				{
-					string f = ((float)p.Value).ToString("R", CultureInfo.InvariantCulture);
-					if (f.IndexOfAny(new char[] { '.', 'E' }) < 0) f += ".0";
-					o[p.Key] = JsonNode.Parse(f);
-				}
-				else if (p.Value is int) o[p.Key] = (int)p.Value;
+				if (p.Value is int) o[p.Key] = (int)p.Value;
 				else o[p.Key] = (string)p.Value;
 			}
 			File.WriteAllText(FilePath, o.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
