@@ -146,5 +146,7 @@ public class World : IDisposable
 		Engine.Reset();
 		Environment.SetEnvironmentVariable("GAME_SAVE_DIR", null);
 		Environment.SetEnvironmentVariable("GAME_SERVER_DIR", null);
+		Directory.Delete(SaveDir, true);
+		if (ServerDir != null) Directory.Delete(ServerDir, true);
 	}
 }
