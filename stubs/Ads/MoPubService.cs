@@ -1,7 +1,6 @@
 // Stand-in for the studio's MoPub wrapper: no ads are fetched; the banner and the interstitial load on a later frame
 // (or fail when there is no server folder, as offline), show, hide and close, and tell the delegate as MoPub would.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Branono
@@ -17,8 +16,6 @@ namespace Branono
 
 	public class MoPubService
 	{
-		MoPubFrames frames;
-
 		// Ads load only when the device has a connection.
 		static bool online { get { return ServiceLocator.Instance.DeviceInfos.DeviceConnectionType != DeviceConnectionType.NO; } }
 
@@ -123,39 +120,10 @@ namespace Branono
 			Debug.Log("MoPub: would show the cross-promotion interstitial");
 		}
 
-		void Later(Action action)
+		// As an ad request, the answer comes on a later frame.
+		static void Later(Action action)
 		{
-			if (frames == null)
-			{
-				GameObject go = new GameObject();
-				go.name = "MoPubService";
-				UnityEngine.Object.DontDestroyOnLoad(go);
-				frames = go.AddComponent<MoPubFrames>();
-			}
-			frames.Later(action);
-		}
-	}
-
-	// Runs the MoPub stand-in's pending actions on a later frame than the one they were asked in.
-	public class MoPubFrames : MonoBehaviour
-	{
-		List<Action> asked = new List<Action>();
-		List<Action> due = new List<Action>();
-
-		public void Later(Action action)
-		{
-			asked.Add(action);
-		}
-
-		void Update()
-		{
-			List<Action> run = due;
-			due = asked;
-			asked = new List<Action>();
-			foreach (Action action in run)
-			{
-				action();
-			}
+			HttpServiceComponent.Create("MoPubService", result => action()).Answer("");
 		}
 	}
 }
