@@ -19,17 +19,6 @@ public class AdsTests
 		return world.Start();
 	}
 
-	// Goes to the Map and opens the next level there; Play starts it.
-	static void Open(World world)
-	{
-		world.Click("startButton", 2);
-		foreach (MapLevelScript spot in Object.FindObjectsOfType<MapLevelScript>())
-		{
-			if (spot.Level == Level.getNextLevel()) UICamera.Notify(spot.gameObject, "OnClick", null);
-		}
-		world.Run(1);
-	}
-
 	static float HudTop(World world)
 	{
 		return world.Find("PauseButton").GetComponent<UISprite>().topAnchor.absolute;
@@ -40,7 +29,7 @@ public class AdsTests
 	{
 		using (World world = Start(2, "startBannerANlevel", 2))
 		{
-			Open(world);
+			world.OpenLevel(Level.getNextLevel());
 			world.Click("playButton", 2);
 			MoPubService moPub = ServiceLocator.Instance.MoPub;
 			Assert.True(moPub.BannerVisible);
@@ -51,7 +40,7 @@ public class AdsTests
 		}
 		using (World world = Start(1, "startBannerANlevel", 2))
 		{
-			Open(world);
+			world.OpenLevel(Level.getNextLevel());
 			world.Click("playButton", 2);
 			Assert.False(ServiceLocator.Instance.MoPub.BannerCreate);
 			Assert.Equal(0, HudTop(world));
@@ -64,18 +53,18 @@ public class AdsTests
 		object[] pub = { "NPU_startAtNLevel", 2, "startInterAtNlevel", 2 };
 		using (World world = Start(2, pub))
 		{
-			Open(world);
+			world.OpenLevel(Level.getNextLevel());
 			Assert.Equal(1, ServiceLocator.Instance.MoPub.InterstitialsShown);
 		}
 		using (World world = Start(1, pub))
 		{
-			Open(world);
+			world.OpenLevel(Level.getNextLevel());
 			Assert.Equal(0, ServiceLocator.Instance.MoPub.InterstitialsShown);
 		}
 		using (World world = Start(2, pub))
 		{
-			((UserDataModel)UnityProjectTemplate.Main.mainContext.injectionBinder.GetInstance<Branono.Services.ICloudUserData>()).MyUser.TotalIAP = 1;
-			Open(world);
+			world.User.TotalIAP = 1;
+			world.OpenLevel(Level.getNextLevel());
 			Assert.Equal(0, ServiceLocator.Instance.MoPub.InterstitialsShown);
 		}
 	}
@@ -86,7 +75,7 @@ public class AdsTests
 		World world = Start(2, "maxPubRewardPerDay", 1);
 		if (video) world.Serve("adcolony/" + Pub.Instance.GetPubZoneID() + ".json", "{\"currency\":\"patch\",\"amount\":1}");
 		Balloon.CurrentBalloon.Lives = 1;
-		Open(world);
+		world.OpenLevel(Level.getNextLevel());
 		world.Click("playButton", 2);
 		world.Find("ballon").GetComponentInParent<BalloonScript>().Explode();
 		world.Run(2);

@@ -145,10 +145,10 @@ public class FacebookTests
 			world.Serve("OpenGraphs/product/coins-pack1.json", "{\"id\":\"coins.pack1\",\"title\":\"Coins\",\"description\":\"100 coins\","
 				+ "\"prices\":[{\"currency\":\"USD\",\"amount\":\"0.99\"},{\"currency\":\"EUR\",\"amount\":\"0.89\"}]}");
 			world.Dispatch(FacebookEvent.REQUEST_PAYMENTS_LIST);
-			InAppPurchaseProduct product = Get<IInAppProductsModel>().ProductsDict["coins.pack1"];
+			InAppPurchaseProduct product = world.Get<IInAppProductsModel>().ProductsDict["coins.pack1"];
 			Assert.Equal("0.89 EUR", product.Price);
 			Assert.Equal(890000L, product.PriceAmountMicros);
-			VOUser user = ((UserDataModel)Get<Branono.Services.ICloudUserData>()).MyUser;
+			VOUser user = world.User;
 			int coins = user.CoinCount;
 			world.Listen(InAppPurchaseEvent.PRODUCT_BOUGHT);
 			world.Dispatch(FacebookEvent.BUY_PRODUCT, "coins.pack1");
@@ -162,10 +162,5 @@ public class FacebookTests
 	{
 		world.Click("startButton", 3);
 		world.Click("closeButton");
-	}
-
-	public static T Get<T>()
-	{
-		return UnityProjectTemplate.Main.mainContext.injectionBinder.GetInstance<T>();
 	}
 }

@@ -37,11 +37,6 @@ public class InboxTests
 		return texts;
 	}
 
-	static VOUser User()
-	{
-		return ((UserDataModel)FacebookTests.Get<ICloudUserData>()).MyUser;
-	}
-
 	[Fact]
 	public void TheServedInboxShowsOnTheMapAndInThePopup()
 	{
@@ -67,7 +62,7 @@ public class InboxTests
 			string answer = world.Served("inbox/post/Cy.json");
 			Assert.Contains("\\\"type\\\":\\\"sendBalloon\\\",\\\"receiverId\\\":\\\"Cy\\\",\\\"senderId\\\":\\\"1001\\\",\\\"senderName\\\":\\\"Ada\\\"", answer);
 			Assert.Contains("\"to\":[\"Cy\"]", world.Served("facebook/requests.json"));
-			Assert.Empty(FacebookTests.Get<InboxModel>().messages);
+			Assert.Empty(world.Get<InboxModel>().messages);
 			Assert.Empty(Texts("firstname"));
 		}
 	}
@@ -112,14 +107,14 @@ public class InboxTests
 			world.Click("startButton", 3);
 			Assert.True(world.Shows("noteButton"));
 			world.Click("closeButton");
-			Assert.Equal("later", User().NotationState);
+			Assert.Equal("later", world.User.NotationState);
 			Level.winLevels = 4;
 			world.Dispatch(PopupsEvent.PUSH_POPUP);
 			Assert.False(world.Shows("noteButton"));
 			Level.winLevels = 5;
 			world.Dispatch(PopupsEvent.PUSH_POPUP);
 			world.Click("checkButton");
-			Assert.Equal("never", User().NotationState);
+			Assert.Equal("never", world.User.NotationState);
 			Level.winLevels = 5;
 			world.Dispatch(PopupsEvent.PUSH_POPUP);
 			Assert.True(world.Shows("info1"));
@@ -135,9 +130,9 @@ public class InboxTests
 			Level.winLevels = 5;
 			world.Dispatch(PopupsEvent.PUSH_POPUP);
 			world.Click("noteButton");
-			Assert.Equal("0.0.1", User().NotationState);
+			Assert.Equal("0.0.1", world.User.NotationState);
 			world.Start();
-			Assert.Equal("0.0.1", User().NotationState);
+			Assert.Equal("0.0.1", world.User.NotationState);
 			FacebookTests.ToMap(world);
 			Level.winLevels = 5;
 			world.Dispatch(PopupsEvent.PUSH_POPUP);

@@ -7,11 +7,6 @@ using Xunit;
 
 public class MapTests
 {
-	static VOUser User()
-	{
-		return ((UserDataModel)UnityProjectTemplate.Main.mainContext.injectionBinder.GetInstance<ICloudUserData>()).MyUser;
-	}
-
 	static List<MapLevelScript> Spots()
 	{
 		return Engine.Objects.Select(go => go.GetComponent<MapLevelScript>()).Where(s => s != null).OrderBy(s => s.Level.Id).ToList();
@@ -21,7 +16,7 @@ public class MapTests
 	static World Map(int coins, params BalloonType[] owned)
 	{
 		World world = new World(false).Start();
-		User().CoinCount = coins;
+		world.User.CoinCount = coins;
 		foreach (BalloonType type in owned) Balloon.Balloons[type].Quantity = 1;
 		world.Click("startButton", 3);
 		Assert.Equal("LEVEL 1", world.Text("titleText"));
@@ -71,7 +66,7 @@ public class MapTests
 			Assert.Equal("Ghost Balloon", world.Text("title"));
 			Assert.Equal("200", world.Text("purchaseButton/price"));
 			world.Click("purchaseButton");
-			Assert.Equal(50, User().CoinCount);
+			Assert.Equal(50, world.User.CoinCount);
 			Assert.Equal("00050", world.Text("topHud/currencyCount"));
 			Assert.True(world.Shows("validationButton"));
 			world.Click("previousBalloonButton");
@@ -82,7 +77,7 @@ public class MapTests
 			Assert.Equal(0, Balloon.Balloons[BalloonType.ELECTRO].Quantity);
 			world.Start();
 			Assert.Equal(1, Balloon.Balloons[BalloonType.GHOST].Quantity);
-			Assert.Equal(50, User().CoinCount);
+			Assert.Equal(50, world.User.CoinCount);
 		}
 	}
 
@@ -98,7 +93,7 @@ public class MapTests
 			Assert.True(world.Shows("timeText"));
 			world.Click("passButton");
 			Assert.Equal(0, Balloon.Balloons[BalloonType.GHOST].DeathTime);
-			Assert.Equal(5, User().CoinCount);
+			Assert.Equal(5, world.User.CoinCount);
 			Assert.True(world.Shows("validationButton"));
 		}
 	}

@@ -14,15 +14,10 @@ public class PlayTests
 		return world.Start();
 	}
 
-	// Goes to the Map, clicks level "002" and Play in its Level popup.
+	// Plays level "002" from its Level popup.
 	static void Play(World world)
 	{
-		world.Click("startButton", 2);
-		foreach (MapLevelScript spot in Object.FindObjectsOfType<MapLevelScript>())
-		{
-			if (spot.Level.SceneName == "002") UICamera.Notify(spot.gameObject, "OnClick", null);
-		}
-		world.Run(1);
+		world.OpenLevel(Level.Levels["002"]);
 		world.Click("playButton", 2);
 	}
 
@@ -123,11 +118,11 @@ public class PlayTests
 			world.Click("validationButton", 2);
 			Assert.True(world.Shows("CurrencyShopPopup(Clone)"));
 			world.Dispatch(GameEvent.GAME_OVER);
-			User().CoinCount = 45;
+			world.User.CoinCount = 45;
 			world.Click("validationButton", 3);
 			Assert.Equal(0, shield.DeathTime);
 			Assert.False(ServiceLocator.Instance.Notification.Scheduled.ContainsKey(10 + shield.Id));
-			Assert.Equal(5, User().CoinCount);
+			Assert.Equal(5, world.User.CoinCount);
 			Assert.False(world.Shows("SecondChancePopup(Clone)"));
 		}
 	}
@@ -172,10 +167,5 @@ public class PlayTests
 			world.Click("continueButton", 2);
 			Assert.Equal("Wheel", Application.loadedLevelName);
 		}
-	}
-
-	static VOUser User()
-	{
-		return ((UserDataModel)UnityProjectTemplate.Main.mainContext.injectionBinder.GetInstance<Branono.Services.ICloudUserData>()).MyUser;
 	}
 }

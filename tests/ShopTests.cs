@@ -29,12 +29,6 @@ public class ShopTests
 		return row.FindChild(name).GetComponent<UILabel>().text;
 	}
 
-	static int Coins(World world)
-	{
-		string user = File.ReadAllText(Path.Combine(world.SaveDir, "user.json"));
-		return (int)Boomlagoon.JSON.JSONObject.Parse(user).GetValue("CoinCount").Number;
-	}
-
 	[Fact]
 	public void TheShopListsTheServedPacksInOrderAndBuyEndsUnpaid()
 	{
@@ -56,7 +50,7 @@ public class ShopTests
 			Assert.False(second.FindChild("discount").gameObject.activeSelf);
 
 			world.Click("coins.pack1/BuyButton");
-			Assert.Equal(0, Coins(world));
+			Assert.Equal(0, world.SavedCoins);
 			Assert.Equal("00000", world.Text("currencyCount"));
 		}
 	}
@@ -69,7 +63,7 @@ public class ShopTests
 			OpenShop(world);
 			ServiceLocator.Instance.InAppPurchase.PayNext("coins.pack1");
 			world.Click("coins.pack1/BuyButton");
-			Assert.Equal(500, Coins(world));
+			Assert.Equal(500, world.SavedCoins);
 			string user = File.ReadAllText(Path.Combine(world.SaveDir, "user.json"));
 			Assert.Equal(1, (int)Boomlagoon.JSON.JSONObject.Parse(user).GetValue("TotalIAP").Number);
 			Assert.Equal("00500", world.Text("currencyCount"));

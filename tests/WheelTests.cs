@@ -30,12 +30,6 @@ public class WheelTests
 		world.Run(1);
 	}
 
-	static int SavedCoins(World world)
-	{
-		string user = File.ReadAllText(Path.Combine(world.SaveDir, "user.json"));
-		return (int)Boomlagoon.JSON.JSONObject.Parse(user).GetValue("CoinCount").Number;
-	}
-
 	[Fact]
 	public void CoinPiecesGiveTheShownCoinsAndContinueGoesToTheMap()
 	{
@@ -45,10 +39,10 @@ public class WheelTests
 			Spin(world, "wheel_coin");
 			Assert.True(world.Shows("gainContent/wheel_coin"));
 			Assert.Equal("20 GOLD COINS", world.Text("descriptionText"));
-			Assert.Equal(20, SavedCoins(world));
+			Assert.Equal(20, world.SavedCoins);
 			Assert.Contains(UserEvent.USER_UPDATED, world.Events);
 			Spin(world, "wheel_big_coin");
-			Assert.Equal(100, SavedCoins(world));
+			Assert.Equal(100, world.SavedCoins);
 			world.Click("continueButton", 2);
 			Assert.Equal("Map", Application.loadedLevelName);
 			Assert.True(world.Shows("Map"));

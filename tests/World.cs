@@ -130,9 +130,36 @@ public class World : IDisposable
 		return GameObject.Find(name) != null;
 	}
 
+	// What the context injects for that type: a model, a service.
+	public T Get<T>()
+	{
+		return UnityProjectTemplate.Main.mainContext.injectionBinder.GetInstance<T>();
+	}
+
+	public VOUser User
+	{
+		get { return ((UserDataModel)Get<Branono.Services.ICloudUserData>()).MyUser; }
+	}
+
+	public int SavedCoins
+	{
+		get { return (int)Boomlagoon.JSON.JSONObject.Parse(File.ReadAllText(Path.Combine(SaveDir, "user.json"))).GetValue("CoinCount").Number; }
+	}
+
 	public string Text(string name)
 	{
 		return Find(name).GetComponent<UILabel>().text;
+	}
+
+	// Goes from Home to the Map and clicks the spot of that level, which opens its Level popup.
+	public void OpenLevel(Level level)
+	{
+		Click("startButton", 2);
+		foreach (MapLevelScript spot in UnityEngine.Object.FindObjectsOfType<MapLevelScript>())
+		{
+			if (spot.Level == level) UICamera.Notify(spot.gameObject, "OnClick", null);
+		}
+		Run(1);
 	}
 
 	public void Click(string name, float seconds = 1)
