@@ -15,6 +15,8 @@ public class StartUpCommand : EventCommand
 		
 		AppCenterService.privateKey = "YOUR_APP_CENTER_PRIVATE_KEY";
 		Pub.Instance.Init();
+		// The kept sound switches reach the audio engine before any music plays.
+		Params soundParams = Params.instance;
 		
 		Debug.Log("StartUpCommand :: Execute -> Language :: " + ServiceLocator.Instance.DeviceInfos.Locale);
 		

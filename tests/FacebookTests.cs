@@ -128,6 +128,8 @@ public class FacebookTests
 			Assert.False(FB.IsLoggedIn);
 			Assert.False(world.Find("connectButton").GetComponent<OnOffButton>().currentState);
 			world.Start();
+			Assert.True(AudioEngine.Instance.MuteSound);
+			Assert.False(AudioEngine.Instance.music.mute);
 			ToMap(world);
 			world.Click("settingsBtn");
 			Assert.False(world.Find("soundButton").GetComponent<OnOffButton>().currentState);
