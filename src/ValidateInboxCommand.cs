@@ -28,11 +28,12 @@ public class ValidateInboxCommand : EventCommand
 			Validate(message);		
 		}
 		inboxModel.save();
+		Balloon.Save();
 	}
 			
 	private void Validate(Message message) {
 		
-		// A received gift adds one explosive balloon; Balloon.Save is not called here.
+		// A received gift adds one explosive balloon, saved once every message is validated.
 		if(message.type == "sendBalloon"){
 			Balloon.Balloons[BalloonType.EXPLOSIVE].Quantity++;
 

@@ -52,7 +52,10 @@ public class InboxTests
 	[Fact]
 	public void AcceptingAGiftAddsABalloonAndAnAskSendsOneBackAndBothAreDeleted()
 	{
-		using (World world = OnMap(new World(), Inbox("sendBalloon", "Bob", "askBalloon", "Cy")))
+		// Started again once logged in, so the first connection's balloons are given before the gift.
+		World world = FacebookTests.LoggedIn(new World().Serve("inbox/get/1001.json", Inbox("sendBalloon", "Bob", "askBalloon", "Cy"))).Start();
+		FacebookTests.ToMap(world);
+		using (world)
 		{
 			int explosive = Balloon.Balloons[BalloonType.EXPLOSIVE].Quantity;
 			world.Click("inBoxBtn");
@@ -64,6 +67,10 @@ public class InboxTests
 			Assert.Contains("\"to\":[\"Cy\"]", world.Served("facebook/requests.json"));
 			Assert.Empty(world.Get<InboxModel>().messages);
 			Assert.Empty(Texts("firstname"));
+			world.Start();
+			FacebookTests.ToMap(world);
+			Assert.Equal(explosive + 1, Balloon.Balloons[BalloonType.EXPLOSIVE].Quantity);
+			Assert.Empty(world.Get<InboxModel>().messages);
 		}
 	}
 
