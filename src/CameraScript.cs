@@ -105,22 +105,22 @@ public class CameraScript : MonoBehaviour {
 			deadZone = new Rect(deadZoneLeft + width, deadZoneBottom + height, deadZoneRight - deadZoneLeft, deadZoneTop - deadZoneBottom);
 			break;
 		case CameraAnchorPointType.RIGHT:
-			deadZone = new Rect(deadZoneLeft + width, deadZoneBottom + height, deadZoneRight - deadZoneLeft, deadZoneTop - deadZoneBottom);
+			deadZone = new Rect(deadZoneLeft + width, deadZoneBottom, deadZoneRight - deadZoneLeft, deadZoneTop - deadZoneBottom);
 			break;
 		case CameraAnchorPointType.BOTTOM_RIGHT:
-			deadZone = new Rect(deadZoneLeft + width, deadZoneBottom + height, deadZoneRight - deadZoneLeft, deadZoneTop - deadZoneBottom);
+			deadZone = new Rect(deadZoneLeft + width, deadZoneBottom - height, deadZoneRight - deadZoneLeft, deadZoneTop - deadZoneBottom);
 			break;
 		case CameraAnchorPointType.BOTTOM:
-			deadZone = new Rect(deadZoneLeft, deadZoneBottom, deadZoneRight - deadZoneLeft, deadZoneTop - deadZoneBottom);
+			deadZone = new Rect(deadZoneLeft, deadZoneBottom - height, deadZoneRight - deadZoneLeft, deadZoneTop - deadZoneBottom);
 			break;
 		case CameraAnchorPointType.BOTTOM_LEFT:
 			deadZone = new Rect(deadZoneLeft - width, deadZoneBottom - height, deadZoneRight - deadZoneLeft, deadZoneTop - deadZoneBottom);
 			break;
 		case CameraAnchorPointType.LEFT:
-			deadZone = new Rect(deadZoneLeft - width, deadZoneBottom - height, deadZoneRight - deadZoneLeft, deadZoneTop - deadZoneBottom);
+			deadZone = new Rect(deadZoneLeft - width, deadZoneBottom, deadZoneRight - deadZoneLeft, deadZoneTop - deadZoneBottom);
 			break;
 		case CameraAnchorPointType.TOP_LEFT:
-			deadZone = new Rect(deadZoneLeft - width, deadZoneBottom - height, deadZoneRight - deadZoneLeft, deadZoneTop - deadZoneBottom);
+			deadZone = new Rect(deadZoneLeft - width, deadZoneBottom + height, deadZoneRight - deadZoneLeft, deadZoneTop - deadZoneBottom);
 			break;
 		}
 

@@ -204,7 +204,9 @@ public class FtuView : EventView
                     Invoke("stepValidated", 1f);
                     break;
                 case 9:
-                    // Final step, also reached directly by a press. Nothing further is scheduled.
+                    // Final step, also reached directly by a press, so the press of step 1 is released
+                    // here too. Nothing further is scheduled.
+                    moveScript.MouseButtonUp();
                     ftuRunning = false;
                     handSprite.gameObject.SetActive(false);
                     headerSprite.gameObject.SetActive(false);

@@ -74,9 +74,10 @@ public class HudView : EventView
 	}
 
 	/// <summary>
-	/// This is a plain private method, not a Unity message, so it runs only if something calls it.
+	/// Music pitch goes back to normal when the level is left, since the countdown may have raised it.
 	/// </summary>
-	private void Destroy(){
+	protected override void OnDestroy(){
+		base.OnDestroy();
 		if (AudioEngine.Instance.music != null)
 			AudioEngine.Instance.music.pitch = 1f;
 	}

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 public class MoveScript : MonoBehaviour {
 
 	private Vector2 origin;
+	private bool pressed;
 	public float puissance = 10;
 
 	public GameObject[] movables { get ; private set; }
@@ -64,10 +65,13 @@ public class MoveScript : MonoBehaviour {
 
 		if (!FtuView.ftuRunning){
 			//touches sur mac ou pc
-			if(Input.GetMouseButtonDown(0))
+			// A frame that runs no physics step would miss GetMouseButtonDown, so a press is new
+			// when the last step saw none.
+			if(Input.GetMouseButton(0) && !pressed)
 			{
 				MouseButtonDown(Input.mousePosition);
 			}
+			pressed = Input.GetMouseButton(0);
 			if (Input.GetMouseButton (0)) {
 				MouseButton (Input.mousePosition);
 			} else {

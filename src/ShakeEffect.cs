@@ -8,7 +8,7 @@ public class ShakeEffect : MonoBehaviour {
 	TweenRotation t4;
 
 	/// <summary>
-	/// Adds four new tweeners on each enable, so enabling again adds four more.
+	/// Adds four new tweeners on each enable; OnDisable removes them and stops the shakes.
 	/// </summary>
 	void OnEnable () {
 	
@@ -59,5 +59,13 @@ public class ShakeEffect : MonoBehaviour {
 		t4.ResetToBeginning();
 		
 		Invoke ("startShake",4);
+	}
+
+	void OnDisable () {
+		CancelInvoke ("startShake");
+		Destroy (t1);
+		Destroy (t2);
+		Destroy (t3);
+		Destroy (t4);
 	}
 }

@@ -232,8 +232,10 @@ public class Wheel : EventView {
 			{
 				rigidbody.angularVelocity = Vector3.zero;
 				// Turns the x rotation into 0 to 360 with a 90 degree offset, e.g. 0 gives 90,
-				// which is index 2.
-				float angle = (-transform.rotation.eulerAngles.x + 90)%360;
+				// which is index 2. Euler x stays within 90 degrees of 0: past that, y and z read 180
+				// and the turn is 180 - x.
+				Vector3 euler = transform.rotation.eulerAngles;
+				float angle = (-(euler.y > 90 ? 180 - euler.x : euler.x) + 90)%360;
 				if(angle < 0)
 				{
 					angle += 360;

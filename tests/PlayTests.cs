@@ -53,6 +53,47 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void TheCameraKeepsTheBalloonAtItsAnchorsSideOfTheView()
+	{
+		using (World world = Start())
+		{
+			Play(world);
+			CameraScript camera = world.Find("Main Camera").GetComponent<CameraScript>();
+			// The dead zone spans 1 below and above the anchor; the view is 5 high on each side of the camera.
+			var anchors = new[] {
+				(CameraScript.CameraAnchorPointType.RIGHT, 19f), (CameraScript.CameraAnchorPointType.BOTTOM_RIGHT, 24f),
+				(CameraScript.CameraAnchorPointType.BOTTOM, 24f), (CameraScript.CameraAnchorPointType.LEFT, 19f),
+				(CameraScript.CameraAnchorPointType.TOP_LEFT, 14f) };
+			foreach (var (anchor, y) in anchors)
+			{
+				camera.anchorPoint = anchor;
+				camera.transform.position = Vector3.zero;
+				camera.followObject.transform.position = new Vector3(0, 20, 0);
+				Engine.Frame(0.001f);
+				Assert.InRange(camera.transform.position.y, y - 0.1f, y + 0.1f);
+			}
+		}
+	}
+
+	[Fact]
+	public void APressDuringTheTutorialEndsItAndTheStickIsCentredWhereThePlayerPresses()
+	{
+		using (World world = Start())
+		{
+			world.OpenLevel(Level.Levels["001"]);
+			world.Click("playButton", 6);
+			Assert.True(FtuView.ftuRunning);
+			Engine.SetMouse(800, 600, true);
+			world.Run(0.2f);
+			Assert.False(FtuView.ftuRunning);
+			// 800 of 1024 and 600 of 768 pixels, in a view 2 * 5 * 4 / 3 wide and 10 high centred on the camera.
+			Vector3 stick = world.Find("joystick(Clone)").transform.position;
+			Assert.InRange(stick.x, 3.74f, 3.76f);
+			Assert.InRange(stick.y, 2.81f, 2.82f);
+		}
+	}
+
+	[Fact]
 	public void PauseThenRestartReloadsTheLevelAndPauseThenQuitGoesToTheMap()
 	{
 		using (World world = Start(0))

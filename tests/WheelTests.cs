@@ -5,8 +5,9 @@ using Xunit;
 public class WheelTests
 {
 	// Opens the Wheel scene, swipes it into a spin, then lets it come to rest with the given piece on top (child 2 is
-	// on top at rotation 0: the test swaps the shuffled pieces' names so that the wanted one is there).
-	static void Spin(World world, string piece)
+	// on top at rotation 0, child i after a turn of 72 - 36 i degrees: the test swaps the shuffled pieces' names so that
+	// the wanted one is there).
+	static void Spin(World world, string piece, int index = 2)
 	{
 		world.Dispatch(NavigationEvent.WANT_TO_CHANGE_SCENE, "Wheel");
 		Transform wheel = world.Find("wheel").transform;
@@ -14,8 +15,8 @@ public class WheelTests
 		{
 			if (wheel.GetChild(i).name == piece)
 			{
-				wheel.GetChild(i).name = wheel.GetChild(2).name;
-				wheel.GetChild(2).name = piece;
+				wheel.GetChild(i).name = wheel.GetChild(index).name;
+				wheel.GetChild(index).name = piece;
 				break;
 			}
 		}
@@ -25,7 +26,7 @@ public class WheelTests
 		world.Run(0.1f);
 		Engine.SetMouse(500, 300, false);
 		Assert.True(wheel.GetComponent<Rigidbody>().angularVelocity.magnitude > 1);
-		wheel.rotation = Quaternion.identity;
+		wheel.rotation = Quaternion.Euler(72 - 36 * index, 0, 0);
 		wheel.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
 		world.Run(1);
 	}
@@ -41,7 +42,7 @@ public class WheelTests
 			Assert.Equal("20 GOLD COINS", world.Text("descriptionText"));
 			Assert.Equal(20, world.SavedCoins);
 			Assert.Contains(UserEvent.USER_UPDATED, world.Events);
-			Spin(world, "wheel_big_coin");
+			Spin(world, "wheel_big_coin", 7);
 			Assert.Equal(100, world.SavedCoins);
 			world.Click("continueButton", 2);
 			Assert.Equal("Map", Application.loadedLevelName);
