@@ -262,6 +262,12 @@ public class BalloonConfig : ScriptableObject
 						maxManiability[(BalloonType)System.Enum.Parse(typeof(BalloonType),i.Key)] = (int)i.Value.Number;
 					}
 					break;
+				case "maxQuantity" :
+					foreach(KeyValuePair<string, JSONValue> i in t)
+					{
+						maxQuantity[(BalloonType)System.Enum.Parse(typeof(BalloonType),i.Key)] = (int)i.Value.Number;
+					}
+					break;
 				case "maxLive" :
 					foreach(KeyValuePair<string, JSONValue> i in t)
 					{

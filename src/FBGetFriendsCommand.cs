@@ -18,6 +18,7 @@ public class FBGetFriendsCommand : EventCommand
     #endregion inject facebook
 
     private FriendRequest _friendRequest;
+    private Dictionary<object, float> _aleaKeys = new Dictionary<object, float>();
 
     public override void Execute()
     {
@@ -28,6 +29,7 @@ public class FBGetFriendsCommand : EventCommand
         else
         {
             dispatcher.AddListener(FacebookEvent.LOGGED, _onLoginCallback);
+            dispatcher.AddListener(FacebookEvent.LOGOFF, _onLoginCallback);
             dispatcher.Dispatch(FacebookEvent.LOGIN);
         }
     }
@@ -60,6 +62,7 @@ public class FBGetFriendsCommand : EventCommand
             {
                 _sendFriends();
             }
+            return;
         }
 
         facebook.Api(new FacebookApiData("/me/friends?fields=first_name,id,picture", HttpMethod.GET, _onGetPlayerFriendsCallback));
@@ -70,6 +73,7 @@ public class FBGetFriendsCommand : EventCommand
         if (Friend.InvitableFriendsList != null)
         {
             _sendFriends();
+            return;
         }
 
         facebook.Api(new FacebookApiData("/me/invitable_friends?fields=first_name,id,picture", HttpMethod.GET, _onGetInvitableFriendsCallback));
@@ -78,8 +82,12 @@ public class FBGetFriendsCommand : EventCommand
     private void _onLoginCallback(IEvent evt)
     {
         dispatcher.RemoveListener(FacebookEvent.LOGGED, _onLoginCallback);
+        dispatcher.RemoveListener(FacebookEvent.LOGOFF, _onLoginCallback);
 
-        _getFriends();
+        if (evt.type.Equals(FacebookEvent.LOGGED))
+        {
+            _getFriends();
+        }
     }
 
     private void _onGetPlayerFriendsCallback(FBResult result)
@@ -197,8 +205,11 @@ public class FBGetFriendsCommand : EventCommand
         dispatcher.Dispatch(FacebookEvent.SEND_FRIENDS, newList);
     }
 
+    // Shuffles: each friend draws one random key, so every comparison of two friends agrees.
     private int _aleaCompare(System.Object a, System.Object b)
     {
-        return UnityEngine.Random.Range(-1, 2);
+        if (!_aleaKeys.ContainsKey(a)) _aleaKeys[a] = UnityEngine.Random.value;
+        if (!_aleaKeys.ContainsKey(b)) _aleaKeys[b] = UnityEngine.Random.value;
+        return _aleaKeys[a].CompareTo(_aleaKeys[b]);
     }
 }

@@ -32,6 +32,7 @@ public class FBInviteCommand : EventCommand
         else
         {
             dispatcher.AddListener(FacebookEvent.LOGGED, _onLoginCallback);
+            dispatcher.AddListener(FacebookEvent.LOGOFF, _onLoginCallback);
             dispatcher.Dispatch(FacebookEvent.LOGIN);
         }
     }
@@ -76,15 +77,15 @@ public class FBInviteCommand : EventCommand
         if (dataInvite == null || dataInvite.friends == null || dataInvite.friends.Length == 0)
         {
             Tracker.Instance.TrackVirality(0, userIds.ToArray().Length);
-            facebook.AppRequest(new FacebookAppRequestData(dataInvite.message,
+            facebook.AppRequest(new FacebookAppRequestData(dataInvite?.message,
                 null,
                 String.Empty,
                 userIds.ToArray(),
                 null,
                 null,
                 null,
-                dataInvite.data,
-                dataInvite.title,
+                dataInvite?.data,
+                dataInvite?.title,
                 _onInviteCallback));
         }
         else
@@ -106,8 +107,12 @@ public class FBInviteCommand : EventCommand
     private void _onLoginCallback(IEvent evt)
     {
         dispatcher.RemoveListener(FacebookEvent.LOGGED, _onLoginCallback);
+        dispatcher.RemoveListener(FacebookEvent.LOGOFF, _onLoginCallback);
 
-        _checkIfRequestFriends();
+        if (evt.type.Equals(FacebookEvent.LOGGED))
+        {
+            _checkIfRequestFriends();
+        }
     }
 
     private void _onPermissionsCallback(FBResult result)

@@ -72,6 +72,7 @@ public class FBLoginCommand : EventCommand
         {
             Debug.LogWarning("[Warning] FBLoginCommand :: _onLoginCallback -> result.Error = " + result.Error);
             dispatcher.Dispatch(ApplicationEvent.SHOW_LOADING, false);
+            dispatcher.Dispatch(FacebookEvent.LOGOFF);
 
             return;
         }
@@ -85,6 +86,7 @@ public class FBLoginCommand : EventCommand
         {
             Debug.LogWarning("[Warning] FBLoginCommand :: _onApiCallback -> result.Error = " + result.Error);
             dispatcher.Dispatch(ApplicationEvent.SHOW_LOADING, false);
+            dispatcher.Dispatch(FacebookEvent.LOGOFF);
 
             return;
         }
@@ -120,5 +122,6 @@ public class FBLoginCommand : EventCommand
     private void _onLogoutCallback()
     {
         dispatcher.Dispatch(ApplicationEvent.SHOW_LOADING, false);
+        dispatcher.Dispatch(FacebookEvent.LOGOFF);
     }
 }

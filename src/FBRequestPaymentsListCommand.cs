@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Facebook;
 using strange.extensions.command.impl;
 using Boomlagoon.JSON;
@@ -129,7 +130,7 @@ public class FBRequestPaymentsListCommand : EventCommand
                 if (localPrice == "-") {
                     ogProduct.PriceAmountMicros = 0;
                 } else {
-                    ogProduct.PriceAmountMicros = (long)(Convert.ToDouble(localPrice) * 1000000); /* google price format */
+                    ogProduct.PriceAmountMicros = (long)(Convert.ToDouble(localPrice, CultureInfo.InvariantCulture) * 1000000); /* google price format */
                 }
                     
                 ProductsModel.ProductsList.Add(ogProduct);

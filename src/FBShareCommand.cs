@@ -27,9 +27,10 @@ public class FBShareCommand : EventCommand
         if (facebook.IsInitialized && facebook.IsLoggedIn) { /* already logged */
             _checkPermissions();
         } else { /* try login and try again after */
-            // The listener removes itself on the first LOGGED event, so repeated logins do not
-            // share twice.
+            // The listener removes itself on the first LOGGED or LOGOFF event, so repeated logins
+            // do not share twice and a failed one leaves nothing to share at a later login.
             dispatcher.AddListener(FacebookEvent.LOGGED, _onLoginCallback);
+            dispatcher.AddListener(FacebookEvent.LOGOFF, _onLoginCallback);
             dispatcher.Dispatch(FacebookEvent.LOGIN);
         }
     }
@@ -51,11 +52,14 @@ public class FBShareCommand : EventCommand
     }
 
     /// <summary>
-    /// Shares right after login without checking permissions.
+    /// Shares right after login without checking permissions; a failed login shares nothing.
     /// </summary>
     private void _onLoginCallback(IEvent evt) {
         dispatcher.RemoveListener(FacebookEvent.LOGGED, _onLoginCallback);
-        _share();
+        dispatcher.RemoveListener(FacebookEvent.LOGOFF, _onLoginCallback);
+        if (evt.type.Equals(FacebookEvent.LOGGED)) {
+            _share();
+        }
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using strange.extensions.mediation.impl;
 using strange.extensions.command.impl;
 using strange.extensions.command.api;
@@ -68,9 +69,9 @@ public class GetBalloonDataCommand : EventCommand
 		{
 			JSONObject value = jArray[i].Obj;
 
-			// Keyed by the "level" string. float.Parse reads with the current culture, and a value
-			// it cannot parse throws before anything is saved or dispatched.
-			maniabilitiesJson.Add(value.GetString("level").ToString(), new JSONValue(float.Parse(value.GetString("value").ToString())));
+			// Keyed by the "level" string. Values are read with the server's dot decimals in any
+			// culture; one that cannot be read throws before anything is saved or dispatched.
+			maniabilitiesJson.Add(value.GetString("level").ToString(), new JSONValue(float.Parse(value.GetString("value").ToString(), CultureInfo.InvariantCulture)));
 		}
 
 		appCenterService.Get(HttpServiceComponent.Create("getBalloon", OnSuccessBalloon, OnErrorH), "balloon");
@@ -88,16 +89,16 @@ public class GetBalloonDataCommand : EventCommand
 			// Each balloon id becomes a key in all ten stat maps, so the saved object is grouped
 			// by stat and then by balloon.
 			string balloonIndice = value.GetString("balloon");
-			powerDurationJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("powerduration").ToString())));
-			startManiabilityJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("startmaniability").ToString())));
-			startLiveJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("startlive").ToString())));
-			startPowerJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("startpower").ToString())));
-			maxManiabilityJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("maxmaniability").ToString())));
-			maxLiveJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("maxlive").ToString())));
-			maxPowerJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("maxpower").ToString())));
-			refillTimeJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("refilltime").ToString())));
-			refillPriceJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("refillprice").ToString())));
-			priceJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("price").ToString())));
+			powerDurationJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("powerduration").ToString(), CultureInfo.InvariantCulture)));
+			startManiabilityJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("startmaniability").ToString(), CultureInfo.InvariantCulture)));
+			startLiveJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("startlive").ToString(), CultureInfo.InvariantCulture)));
+			startPowerJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("startpower").ToString(), CultureInfo.InvariantCulture)));
+			maxManiabilityJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("maxmaniability").ToString(), CultureInfo.InvariantCulture)));
+			maxLiveJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("maxlive").ToString(), CultureInfo.InvariantCulture)));
+			maxPowerJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("maxpower").ToString(), CultureInfo.InvariantCulture)));
+			refillTimeJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("refilltime").ToString(), CultureInfo.InvariantCulture)));
+			refillPriceJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("refillprice").ToString(), CultureInfo.InvariantCulture)));
+			priceJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("price").ToString(), CultureInfo.InvariantCulture)));
 		}
 
 		objToSave.Add("maniabilities", maniabilitiesJson);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Branono;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
@@ -49,6 +50,14 @@ public class FacebookTests
 			Assert.DoesNotContain(FacebookEvent.LOGGED, world.Events);
 			Assert.False(FB.IsLoggedIn);
 			Assert.True(world.Shows("facebookPopupButton"));
+			// An invite and a share that asked for the failed logins are not sent at a later one.
+			world.Dispatch(FacebookEvent.INVITE, new InviteData("Come", "Game", null, new[] { "p2" }));
+			world.Dispatch(FacebookEvent.SHARE, new OGData("Level", "Reached", "img", "reach", "level", true));
+			world.Serve("facebook/me.json", Me).Serve("facebook/me/permissions.json", "{\"data\":[{\"permission\":\"user_friends\",\"status\":\"granted\"}]}");
+			world.Click("facebookPopupButton");
+			Assert.Contains(FacebookEvent.LOGGED, world.Events);
+			Assert.Equal("", world.Served("facebook/requests.json"));
+			Assert.Equal("", world.Served("facebook/stories.json"));
 		}
 	}
 
@@ -75,7 +84,7 @@ public class FacebookTests
 			world.Dispatcher.AddListener(FacebookEvent.SEND_FRIENDS, (IEvent evt) => answers.Add((List<Friend>)evt.data));
 			world.Dispatch(FacebookEvent.GET_FRIENDS, new FriendRequest(4, FriendRequest.ALL));
 			Assert.Equal(new[] { Friend.TYPE_PLAYER, Friend.TYPE_PLAYER, Friend.TYPE_PLAYER, Friend.TYPE_INVITABLE }, answers[0].ConvertAll(f => f.type));
-			// A kind already fetched is answered from the cache, then again from the server.
+			// A kind already fetched is answered from the cache.
 			answers.Clear();
 			world.Dispatch(FacebookEvent.GET_FRIENDS, new FriendRequest(2, FriendRequest.PLAYERS));
 			Assert.NotEmpty(answers);
@@ -94,6 +103,10 @@ public class FacebookTests
 		{
 			world.Dispatch(FacebookEvent.INVITE, new InviteData("Come", "Game", null, new[] { "p2", "i1" }));
 			Assert.Contains("\"to\":[\"p2\",\"i1\"],\"message\":\"Come\"", world.Served("facebook/requests.json"));
+			// Without invite data, the invite goes to the friends found on the server.
+			world.Serve("facebook/me/friends.json", Friends("p1")).Serve("facebook/me/invitable_friends.json", Friends("i2"));
+			world.Dispatch(FacebookEvent.INVITE);
+			Assert.Contains("\"to\":[\"p1\",\"i2\"]", world.Served("facebook/requests.json"));
 		}
 	}
 
@@ -146,6 +159,8 @@ public class FacebookTests
 			world.Serve("pack.json", "[{\"productId\":\"coins.pack1\",\"products\":{\"credits\":100}}]");
 			world.Serve("OpenGraphs/product/coins-pack1.json", "{\"id\":\"coins.pack1\",\"title\":\"Coins\",\"description\":\"100 coins\","
 				+ "\"prices\":[{\"currency\":\"USD\",\"amount\":\"0.99\"},{\"currency\":\"EUR\",\"amount\":\"0.89\"}]}");
+			// Read alike on a device whose culture writes decimal commas.
+			CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("fr-FR");
 			world.Dispatch(FacebookEvent.REQUEST_PAYMENTS_LIST);
 			InAppPurchaseProduct product = world.Get<IInAppProductsModel>().ProductsDict["coins.pack1"];
 			Assert.Equal("0.89 EUR", product.Price);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Branono;
@@ -19,7 +20,10 @@ public class StartUpTests
 	[Fact]
 	public void StartWithServerSavesTheServedDataAndShowsPlay()
 	{
-		using (World world = Served(new World()).Start())
+		World served = Served(new World());
+		// A device whose culture writes decimal commas reads the server's dot decimals.
+		CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("fr-FR");
+		using (World world = served.Start())
 		{
 			Assert.Contains(ApplicationEvent.STARTUP_FINISH, world.Events);
 			Assert.True(world.Shows("startButton"));
