@@ -13,7 +13,6 @@ public class BalloonMediator : EventMediator
 	public override void OnRegister()
 	{
 		view.dispatcher.AddListener("BalloonScript.die", OnDie);
-		// "usePower" is added in OnRegister but OnRemove only removes "die".
 		view.dispatcher.AddListener("BalloonScript.usePower", OnUsePower);
 	}
 	
@@ -27,5 +26,6 @@ public class BalloonMediator : EventMediator
 	
 	public override void OnRemove() {
 		view.dispatcher.RemoveListener("BalloonScript.die", OnDie);
+		view.dispatcher.RemoveListener("BalloonScript.usePower", OnUsePower);
 	}
 }

@@ -21,7 +21,7 @@ public class HelpPopupView : BasePopupView
 		#endregion
 
 		#region private var
-		List<FriendHelp> friendsList;
+		List<FriendHelp> friendsList = new List<FriendHelp> ();
 		#endregion
 
 		public HelpPopupView ()

@@ -24,7 +24,7 @@ public class InboxPopupView : BasePopupView
     #region private var
 
     private bool all;
-    List<FriendInbox> friendsList;
+    List<FriendInbox> friendsList = new List<FriendInbox>();
     #endregion
 
     public InboxPopupView()

@@ -70,6 +70,7 @@ public class LevelPopupMediator : EventMediator {
 		view.dispatcher.RemoveListener("LevelPopupView.pressSkipButton", OnSkipButtonClick);
 		view.dispatcher.RemoveListener("LevelPopupView.pressBuyButton", OnBuyButtonClick);
 		view.dispatcher.RemoveListener("LevelPopupView.pressAskButton", OnAskButtonClick);
+		view.dispatcher.RemoveListener("LevelPopupView.pressInviteButton", OnInviteButtonClick);
 		dispatcher.RemoveListener(BalloonEvent.UPDATED, OnBalloonUpdated);
 		Time.timeScale = 1;
 	}

@@ -27,8 +27,6 @@ public class MapHudMediator : EventMediator
 
 	public override void OnRegister()
 	{
-		// The balloons-button listener is never removed in OnRemove, so it stays registered on the
-		// view after this mediator goes away.
 		this.view.dispatcher.AddListener("MapHudView.pressBalloonsButton", new EventCallback(this.OnBallonsButtonClick));
 		this.view.dispatcher.AddListener("MapHudView.pressCurrencyShopButton", new EventCallback(this.OnShopButtonClick));
 		this.view.dispatcher.AddListener("MapHudView.pressSettingsButton", new EventCallback(this.OnSettingsButtonClick));
@@ -61,6 +59,7 @@ public class MapHudMediator : EventMediator
 		// Drops the temporary shop-close listener in case the shop popup was still open at
 		// removal.
 		this.dispatcher.RemoveListener(PopupsEvent.WANT_TO_CLOSE_POPUPS, new EventCallback(this.onPopupClose));
+		this.view.dispatcher.RemoveListener("MapHudView.pressBalloonsButton", new EventCallback(this.OnBallonsButtonClick));
 		this.view.dispatcher.RemoveListener("MapHudView.pressInboxButton", new EventCallback(this.OnInboxButtonClick));
 		this.view.dispatcher.RemoveListener("MapHudView.pressCurrencyShopButton", new EventCallback(this.OnShopButtonClick));
 		this.view.dispatcher.RemoveListener("MapHudView.pressSettingsButton", new EventCallback(this.OnSettingsButtonClick));

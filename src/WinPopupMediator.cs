@@ -29,7 +29,7 @@ public class WinPopupMediator : EventMediator
 		UILabel l = view.transform.FindChild("timeSpentText").GetComponent<UILabel>();
 		// Time becomes mm:ss with zero padding, e.g. 125.4 s gives minutes 2 and seconds 5, shown
 		// as "02:05".
-		float minutes = Mathf.Floor(MoveScript.playedTime / 60);
+		float minutes = Mathf.Floor(Mathf.Round(MoveScript.playedTime) / 60);
 		if (minutes < 10) {
 			l.text = "0" + minutes;
 		} else {
@@ -37,7 +37,7 @@ public class WinPopupMediator : EventMediator
 		}
 		
 		
-		float seconds = Mathf.Round(MoveScript.playedTime - (minutes * 60));
+		float seconds = Mathf.Round(MoveScript.playedTime) - (minutes * 60);
 		if (seconds < 10) {
 			l.text = l.text + ":0" + seconds;
 		} else {
