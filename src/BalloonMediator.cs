@@ -12,8 +12,8 @@ public class BalloonMediator : EventMediator
 	
 	public override void OnRegister()
 	{
-		view.dispatcher.AddListener("BalloonScript.die", OnDie);
-		view.dispatcher.AddListener("BalloonScript.usePower", OnUsePower);
+		view.dispatcher.AddListener(BalloonScript.DIE, OnDie);
+		view.dispatcher.AddListener(BalloonScript.USE_POWER, OnUsePower);
 	}
 	
 	protected void OnUsePower(IEvent evt) {
@@ -25,7 +25,7 @@ public class BalloonMediator : EventMediator
 	}
 	
 	public override void OnRemove() {
-		view.dispatcher.RemoveListener("BalloonScript.die", OnDie);
-		view.dispatcher.RemoveListener("BalloonScript.usePower", OnUsePower);
+		view.dispatcher.RemoveListener(BalloonScript.DIE, OnDie);
+		view.dispatcher.RemoveListener(BalloonScript.USE_POWER, OnUsePower);
 	}
 }

@@ -22,13 +22,13 @@ public class BalloonsPopupMediator : EventMediator
 
 	public override void OnRegister()
 	{
-		this.view.dispatcher.AddListener("BalloonPopupView.pressValidationButton", new EventCallback(this.OnValidationButtonClick));
-		this.view.dispatcher.AddListener("BalloonPopupView.pressPurchaseButton", new EventCallback(this.OnPurchaseButtonClick));
-		this.view.dispatcher.AddListener("BasePopupView.pressCloseButton", new EventCallback(this.OnCloseButtonClick));
-		this.view.dispatcher.AddListener("BalloonPopupView.pressNextBalloonButton", new EventCallback(this.OnNextBalloonButtonClick));
-		this.view.dispatcher.AddListener("BalloonPopupView.pressPreviousBalloonButton", new EventCallback(this.OnPreviousBalloonButtonClick));
-		this.view.dispatcher.AddListener("BalloonPopupView.pressAskButton", new EventCallback(this.OnAskBalloonButtonClick));
-		this.view.dispatcher.AddListener("BalloonPopupView.pressPassButton", new EventCallback(this.OnPassButtonClick));
+		this.view.dispatcher.AddListener(BalloonsPopupView.PRESS_VALIDATION_BUTTON, new EventCallback(this.OnValidationButtonClick));
+		this.view.dispatcher.AddListener(BalloonsPopupView.PRESS_PURCHASE_BUTTON, new EventCallback(this.OnPurchaseButtonClick));
+		this.view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, new EventCallback(this.OnCloseButtonClick));
+		this.view.dispatcher.AddListener(BalloonsPopupView.PRESS_NEXT_BALLOON_BUTTON, new EventCallback(this.OnNextBalloonButtonClick));
+		this.view.dispatcher.AddListener(BalloonsPopupView.PRESS_PREVIOUS_BALLOON_BUTTON, new EventCallback(this.OnPreviousBalloonButtonClick));
+		this.view.dispatcher.AddListener(BalloonsPopupView.PRESS_ASK_BUTTON, new EventCallback(this.OnAskBalloonButtonClick));
+		this.view.dispatcher.AddListener(BalloonsPopupView.PRESS_PASS_BUTTON, new EventCallback(this.OnPassButtonClick));
 		if (Balloon.CurrentBalloon != null)
 		{
 			this.currentDisplayedType = Balloon.CurrentBalloon.type;
@@ -45,13 +45,13 @@ public class BalloonsPopupMediator : EventMediator
 
 	public override void OnRemove()
 	{
-		this.view.dispatcher.RemoveListener("BalloonPopupView.pressValidationButton", new EventCallback(this.OnValidationButtonClick));
-		this.view.dispatcher.RemoveListener("BalloonPopupView.pressPurchaseButton", new EventCallback(this.OnPurchaseButtonClick));
-		this.view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", new EventCallback(this.OnCloseButtonClick));
-		this.view.dispatcher.RemoveListener("BalloonPopupView.pressNextBalloonButton", new EventCallback(this.OnNextBalloonButtonClick));
-		this.view.dispatcher.RemoveListener("BalloonPopupView.pressPreviousBalloonButton", new EventCallback(this.OnPreviousBalloonButtonClick));
-		this.view.dispatcher.RemoveListener("BalloonPopupView.pressAskButton", new EventCallback(this.OnAskBalloonButtonClick));
-		this.view.dispatcher.RemoveListener("BalloonPopupView.pressPassButton", new EventCallback(this.OnPassButtonClick));
+		this.view.dispatcher.RemoveListener(BalloonsPopupView.PRESS_VALIDATION_BUTTON, new EventCallback(this.OnValidationButtonClick));
+		this.view.dispatcher.RemoveListener(BalloonsPopupView.PRESS_PURCHASE_BUTTON, new EventCallback(this.OnPurchaseButtonClick));
+		this.view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, new EventCallback(this.OnCloseButtonClick));
+		this.view.dispatcher.RemoveListener(BalloonsPopupView.PRESS_NEXT_BALLOON_BUTTON, new EventCallback(this.OnNextBalloonButtonClick));
+		this.view.dispatcher.RemoveListener(BalloonsPopupView.PRESS_PREVIOUS_BALLOON_BUTTON, new EventCallback(this.OnPreviousBalloonButtonClick));
+		this.view.dispatcher.RemoveListener(BalloonsPopupView.PRESS_ASK_BUTTON, new EventCallback(this.OnAskBalloonButtonClick));
+		this.view.dispatcher.RemoveListener(BalloonsPopupView.PRESS_PASS_BUTTON, new EventCallback(this.OnPassButtonClick));
 		this.dispatcher.RemoveListener(BalloonEvent.UPDATED, new EventCallback(this.OnBalloonUpdated));
 	}
 
@@ -68,7 +68,7 @@ public class BalloonsPopupMediator : EventMediator
 
 	protected void OnAskBalloonButtonClick(IEvent evt)
 	{
-		InvitationPopup.TYPE = "AskBalloon";
+		InvitationPopup.TYPE = InvitationPopup.TYPE_ASK;
 		this.dispatcher.Dispatch(PopupsEvent.WANT_TO_OPEN_POPUP, "invitationPopup");
 	}
 

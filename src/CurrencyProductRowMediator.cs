@@ -19,7 +19,7 @@ public class CurrencyProductRowMediator : EventMediator
 	public override void OnRegister()
 	{
 		this.View.Initialize();
-		this.View.dispatcher.AddListener("CurrencyProductRowView.pressBuyButton", new EmptyCallback(this.OnBuy));
+		this.View.dispatcher.AddListener(CurrencyProductRowView.PRESS_BUY, new EmptyCallback(this.OnBuy));
 		this.dispatcher.AddListener(ResponseEvent.PRODUCT, new EventCallback(this.OnProductResponse));
 		this.dispatcher.AddListener(ResponseEvent.PACK, new EventCallback(this.OnPackResponse));
 		// Every row receives all PRODUCT and PACK replies, so the handlers filter on View.name.
@@ -51,7 +51,7 @@ public class CurrencyProductRowMediator : EventMediator
 
 	public override void OnRemove()
 	{
-		this.View.dispatcher.RemoveListener("CurrencyProductRowView.pressBuyButton", new EmptyCallback(this.OnBuy));
+		this.View.dispatcher.RemoveListener(CurrencyProductRowView.PRESS_BUY, new EmptyCallback(this.OnBuy));
 		this.dispatcher.RemoveListener(ResponseEvent.PRODUCT, new EventCallback(this.OnProductResponse));
 		this.dispatcher.RemoveListener(ResponseEvent.PACK, new EventCallback(this.OnPackResponse));
 		this.View.Clear();

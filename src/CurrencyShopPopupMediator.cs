@@ -20,9 +20,9 @@ public class CurrencyShopPopupMediator : EventMediator
 
 	public override void OnRegister()
 	{
-		this.View.dispatcher.AddListener("BasePopupView.pressCloseButton", new EmptyCallback(this.OnCloseButtonClick));
+		this.View.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, new EmptyCallback(this.OnCloseButtonClick));
 		// This close event is heard on the context dispatcher, not the view's.
-		this.dispatcher.AddListener("CurrencyShopPopupView.pressCloseButton", new EmptyCallback(this.OnCloseButtonClick));
+		this.dispatcher.AddListener(CurrencyShopPopupView.PRESS_CLOSE_BUTTON, new EmptyCallback(this.OnCloseButtonClick));
 		this.dispatcher.AddListener(ResponseEvent.PACKS_LIST, new EventCallback(this.OnPacksListResponse));
 		this.dispatcher.Dispatch(InAppPurchaseEvent.GET_PRODUCTS, null);
 		this.dispatcher.Dispatch(RequestEvent.PACKS_LIST, null);
@@ -32,8 +32,8 @@ public class CurrencyShopPopupMediator : EventMediator
 
 	public override void OnRemove()
 	{
-		this.View.dispatcher.RemoveListener("BasePopupView.pressCloseButton", new EmptyCallback(this.OnCloseButtonClick));
-		this.dispatcher.RemoveListener("CurrencyShopPopupView.pressCloseButton", new EmptyCallback(this.OnCloseButtonClick));
+		this.View.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, new EmptyCallback(this.OnCloseButtonClick));
+		this.dispatcher.RemoveListener(CurrencyShopPopupView.PRESS_CLOSE_BUTTON, new EmptyCallback(this.OnCloseButtonClick));
 		this.dispatcher.RemoveListener(ResponseEvent.PACKS_LIST, new EventCallback(this.OnPacksListResponse));
 	}
 

@@ -19,8 +19,8 @@ public class FBInfoPopupMediator : EventMediator
 	{
 		// Counts a push on every opening of this popup.
 		Tracker.Instance.TrackPush(0);
-		this.view.dispatcher.AddListener("BasePopupView.pressCloseButton", new EventCallback(this.OnCloseButtonClick));
-		this.view.dispatcher.AddListener("FBInfoPopupView.pressConnectionButton", new EventCallback(this.OnConnectionButtonClick));
+		this.view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, new EventCallback(this.OnCloseButtonClick));
+		this.view.dispatcher.AddListener(FBInfoPopupView.PRESS_CONNECTION_BUTTON, new EventCallback(this.OnConnectionButtonClick));
 	}
 
 	protected void OnCloseButtonClick(IEvent evt)
@@ -35,8 +35,8 @@ public class FBInfoPopupMediator : EventMediator
 
 	public override void OnRemove()
 	{
-		this.view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", new EventCallback(this.OnCloseButtonClick));
-		this.view.dispatcher.RemoveListener("FBInfoPopupView.pressConnectionButton", new EventCallback(this.OnConnectionButtonClick));
+		this.view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, new EventCallback(this.OnCloseButtonClick));
+		this.view.dispatcher.RemoveListener(FBInfoPopupView.PRESS_CONNECTION_BUTTON, new EventCallback(this.OnConnectionButtonClick));
 		// Set on removal so that game time resumes however the popup was closed.
 		Time.timeScale = 1f;
 	}

@@ -14,7 +14,7 @@ public class FtuMediator : EventMediator
 	
 	public override void OnRegister()
 	{
-		view.dispatcher.AddListener("FtuView.screenTouched", OnStep1Validated);
+		view.dispatcher.AddListener(FtuView.SCREEN_TOUCHED, OnStep1Validated);
 	}
 	
 	/// <summary>
@@ -26,7 +26,7 @@ public class FtuMediator : EventMediator
 	
 	public override void OnRemove()
 	{
-		view.dispatcher.RemoveListener("FtuView.screenTouched", OnStep1Validated);
+		view.dispatcher.RemoveListener(FtuView.SCREEN_TOUCHED, OnStep1Validated);
 		
 		// The FTU flag is cleared when the mediator is removed.
 		FtuView.ftuRunning = false;

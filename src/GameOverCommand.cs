@@ -48,7 +48,7 @@ public class GameOverCommand : EventCommand
 				
 				// The id is offset by the balloon id so each balloon keeps one pending
 				// notification.
-				notification.ScheduleLocalNotification(10+Balloon.CurrentBalloon.Id, title, msg, "utm_source=notification&utm_medium=actions&utm_campaign=balloons", shedDate, 0);
+				notification.ScheduleLocalNotification(NotificationConsts.BALLONS + Balloon.CurrentBalloon.Id, title, msg, "utm_source=notification&utm_medium=actions&utm_campaign=balloons", shedDate, 0);
 			}
 			dispatcher.Dispatch(MoPubEvent.HIDE_BANNER);
 			dispatcher.Dispatch(PopupsEvent.WANT_TO_OPEN_POPUP, "SecondChancePopup");

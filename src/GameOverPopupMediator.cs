@@ -16,15 +16,15 @@ public class GameOverPopupMediator : EventMediator
 
 	public override void OnRegister()
 	{
-		this.view.dispatcher.AddListener("BasePopupView.pressCloseButton", new EventCallback(this.OnCloseButtonClick));
-		this.view.dispatcher.AddListener("BasePopupView.hidden", new EventCallback(this.OnHidden));
+		this.view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, new EventCallback(this.OnCloseButtonClick));
+		this.view.dispatcher.AddListener(BasePopupView.HIDDEN, new EventCallback(this.OnHidden));
 		this.dispatcher.Dispatch(MoPubEvent.HIDE_BANNER, null);
 	}
 
 	public override void OnRemove()
 	{
-		this.view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", new EventCallback(this.OnCloseButtonClick));
-		this.view.dispatcher.RemoveListener("BasePopupView.hidden", new EventCallback(this.OnHidden));
+		this.view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, new EventCallback(this.OnCloseButtonClick));
+		this.view.dispatcher.RemoveListener(BasePopupView.HIDDEN, new EventCallback(this.OnHidden));
 	}
 
 	protected void OnCloseButtonClick(IEvent evt)

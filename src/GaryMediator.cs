@@ -12,19 +12,19 @@ public class GaryMediator : EventMediator
 	
 	public override void OnRegister()
 	{
-		view.dispatcher.AddListener("GaryScript.garyTouched", OnGaryTouched);
+		view.dispatcher.AddListener(GaryScript.GARY_TOUCHED, OnGaryTouched);
 	}
 	
 	protected void OnGaryTouched(IEvent evt) {
 		
 		// Unhooking first means repeated touches raise GAME_WIN only once.
-		view.dispatcher.RemoveListener("GaryScript.garyTouched", OnGaryTouched);
+		view.dispatcher.RemoveListener(GaryScript.GARY_TOUCHED, OnGaryTouched);
 		
 		dispatcher.Dispatch(GameEvent.GAME_WIN);
 	}
 	
 	public override void OnRemove() {
 		// Removing again is harmless if the touch handler already unhooked.
-		view.dispatcher.RemoveListener("GaryScript.garyTouched", OnGaryTouched);
+		view.dispatcher.RemoveListener(GaryScript.GARY_TOUCHED, OnGaryTouched);
 	}
 }

@@ -38,8 +38,8 @@ public class HelpPopupMediator : EventMediator
 		{
 			this.connect();
 		}
-		this.view.dispatcher.AddListener("BasePopupView.pressCloseButton", new EventCallback(this.OnCloseButtonClick));
-		this.view.dispatcher.AddListener("HelpPopupView.pressSendButton", new EventCallback(this.OnSendButtonClick));
+		this.view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, new EventCallback(this.OnCloseButtonClick));
+		this.view.dispatcher.AddListener(HelpPopupView.PRESS_SEND_BUTTON, new EventCallback(this.OnSendButtonClick));
 		// Listeners for close and send are added after the login or friend request is dispatched,
 		// so a synchronous reply reaches only the Facebook listeners.
 		Tracker.Instance.TrackPush(9);
@@ -54,8 +54,8 @@ public class HelpPopupMediator : EventMediator
 	private void showFriends()
 	{
 		this.dispatcher.AddListener(FacebookEvent.SEND_FRIENDS, new EventCallback(this.onFriendsSend));
-		// Requests friends with FriendRequest arguments 3 and "FriendRequest.PLAYERS".
-		this.dispatcher.Dispatch(FacebookEvent.GET_FRIENDS, new FriendRequest(3, "FriendRequest.PLAYERS"));
+		// Requests three friends of the FriendRequest.PLAYERS kind.
+		this.dispatcher.Dispatch(FacebookEvent.GET_FRIENDS, new FriendRequest(3, FriendRequest.PLAYERS));
 	}
 
 	protected void OnConnect(IEvent evt)
@@ -128,10 +128,10 @@ public class HelpPopupMediator : EventMediator
 
 	public override void OnRemove()
 	{
-		this.view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", new EventCallback(this.OnCloseButtonClick));
+		this.view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, new EventCallback(this.OnCloseButtonClick));
 		this.dispatcher.RemoveListener(FacebookEvent.SEND_FRIENDS, new EventCallback(this.onFriendsSend));
 		this.dispatcher.RemoveListener(FacebookEvent.LOGGED, new EventCallback(this.OnConnect));
-		this.view.dispatcher.RemoveListener("HelpPopupView.pressSendButton", new EventCallback(this.OnSendButtonClick));
+		this.view.dispatcher.RemoveListener(HelpPopupView.PRESS_SEND_BUTTON, new EventCallback(this.OnSendButtonClick));
 		Time.timeScale = 1f;
 	}
 }

@@ -22,9 +22,9 @@ public class HomeMediator : MediatorScene
 		
 		// The base registration runs before listeners are added here.
 		base.OnRegister();
-		view.dispatcher.AddListener("HomeView.pressStartButton", OnStartButtonClick);
-		view.dispatcher.AddListener("HomeView.pressFacebookButton", OnFacebookButtonClick);
-		view.dispatcher.AddListener("HomeView.pressInfoButton", OnFacebookInfoButtonClick);
+		view.dispatcher.AddListener(HomeView.PRESS_START_BUTTON, OnStartButtonClick);
+		view.dispatcher.AddListener(HomeView.PRESS_FACEBOOK_BUTTON, OnFacebookButtonClick);
+		view.dispatcher.AddListener(HomeView.PRESS_INFO_BUTTON, OnFacebookInfoButtonClick);
 
 		
 		// Listens for startup completion and login so the view can refresh when either happens.
@@ -34,9 +34,9 @@ public class HomeMediator : MediatorScene
 	
 	public override void OnRemove() {
 		Debug.Log("HomeMediator :: OnRemove");
-		view.dispatcher.RemoveListener("HomeView.pressStartButton", OnStartButtonClick);
-		view.dispatcher.RemoveListener("HomeView.pressFacebookButton", OnFacebookButtonClick);
-		view.dispatcher.RemoveListener("HomeView.pressInfoButton", OnFacebookInfoButtonClick);
+		view.dispatcher.RemoveListener(HomeView.PRESS_START_BUTTON, OnStartButtonClick);
+		view.dispatcher.RemoveListener(HomeView.PRESS_FACEBOOK_BUTTON, OnFacebookButtonClick);
+		view.dispatcher.RemoveListener(HomeView.PRESS_INFO_BUTTON, OnFacebookInfoButtonClick);
 		
 		
 		dispatcher.RemoveListener(ApplicationEvent.STARTUP_FINISH, OnStartUpFinish);

@@ -15,8 +15,8 @@ public class HudMediator : EventMediator
 	{
 		Debug.Log("hudView onRegister");
 		
-		view.dispatcher.AddListener("HudView.pressPauseButton", _OnPauseButtonClick);
-		view.dispatcher.AddListener("HudView.GAME_OVER", _OnGameOver);
+		view.dispatcher.AddListener(HudView.PRESS_PAUSE_BUTTON, _OnPauseButtonClick);
+		view.dispatcher.AddListener(HudView.GAME_OVER, _OnGameOver);
 		// Every open request disables HUD touch and every close request enables it again,
 		// whichever popup it is.
 		dispatcher.AddListener(PopupsEvent.WANT_TO_OPEN_POPUP,_OnOpenPopup);
@@ -29,8 +29,8 @@ public class HudMediator : EventMediator
 	
 	public override void OnRemove()
 	{
-		view.dispatcher.RemoveListener("HudView.pressPauseButton", _OnPauseButtonClick);
-		view.dispatcher.RemoveListener("HudView.GAME_OVER", _OnGameOver);
+		view.dispatcher.RemoveListener(HudView.PRESS_PAUSE_BUTTON, _OnPauseButtonClick);
+		view.dispatcher.RemoveListener(HudView.GAME_OVER, _OnGameOver);
 		dispatcher.RemoveListener(PopupsEvent.WANT_TO_OPEN_POPUP,_OnOpenPopup);
 		dispatcher.RemoveListener(PopupsEvent.WANT_TO_CLOSE_POPUPS,_OnClosePopup);
 		dispatcher.RemoveListener(BalloonEvent.UPDATED, _OnBalloonUpdated);

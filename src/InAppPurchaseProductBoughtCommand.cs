@@ -41,7 +41,7 @@ public class InAppPurchaseProductBoughtCommand : EventCommand
             ((UserDataModel)user).MyUser.LastIAP = (int)DateUtils.TimeStamp();
             user.Save();
             dispatcher.Dispatch(UserEvent.USER_UPDATED, ((UserDataModel)user).MyUser.clone());
-            dispatcher.Dispatch("MapHudView.wantToRefreshCurrencyCount");
+            dispatcher.Dispatch(MapHudView.WANT_TO_REFRESH_CURRENCY_COUNT);
         }
             
         // Micros back to units, 1990000 giving "1.99".

@@ -13,8 +13,8 @@ public class InboxPopupMediator : EventMediator {
 	public InboxPopupView view { get; set; }
 
 	public override void OnRegister(){
-		view.dispatcher.AddListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
-		view.dispatcher.AddListener("InboxPopupView.pressValidButton", OnValidateButtonClick);
+		view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
+		view.dispatcher.AddListener(InboxPopupView.PRESS_VALID_BUTTON, OnValidateButtonClick);
 		dispatcher.AddListener(AppCenterEvent.GET_INBOX_SUCCESS, onGetInboxSuccess);
 		dispatcher.AddListener(AppCenterEvent.GET_INBOX_FAIL, onGetInboxFail);
 		dispatcher.AddListener(AppCenterEvent.SEND_INBOX, onInboxSend);
@@ -23,8 +23,8 @@ public class InboxPopupMediator : EventMediator {
 	}
 	
 	public override void OnRemove(){
-		view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
-		view.dispatcher.RemoveListener("InboxPopupView.pressValidButton", OnValidateButtonClick);
+		view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
+		view.dispatcher.RemoveListener(InboxPopupView.PRESS_VALID_BUTTON, OnValidateButtonClick);
 		dispatcher.RemoveListener(AppCenterEvent.GET_INBOX_SUCCESS, onGetInboxSuccess);
 		dispatcher.RemoveListener(AppCenterEvent.GET_INBOX_FAIL, onGetInboxFail);
 		dispatcher.RemoveListener(AppCenterEvent.SEND_INBOX, onInboxSend);

@@ -103,7 +103,7 @@ public class InboxPopupView : BasePopupView
             deltaY -= 80;
             newElement.SetActive(true);
             newElement.GetComponent<FriendInbox>().Message = messages[i];
-            newElement.GetComponent<FriendInbox>().dispatcher.AddListener("FriendInbox.pressCheckButton", onPressCheckButton);
+            newElement.GetComponent<FriendInbox>().dispatcher.AddListener(FriendInbox.PRESS_CHECK_BUTTON, onPressCheckButton);
             friendsList.Add(newElement.GetComponent<FriendInbox>());
         }
         // The trailing empty row is not added to friendsList, so selection, accepting and

@@ -114,7 +114,7 @@ public class InvitationPopup : BasePopupView
             deltaY -= 80;
             newElement.SetActive(true);
             newElement.GetComponent<FriendInvit>().Friend = friends[i];
-            newElement.GetComponent<FriendInvit>().dispatcher.AddListener("FriendInvit.pressCheckButton", onPressCheckButton);
+            newElement.GetComponent<FriendInvit>().dispatcher.AddListener(FriendInvit.PRESS_CHECK_BUTTON, onPressCheckButton);
             friendsList.Add(newElement.GetComponent<FriendInvit>());
         }
         newElement = GameObject.Instantiate(inviteElement) as GameObject;

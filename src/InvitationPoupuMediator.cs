@@ -26,8 +26,8 @@ public class InvitationPoupuMediator : EventMediator {
 		else{
 			connect();
 		}
-		view.dispatcher.AddListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
-		view.dispatcher.AddListener("InvitationPopup.pressInviteButton", OnInviteButtonClick);
+		view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
+		view.dispatcher.AddListener(InvitationPopup.PRESS_INVITE_BUTTON, OnInviteButtonClick);
 	}
 	
 	private void connect(){
@@ -39,7 +39,7 @@ public class InvitationPoupuMediator : EventMediator {
 		dispatcher.AddListener(FacebookEvent.SEND_FRIENDS, onFriendsSend);
 		// Asks for up to 50 friends of every kind, unlike the level popup which asks for 3
 		// invitable ones.
-		dispatcher.Dispatch(FacebookEvent.GET_FRIENDS, new FriendRequest(50, "FriendRequest.ALL"));
+		dispatcher.Dispatch(FacebookEvent.GET_FRIENDS, new FriendRequest(50, FriendRequest.ALL));
 	}
 	
 	protected void OnConnect(IEvent evt){
@@ -54,9 +54,9 @@ public class InvitationPoupuMediator : EventMediator {
 	
 	protected void OnInviteButtonClick(IEvent evt){
 		string[] friends = evt.data as string[];
-		// TYPE is static and set by the caller before opening; any value other than "AskBalloon"
+		// TYPE is static and set by the caller before opening; any value other than TYPE_ASK
 		// sends a plain invite.
-		if (InvitationPopup.TYPE == "AskBalloon"){
+		if (InvitationPopup.TYPE == InvitationPopup.TYPE_ASK){
 			askBalloons(friends);
 		}
 		else{
@@ -115,10 +115,10 @@ public class InvitationPoupuMediator : EventMediator {
 	}
 	
 	public override void OnRemove(){
-		view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
+		view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
 		dispatcher.RemoveListener(FacebookEvent.SEND_FRIENDS, onFriendsSend);
 		dispatcher.RemoveListener(FacebookEvent.LOGGED, OnConnect);
-		view.dispatcher.RemoveListener("InvitationPopup.pressInviteButton", OnInviteButtonClick);
+		view.dispatcher.RemoveListener(InvitationPopup.PRESS_INVITE_BUTTON, OnInviteButtonClick);
 		Time.timeScale = 1;
 	}
 }

@@ -25,16 +25,16 @@ public class LevelPopupMediator : EventMediator {
 	private FriendLevel _friendLevel;
 	
 	public override void OnRegister(){
-		view.dispatcher.AddListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
-		view.dispatcher.AddListener("BasePopupView.hidden", OnHidden);
-		view.dispatcher.AddListener("LevelPopupView.pressPlayButton", OnPlayButtonClick);
-		view.dispatcher.AddListener("LevelPopupView.pressSkipButton", OnSkipButtonClick);
-		view.dispatcher.AddListener("LevelPopupView.pressBuyButton", OnBuyButtonClick);
-		view.dispatcher.AddListener("LevelPopupView.pressAskButton", OnAskButtonClick);
-		view.dispatcher.AddListener("LevelPopupView.pressConnectButton", OnConnectButtonClick);
-		view.dispatcher.AddListener("LevelPopupView.pressNextBalloonButton", OnNextBalloonButtonClick);
-		view.dispatcher.AddListener("LevelPopupView.pressPreviousBalloonButton", OnPreviousBalloonButtonClick);
-		view.dispatcher.AddListener("LevelPopupView.pressInviteButton", OnInviteButtonClick);
+		view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
+		view.dispatcher.AddListener(BasePopupView.HIDDEN, OnHidden);
+		view.dispatcher.AddListener(LevelPopupView.PRESS_PLAY_BUTTON, OnPlayButtonClick);
+		view.dispatcher.AddListener(LevelPopupView.PRESS_SKIP_BUTTON, OnSkipButtonClick);
+		view.dispatcher.AddListener(LevelPopupView.PRESS_BUY_BUTTON, OnBuyButtonClick);
+		view.dispatcher.AddListener(LevelPopupView.PRESS_ASK_BUTTON, OnAskButtonClick);
+		view.dispatcher.AddListener(LevelPopupView.PRESS_CONNECT_BUTTON, OnConnectButtonClick);
+		view.dispatcher.AddListener(LevelPopupView.PRESS_NEXT_BALLOON_BUTTON, OnNextBalloonButtonClick);
+		view.dispatcher.AddListener(LevelPopupView.PRESS_PREVIOUS_BALLOON_BUTTON, OnPreviousBalloonButtonClick);
+		view.dispatcher.AddListener(LevelPopupView.PRESS_INVITE_BUTTON, OnInviteButtonClick);
 		dispatcher.AddListener(BalloonEvent.UPDATED, OnBalloonUpdated);
 		dispatcher.AddListener(FacebookEvent.LOGGED, OnConnected);
 
@@ -59,18 +59,18 @@ public class LevelPopupMediator : EventMediator {
 	}
 	
 	public override void OnRemove(){
-		view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
-		view.dispatcher.RemoveListener("BasePopupView.hidden", OnHidden);
-		view.dispatcher.RemoveListener("LevelPopupView.pressPlayButton", OnPlayButtonClick);
-		view.dispatcher.RemoveListener("LevelPopupView.pressNextBalloonButton", OnNextBalloonButtonClick);
-		view.dispatcher.RemoveListener("LevelPopupView.pressPreviousBalloonButton", OnPreviousBalloonButtonClick);
+		view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
+		view.dispatcher.RemoveListener(BasePopupView.HIDDEN, OnHidden);
+		view.dispatcher.RemoveListener(LevelPopupView.PRESS_PLAY_BUTTON, OnPlayButtonClick);
+		view.dispatcher.RemoveListener(LevelPopupView.PRESS_NEXT_BALLOON_BUTTON, OnNextBalloonButtonClick);
+		view.dispatcher.RemoveListener(LevelPopupView.PRESS_PREVIOUS_BALLOON_BUTTON, OnPreviousBalloonButtonClick);
 		dispatcher.RemoveListener(FacebookEvent.SEND_FRIENDS, onFriendsSend);
 		dispatcher.RemoveListener(FacebookEvent.LOGGED, OnConnected);
-		view.dispatcher.RemoveListener("LevelPopupView.pressConnectButton", OnConnectButtonClick);
-		view.dispatcher.RemoveListener("LevelPopupView.pressSkipButton", OnSkipButtonClick);
-		view.dispatcher.RemoveListener("LevelPopupView.pressBuyButton", OnBuyButtonClick);
-		view.dispatcher.RemoveListener("LevelPopupView.pressAskButton", OnAskButtonClick);
-		view.dispatcher.RemoveListener("LevelPopupView.pressInviteButton", OnInviteButtonClick);
+		view.dispatcher.RemoveListener(LevelPopupView.PRESS_CONNECT_BUTTON, OnConnectButtonClick);
+		view.dispatcher.RemoveListener(LevelPopupView.PRESS_SKIP_BUTTON, OnSkipButtonClick);
+		view.dispatcher.RemoveListener(LevelPopupView.PRESS_BUY_BUTTON, OnBuyButtonClick);
+		view.dispatcher.RemoveListener(LevelPopupView.PRESS_ASK_BUTTON, OnAskButtonClick);
+		view.dispatcher.RemoveListener(LevelPopupView.PRESS_INVITE_BUTTON, OnInviteButtonClick);
 		dispatcher.RemoveListener(BalloonEvent.UPDATED, OnBalloonUpdated);
 		Time.timeScale = 1;
 	}
@@ -91,7 +91,7 @@ public class LevelPopupMediator : EventMediator {
 	protected void OnAskButtonClick(IEvent evt){
 		// Must be set before the popup opens, because the invitation mediator reads it on button
 		// press.
-		InvitationPopup.TYPE = "AskBalloon";
+		InvitationPopup.TYPE = InvitationPopup.TYPE_ASK;
 		dispatcher.Dispatch(PopupsEvent.WANT_TO_OPEN_POPUP, "invitationPopup");
 	}
 	
@@ -135,7 +135,7 @@ public class LevelPopupMediator : EventMediator {
 	private void GetFriends(){
 		dispatcher.AddListener(FacebookEvent.SEND_FRIENDS, onFriendsSend);
 		// Asks for at most 3 invitable friends to fill the popup's slots.
-		dispatcher.Dispatch(FacebookEvent.GET_FRIENDS, new FriendRequest(3, "FriendRequest.INVITABLE"));
+		dispatcher.Dispatch(FacebookEvent.GET_FRIENDS, new FriendRequest(3, FriendRequest.INVITABLE));
 	}
 	
 	protected void onFriendsSend(IEvent evt){

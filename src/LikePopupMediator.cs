@@ -17,9 +17,9 @@ public class LikePopupMediator : EventMediator {
 	public ICloudUserData user { get; set; }
 	
 	public override void OnRegister(){
-		view.dispatcher.AddListener("LikePopupView.pressCheckButton", OnCheckButtonClick);
-		view.dispatcher.AddListener("LikePopupView.pressLikeButton", OnLikeButtonClick);
-		view.dispatcher.AddListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
+		view.dispatcher.AddListener(LikePopupView.PRESS_CHECK_BUTTON, OnCheckButtonClick);
+		view.dispatcher.AddListener(LikePopupView.PRESS_LIKE_BUTTON, OnLikeButtonClick);
+		view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
 	}
 
 	protected void OnCloseButtonClick(IEvent evt){
@@ -54,9 +54,9 @@ public class LikePopupMediator : EventMediator {
 	}
 	
 	public override void OnRemove(){
-		view.dispatcher.RemoveListener("LikePopupView.pressCheckButton", OnCheckButtonClick);
-		view.dispatcher.RemoveListener("LikePopupView.pressLikeButton", OnLikeButtonClick);
-		view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
+		view.dispatcher.RemoveListener(LikePopupView.PRESS_CHECK_BUTTON, OnCheckButtonClick);
+		view.dispatcher.RemoveListener(LikePopupView.PRESS_LIKE_BUTTON, OnLikeButtonClick);
+		view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
 		Time.timeScale = 1;		
 	}
 }

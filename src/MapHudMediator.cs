@@ -27,13 +27,13 @@ public class MapHudMediator : EventMediator
 
 	public override void OnRegister()
 	{
-		this.view.dispatcher.AddListener("MapHudView.pressBalloonsButton", new EventCallback(this.OnBallonsButtonClick));
-		this.view.dispatcher.AddListener("MapHudView.pressCurrencyShopButton", new EventCallback(this.OnShopButtonClick));
-		this.view.dispatcher.AddListener("MapHudView.pressSettingsButton", new EventCallback(this.OnSettingsButtonClick));
+		this.view.dispatcher.AddListener(MapHudView.PRESS_BALLOONS_BUTTON, new EventCallback(this.OnBallonsButtonClick));
+		this.view.dispatcher.AddListener(MapHudView.PRESS_CURRENCY_SHOP_BUTTON, new EventCallback(this.OnShopButtonClick));
+		this.view.dispatcher.AddListener(MapHudView.PRESS_SETTINGS_BUTTON, new EventCallback(this.OnSettingsButtonClick));
 		this.dispatcher.AddListener(UserEvent.USER_UPDATED, new EventCallback(this.OnUserUpdated));
 		this.dispatcher.AddListener(PopupsEvent.WANT_TO_OPEN_POPUP, new EventCallback(this.OnOpenPopup));
 		this.dispatcher.AddListener(PopupsEvent.WANT_TO_CLOSE_POPUPS, new EventCallback(this.OnClosePopup));
-		this.view.dispatcher.AddListener("MapHudView.pressInboxButton", new EventCallback(this.OnInboxButtonClick));
+		this.view.dispatcher.AddListener(MapHudView.PRESS_INBOX_BUTTON, new EventCallback(this.OnInboxButtonClick));
 		this.dispatcher.AddListener(FacebookEvent.LOGGED, new EventCallback(this.OnConnected));
 		this.dispatcher.AddListener(AppCenterEvent.SEND_INBOX, new EventCallback(this.OnInboxSend));
 		// SEND_USER shares the USER_UPDATED handler, so the GET_USER reply and later updates both
@@ -59,10 +59,10 @@ public class MapHudMediator : EventMediator
 		// Drops the temporary shop-close listener in case the shop popup was still open at
 		// removal.
 		this.dispatcher.RemoveListener(PopupsEvent.WANT_TO_CLOSE_POPUPS, new EventCallback(this.onPopupClose));
-		this.view.dispatcher.RemoveListener("MapHudView.pressBalloonsButton", new EventCallback(this.OnBallonsButtonClick));
-		this.view.dispatcher.RemoveListener("MapHudView.pressInboxButton", new EventCallback(this.OnInboxButtonClick));
-		this.view.dispatcher.RemoveListener("MapHudView.pressCurrencyShopButton", new EventCallback(this.OnShopButtonClick));
-		this.view.dispatcher.RemoveListener("MapHudView.pressSettingsButton", new EventCallback(this.OnSettingsButtonClick));
+		this.view.dispatcher.RemoveListener(MapHudView.PRESS_BALLOONS_BUTTON, new EventCallback(this.OnBallonsButtonClick));
+		this.view.dispatcher.RemoveListener(MapHudView.PRESS_INBOX_BUTTON, new EventCallback(this.OnInboxButtonClick));
+		this.view.dispatcher.RemoveListener(MapHudView.PRESS_CURRENCY_SHOP_BUTTON, new EventCallback(this.OnShopButtonClick));
+		this.view.dispatcher.RemoveListener(MapHudView.PRESS_SETTINGS_BUTTON, new EventCallback(this.OnSettingsButtonClick));
 		this.dispatcher.RemoveListener(UserEvent.USER_UPDATED, new EventCallback(this.OnUserUpdated));
 		this.dispatcher.RemoveListener(UserEvent.SEND_USER, new EventCallback(this.OnUserUpdated));
 		this.dispatcher.RemoveListener(PopupsEvent.WANT_TO_OPEN_POPUP, new EventCallback(this.OnOpenPopup));
@@ -105,7 +105,7 @@ public class MapHudMediator : EventMediator
 		{
 			// The static TYPE has to be set before the open event, since the invitation popup
 			// reads it when it is created.
-			InvitationPopup.TYPE = "AskBalloon";
+			InvitationPopup.TYPE = InvitationPopup.TYPE_ASK;
 			this.dispatcher.Dispatch(PopupsEvent.WANT_TO_OPEN_POPUP, "invitationPopup");
 		}
 	}

@@ -24,7 +24,7 @@ public class MapMediator : MediatorScene
 		
 		dispatcher.Dispatch(PopupsEvent.PUSH_POPUP);
 		
-		view.dispatcher.AddListener("MapView.pressLevel", OnLevelClick);
+		view.dispatcher.AddListener(MapView.PRESS_LEVEL, OnLevelClick);
 		dispatcher.AddListener(PopupsEvent.WANT_TO_OPEN_POPUP, OnOpenPopup);
 		
 		dispatcher.AddListener(PopupsEvent.WANT_TO_CLOSE_POPUPS, OnClosePopup);
@@ -36,7 +36,7 @@ public class MapMediator : MediatorScene
 		dispatcher.RemoveListener(PopupsEvent.WANT_TO_OPEN_POPUP, OnOpenPopup);
 		dispatcher.RemoveListener(PopupsEvent.WANT_TO_CLOSE_POPUPS, OnClosePopup);
 		
-		view.dispatcher.RemoveListener("MapView.pressLevel", OnLevelClick);
+		view.dispatcher.RemoveListener(MapView.PRESS_LEVEL, OnLevelClick);
 		
 		base.OnRemove();
 	}

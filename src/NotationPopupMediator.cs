@@ -15,9 +15,9 @@ public class NotationPopupMediator : EventMediator {
 	public NotationPopupView view { get; set; }
 
 	public override void OnRegister(){
-		view.dispatcher.AddListener("NotationPopupView.pressCheckButton", OnCheckButtonClick);
-		view.dispatcher.AddListener("NotationPopupView.pressNoteButton", OnNoteButtonClick);
-		view.dispatcher.AddListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
+		view.dispatcher.AddListener(NotationPopupView.PRESS_CHECK_BUTTON, OnCheckButtonClick);
+		view.dispatcher.AddListener(NotationPopupView.PRESS_NOTE_BUTTON, OnNoteButtonClick);
+		view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
 		
 		Tracker.Instance.TrackPush(8);
 	}
@@ -52,9 +52,9 @@ public class NotationPopupMediator : EventMediator {
 	}
 	
 	public override void OnRemove(){
-		view.dispatcher.RemoveListener("NotationPopupView.pressCheckButton", OnCheckButtonClick);
-		view.dispatcher.RemoveListener("NotationPopupView.pressNoteButton", OnNoteButtonClick);
-		view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
+		view.dispatcher.RemoveListener(NotationPopupView.PRESS_CHECK_BUTTON, OnCheckButtonClick);
+		view.dispatcher.RemoveListener(NotationPopupView.PRESS_NOTE_BUTTON, OnNoteButtonClick);
+		view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
 		Time.timeScale = 1;		
 	}
 }

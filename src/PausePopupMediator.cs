@@ -14,12 +14,12 @@ public class PausePopupMediator : EventMediator {
 	private string actionAfterClose;
 	
 	public override void OnRegister(){
-		view.dispatcher.AddListener("PausePopupView.pressContinueButton", OnContinueButtonClick);
-		view.dispatcher.AddListener("PausePopupView.pressRestartButton", OnRestartButtonClick);
-		view.dispatcher.AddListener("PausePopupView.pressQuitButton", OnQuitButtonClick);
+		view.dispatcher.AddListener(PausePopupView.PRESS_CONTINUE_BUTTON, OnContinueButtonClick);
+		view.dispatcher.AddListener(PausePopupView.PRESS_RESTART_BUTTON, OnRestartButtonClick);
+		view.dispatcher.AddListener(PausePopupView.PRESS_QUIT_BUTTON, OnQuitButtonClick);
 		// The close button acts the same as Continue.
-		view.dispatcher.AddListener("BasePopupView.pressCloseButton", OnContinueButtonClick);
-		view.dispatcher.AddListener("BasePopupView.hidden", OnHidden);
+		view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, OnContinueButtonClick);
+		view.dispatcher.AddListener(BasePopupView.HIDDEN, OnHidden);
 		// The ad banner is hidden while paused and shown again on removal.
 		dispatcher.Dispatch(MoPubEvent.HIDE_BANNER);
 	}
@@ -56,11 +56,11 @@ public class PausePopupMediator : EventMediator {
 	}
 	
 	public override void OnRemove(){
-		view.dispatcher.RemoveListener("PausePopupView.pressContinueButton", OnContinueButtonClick);
-		view.dispatcher.RemoveListener("PausePopupView.pressRestartButton", OnRestartButtonClick);
-		view.dispatcher.RemoveListener("PausePopupView.pressQuitButton", OnQuitButtonClick);
-		view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", OnContinueButtonClick);
-		view.dispatcher.RemoveListener("BasePopupView.hidden", OnHidden);
+		view.dispatcher.RemoveListener(PausePopupView.PRESS_CONTINUE_BUTTON, OnContinueButtonClick);
+		view.dispatcher.RemoveListener(PausePopupView.PRESS_RESTART_BUTTON, OnRestartButtonClick);
+		view.dispatcher.RemoveListener(PausePopupView.PRESS_QUIT_BUTTON, OnQuitButtonClick);
+		view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, OnContinueButtonClick);
+		view.dispatcher.RemoveListener(BasePopupView.HIDDEN, OnHidden);
 		Time.timeScale = 1;
 		dispatcher.Dispatch(MoPubEvent.SHOW_BANNER);
 	}

@@ -19,14 +19,14 @@ public class PubRewardPopupMediator : EventMediator
 	public override void OnRegister()
 	{
 		Tracker.Instance.TrackPush(10);
-		view.dispatcher.AddListener("BasePopupView.pressCloseButton", _OnCloseButtonClick);
-		view.dispatcher.AddListener("PubRewardPopupView.PRESS_LOOK_BUTTON", _OnLookButtonClick);
+		view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, _OnCloseButtonClick);
+		view.dispatcher.AddListener(PubRewardPopupView.PRESS_LOOK_BUTTON, _OnLookButtonClick);
 	}
 	
 	public override void OnRemove()
 	{
-		view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", _OnCloseButtonClick);
-		view.dispatcher.RemoveListener("PubRewardPopupView.PRESS_LOOK_BUTTON", _OnLookButtonClick);
+		view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, _OnCloseButtonClick);
+		view.dispatcher.RemoveListener(PubRewardPopupView.PRESS_LOOK_BUTTON, _OnLookButtonClick);
 		// Resets the pause so the game runs again whichever button closed the popup.
 		Time.timeScale = 1;
 	}

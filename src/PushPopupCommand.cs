@@ -95,14 +95,14 @@ public class PushPopupCommand : EventCommand
 		// The listener removes itself on the first reply, so every request gets exactly one
 		// answer.
 		dispatcher.AddListener(FacebookEvent.SEND_FRIENDS, onFriendsSend);
-		dispatcher.Dispatch(FacebookEvent.GET_FRIENDS, new FriendRequest(50, "FriendRequest.PLAYERS"));
+		dispatcher.Dispatch(FacebookEvent.GET_FRIENDS, new FriendRequest(50, FriendRequest.PLAYERS));
 	}
 	
 	protected void onFriendsSend(IEvent evt) {
 		dispatcher.RemoveListener(FacebookEvent.SEND_FRIENDS, onFriendsSend);
 		// With no friends playing the user is asked to invite; otherwise HelpPopup opens.
 		if((evt.data as List<Friend>).Count == 0) {
-			InvitationPopup.TYPE = "Invite";
+			InvitationPopup.TYPE = InvitationPopup.TYPE_INVITE;
 			dispatcher.Dispatch(PopupsEvent.WANT_TO_OPEN_POPUP, "InvitationPopup");
 		}else {
 			dispatcher.Dispatch(PopupsEvent.WANT_TO_OPEN_POPUP, "HelpPopup");

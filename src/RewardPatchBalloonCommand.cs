@@ -24,7 +24,7 @@ public class RewardPatchBalloonCommand : EventCommand
         {
             Balloon.CurrentBalloon.DeathTime = 0;
             Balloon.Save();
-            notification.CancelLocalNotification(10 + Balloon.CurrentBalloon.Id);
+            notification.CancelLocalNotification(NotificationConsts.BALLONS + Balloon.CurrentBalloon.Id);
 
         }
         

@@ -26,18 +26,18 @@ public class SecondChancePopupMediator : EventMediator
 	public override void OnRegister()
 	{		
 		
-		view.dispatcher.AddListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
-		view.dispatcher.AddListener("BasePopupView.hidden", OnHidden);
-		view.dispatcher.AddListener("SecondChancePopupView.pressValidationButton", OnValidationButtonClick);
+		view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
+		view.dispatcher.AddListener(BasePopupView.HIDDEN, OnHidden);
+		view.dispatcher.AddListener(SecondChancePopupView.PRESS_VALIDATION_BUTTON, OnValidationButtonClick);
 		// The banner is hidden while this popup is up.
 		dispatcher.Dispatch(MoPubEvent.HIDE_BANNER);
 	}
 	
 	public override void OnRemove()
 	{
-		view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
-		view.dispatcher.RemoveListener("SecondChancePopupView.pressValidationButton", OnValidationButtonClick);
-		view.dispatcher.RemoveListener("BasePopupView.hidden", OnHidden);
+		view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
+		view.dispatcher.RemoveListener(SecondChancePopupView.PRESS_VALIDATION_BUTTON, OnValidationButtonClick);
+		view.dispatcher.RemoveListener(BasePopupView.HIDDEN, OnHidden);
 		
 	}
 	

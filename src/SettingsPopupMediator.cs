@@ -32,14 +32,14 @@ public class SettingsPopupMediator : EventMediator
 			view.onDeconnect();
 		}
 		
-		view.dispatcher.AddListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
-		view.dispatcher.AddListener("SettingsPopupView.pressSoundButton", OnSoundButtonClick);
-		view.dispatcher.AddListener("SettingsPopupView.pressMusicButton", OnMusicButtonClick);
+		view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
+		view.dispatcher.AddListener(SettingsPopupView.PRESS_SOUND_BUTTON, OnSoundButtonClick);
+		view.dispatcher.AddListener(SettingsPopupView.PRESS_MUSIC_BUTTON, OnMusicButtonClick);
 		
-		view.dispatcher.AddListener("SettingsPopupView.pressConnectionButton", OnConnectionButtonClick);
+		view.dispatcher.AddListener(SettingsPopupView.PRESS_CONNECTION_BUTTON, OnConnectionButtonClick);
 		
-		view.dispatcher.AddListener("SettingsPopupView.pressFacebookButton", OnFacebookButtonClick);
-		view.dispatcher.AddListener("SettingsPopupView.pressTwitterButton", OnTwitterButtonClick);
+		view.dispatcher.AddListener(SettingsPopupView.PRESS_FACEBOOK_BUTTON, OnFacebookButtonClick);
+		view.dispatcher.AddListener(SettingsPopupView.PRESS_TWITTER_BUTTON, OnTwitterButtonClick);
 		
 		// Global mute and login events are heard too, so the view also follows changes made from
 		// elsewhere.
@@ -123,12 +123,12 @@ public class SettingsPopupMediator : EventMediator
 	
 	public override void OnRemove()
 	{
-		view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
-		view.dispatcher.RemoveListener("SettingsPopupView.pressSoundButton", OnSoundButtonClick);
-		view.dispatcher.RemoveListener("SettingsPopupView.pressMusicButton", OnMusicButtonClick);
-		view.dispatcher.RemoveListener("SettingsPopupView.pressConnectionButton", OnConnectionButtonClick);
-		view.dispatcher.RemoveListener("SettingsPopupView.pressFacebookButton", OnFacebookButtonClick);
-		view.dispatcher.RemoveListener("SettingsPopupView.pressTwitterButton", OnTwitterButtonClick);
+		view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
+		view.dispatcher.RemoveListener(SettingsPopupView.PRESS_SOUND_BUTTON, OnSoundButtonClick);
+		view.dispatcher.RemoveListener(SettingsPopupView.PRESS_MUSIC_BUTTON, OnMusicButtonClick);
+		view.dispatcher.RemoveListener(SettingsPopupView.PRESS_CONNECTION_BUTTON, OnConnectionButtonClick);
+		view.dispatcher.RemoveListener(SettingsPopupView.PRESS_FACEBOOK_BUTTON, OnFacebookButtonClick);
+		view.dispatcher.RemoveListener(SettingsPopupView.PRESS_TWITTER_BUTTON, OnTwitterButtonClick);
 		
 		// Global listeners must be removed here as well, or this mediator would keep receiving
 		// events after the popup is destroyed.

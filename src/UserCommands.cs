@@ -24,7 +24,7 @@ public class PassPumpingBalloon : EventCommand
 			Tracker.Instance.TrackBuy(50);
 			Balloon.Balloons [type].DeathTime = 0;
 			AudioEngine.Instance.PlaySound("Sounds/Fx/7 Menus/5 money use");
-			dispatcher.Dispatch("MapHudView.wantToRefreshCurrencyCount");
+			dispatcher.Dispatch(MapHudView.WANT_TO_REFRESH_CURRENCY_COUNT);
 			dispatcher.Dispatch (BalloonEvent.UPDATED, type);
 			Balloon.Save ();
 		}
@@ -65,7 +65,7 @@ public class PatchBalloonCommand : EventCommand
 				Balloon.CurrentBalloon.DeathTime = 0;
 				Balloon.Save ();
 				// The notification id is 10 plus the balloon Id, e.g. Id 3 gives 13.
-				notification.CancelLocalNotification(10 + Balloon.CurrentBalloon.Id);
+				notification.CancelLocalNotification(NotificationConsts.BALLONS + Balloon.CurrentBalloon.Id);
 			}
 
 

@@ -17,8 +17,8 @@ public class WellConnectedPopupMediator : EventMediator
 	
 	public override void OnRegister()
 	{		
-		view.dispatcher.AddListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
-		view.dispatcher.AddListener("WellConnectedPopupView.pressContinueButton", OnConnectionButtonClick);
+		view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
+		view.dispatcher.AddListener(WellConnectedPopupView.PRESS_CONTINUE_BUTTON, OnConnectionButtonClick);
 		// Tracks that this popup was shown.
 		Tracker.Instance.TrackPush(1);
 		
@@ -33,8 +33,8 @@ public class WellConnectedPopupMediator : EventMediator
 	
 	public override void OnRemove()
 	{
-		view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
-		view.dispatcher.RemoveListener("WellConnectedPopupView.pressContinueButton", OnConnectionButtonClick);
+		view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
+		view.dispatcher.RemoveListener(WellConnectedPopupView.PRESS_CONTINUE_BUTTON, OnConnectionButtonClick);
 		Time.timeScale = 1;
 	}
 }

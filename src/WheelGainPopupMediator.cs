@@ -16,7 +16,7 @@ public class WheelGainPopupMediator : EventMediator
 	
 	public override void OnRegister()
 	{		
-		view.dispatcher.AddListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
+		view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
 	}
 	
 	protected void OnCloseButtonClick (IEvent evt)
@@ -27,7 +27,7 @@ public class WheelGainPopupMediator : EventMediator
 	
 	public override void OnRemove()
 	{
-		view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", OnCloseButtonClick);
+		view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, OnCloseButtonClick);
 		Time.timeScale = 1;
 	}
 }

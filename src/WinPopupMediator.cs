@@ -20,10 +20,10 @@ public class WinPopupMediator : EventMediator
 	
 	public override void OnRegister()
 	{		
-		view.dispatcher.AddListener("WinPopupView.pressContinueButton", OnContinueButtonClick);
+		view.dispatcher.AddListener(WinPopupView.PRESS_CONTINUE_BUTTON, OnContinueButtonClick);
 		// The restart button's event is wired to sharing.
-		view.dispatcher.AddListener("WinPopupView.pressRestartButton", OnShareButtonClick);
-		view.dispatcher.AddListener("BasePopupView.pressCloseButton", OnContinueButtonClick);
+		view.dispatcher.AddListener(WinPopupView.PRESS_SHARE_BUTTON, OnShareButtonClick);
+		view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, OnContinueButtonClick);
 		
 		
 		UILabel l = view.transform.FindChild("timeSpentText").GetComponent<UILabel>();
@@ -132,9 +132,9 @@ public class WinPopupMediator : EventMediator
 	public override void OnRemove()
 	{
 		dispatcher.RemoveListener(FacebookEvent.SHARED, onShare);
-		view.dispatcher.RemoveListener("WinPopupView.pressContinueButton", OnContinueButtonClick);
-		view.dispatcher.RemoveListener("WinPopupView.pressRestartButton", OnShareButtonClick);
-		view.dispatcher.RemoveListener("BasePopupView.pressCloseButton", OnContinueButtonClick);
+		view.dispatcher.RemoveListener(WinPopupView.PRESS_CONTINUE_BUTTON, OnContinueButtonClick);
+		view.dispatcher.RemoveListener(WinPopupView.PRESS_SHARE_BUTTON, OnShareButtonClick);
+		view.dispatcher.RemoveListener(BasePopupView.PRESS_CLOSE_BUTTON, OnContinueButtonClick);
 		Time.timeScale = 1;
 	}
 }
