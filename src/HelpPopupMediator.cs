@@ -85,38 +85,37 @@ public class HelpPopupMediator : EventMediator
 	private void sendBalloons(string[] friends)
 	{
 		string message = ServiceLocator.Instance.Localization.Get("Here's an extra balloon to help you reach the next level. Good luck!");
-		string text = ServiceLocator.Instance.Localization.Get("Stupid Pigeon 3");
-		InviteData toSend = new InviteData(message, text, null, friends, null);
+		string title = ServiceLocator.Instance.Localization.Get("Stupid Pigeon 3");
+		InviteData toSend = new InviteData(message, title, null, friends, null);
 		this.dispatcher.Dispatch(FacebookEvent.INVITE, toSend);
-		string name = ServiceLocator.Instance.Localization.Get("Explosive Balloon");
-		string text2 = ServiceLocator.Instance.Localization.Get("More balloons to reach the next levels!");
-		OGData ogdata = new OGData(name, text2, "//" + Config.Instance.AppCenterUrl + "/img/SP3_Send_Ask_Balloon.png", "send", "balloons", false, null);
+		string ogTitle = ServiceLocator.Instance.Localization.Get("Explosive Balloon");
+		string ogDesc = ServiceLocator.Instance.Localization.Get("More balloons to reach the next levels!");
+		OGData ogdata = new OGData(ogTitle, ogDesc, "//" + Config.Instance.AppCenterUrl + "/img/SP3_Send_Ask_Balloon.png", "send", "balloons", false, null);
 		this.dispatcher.Dispatch(FacebookEvent.SHARE, ogdata);
-		string[] array = friends;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < friends.Length; i++)
 		{
-			string text3 = array[i];
+			string friendId = friends[i];
 			// Sender name and picture come from PlayerPrefs, so they are empty strings if they
 			// were never stored.
-			Message message2 = new Message();
-			message2.sender = new Friend();
-			message2.sender.name = PlayerPrefs.GetString("myName");
-			message2.sender.id = this.FacebookAdapter.UserId;
-			message2.sender.imgURL = PlayerPrefs.GetString("myUrlPicture");
-			message2.type = "sendBalloon";
-			message2.receiverId = text3;
-			this.dispatcher.Dispatch(AppCenterEvent.SET_INBOX, message2);
+			Message giftMessage = new Message();
+			giftMessage.sender = new Friend();
+			giftMessage.sender.name = PlayerPrefs.GetString("myName");
+			giftMessage.sender.id = this.FacebookAdapter.UserId;
+			giftMessage.sender.imgURL = PlayerPrefs.GetString("myUrlPicture");
+			giftMessage.type = "sendBalloon";
+			giftMessage.receiverId = friendId;
+			this.dispatcher.Dispatch(AppCenterEvent.SET_INBOX, giftMessage);
 		}
-		Tracker.Instance.TrackVirality(5, (double)Convert.ToInt32(friends.Length));
+		Tracker.Instance.TrackVirality(5, friends.Length);
 	}
 
 	private void inviteFriends(string[] friends)
 	{
 		string message = ServiceLocator.Instance.Localization.Get("Join Stupid Pigeon on the skyline and use balloons to fly high the bucket of paint and pour it out on Gary's head!");
-		string text = ServiceLocator.Instance.Localization.Get("Stupid Pigeon 3");
-		InviteData toSend = new InviteData(message, text, null, friends, null);
+		string title = ServiceLocator.Instance.Localization.Get("Stupid Pigeon 3");
+		InviteData toSend = new InviteData(message, title, null, friends, null);
 		this.dispatcher.Dispatch(FacebookEvent.INVITE, toSend);
-		Tracker.Instance.TrackVirality(2, (double)Convert.ToInt32(friends.Length));
+		Tracker.Instance.TrackVirality(2, friends.Length);
 	}
 
 	protected void onFriendsSend(IEvent evt)

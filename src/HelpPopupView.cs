@@ -42,18 +42,18 @@ public class HelpPopupView : BasePopupView
 		/// </summary>
 		public void OnSendButtonClick (GameObject go)
 		{
-				List<FriendHelp> check = new List<FriendHelp> ();
+				List<FriendHelp> checkedFriends = new List<FriendHelp> ();
 				for (int i = 0; i < friendsList.Count; i++) {
 						if (friendsList [i].active) {
-								check.Add (friendsList [i]);
+								checkedFriends.Add (friendsList [i]);
 						}
 				}
-				if (check.Count == 0) {
+				if (checkedFriends.Count == 0) {
 						return;
 				}
-				string[] idlist = new string[check.Count];
-				for (int i = 0; i < check.Count; i++) {
-						idlist [i] = check [i].Friend.id;
+				string[] idlist = new string[checkedFriends.Count];
+				for (int i = 0; i < checkedFriends.Count; i++) {
+						idlist [i] = checkedFriends [i].Friend.id;
 				}
 				dispatcher.Dispatch (PRESS_SEND_BUTTON, idlist);
 		}
@@ -66,7 +66,7 @@ public class HelpPopupView : BasePopupView
 		{
 				friendsList = new List<FriendHelp> ();
 				for (int i = 0; i < friends.Count; i++) {
-                        GameObject newElement = ((Transform)transform.FindChild("HelpElement" + (i + 1))).gameObject;
+                        GameObject newElement = transform.FindChild("HelpElement" + (i + 1)).gameObject;
                         newElement.GetComponent<FriendHelp>().Friend = friends[i];
 						friendsList.Add (newElement.GetComponent<FriendHelp> ());
                         newElement.SetActive(true);
