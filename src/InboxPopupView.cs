@@ -53,33 +53,33 @@ public class InboxPopupView : BasePopupView
     }
     public void OnValidButtonClick(GameObject go)
     {
-        List<FriendInbox> check = new List<FriendInbox>();
+        List<FriendInbox> checkedRows = new List<FriendInbox>();
         // Walks backwards so RemoveAt does not shift indexes that have not been visited yet.
         for (int i = friendsList.Count - 1; i >= 0; i--)
         {
             if (friendsList[i] != null && friendsList[i].active)
             {
-                check.Add(friendsList[i]);
+                checkedRows.Add(friendsList[i]);
                 friendsList.RemoveAt(i);
             }
         }
-        if (check.Count == 0)
+        if (checkedRows.Count == 0)
         {
             return;
         }
-        int a = check.Count;
-        List<Message> list = new List<Message>();
-        // Post-decrement visits check[count-1] down to check[0], collecting each message before
-        // its row is destroyed.
-        while (a-- > 0)
+        int index = checkedRows.Count;
+        List<Message> acceptedMessages = new List<Message>();
+        // Post-decrement visits checkedRows[count-1] down to checkedRows[0], collecting each message
+        // before its row is destroyed.
+        while (index-- > 0)
         {
-            list.Add(check[a].Message);
-            Destroy(check[a].gameObject);
+            acceptedMessages.Add(checkedRows[index].Message);
+            Destroy(checkedRows[index].gameObject);
         }
         // Restacks the rows that remain; Destroy is deferred to the end of the frame, so the
         // removed rows were already taken out of friendsList above.
         _refreshFriends();
-        dispatcher.Dispatch(PRESS_VALID_BUTTON, list);
+        dispatcher.Dispatch(PRESS_VALID_BUTTON, acceptedMessages);
     }
 
     /// <summary>
@@ -145,14 +145,14 @@ public class InboxPopupView : BasePopupView
     protected void onPressCheckButton(IEvent evt)
     {
         bool isAllCheck = true;
-        foreach (FriendInbox f in friendsList)
+        foreach (FriendInbox row in friendsList)
         {
-            if (!f.active && All)
+            if (!row.active && All)
             {
                 All = false;
                 return;
             }
-            else if (!f.active)
+            else if (!row.active)
             {
                 isAllCheck = false;
             }

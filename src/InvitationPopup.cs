@@ -66,27 +66,27 @@ public class InvitationPopup : BasePopupView
     /// </summary>
     public void OnInviteButtonClick(GameObject go)
     {
-        List<FriendInvit> check = new List<FriendInvit>();
+        List<FriendInvit> checkedRows = new List<FriendInvit>();
         // Iterates backwards so removals do not skip entries.
         for (int i = friendsList.Count - 1; i >= 0; i--)
         {
             if (friendsList[i].active)
             {
-                check.Add(friendsList[i]);
+                checkedRows.Add(friendsList[i]);
                 friendsList.RemoveAt(i);
             }
         }
-        if (check.Count == 0)
+        if (checkedRows.Count == 0)
         {
             return;
         }
-        int a = check.Count;
-        string[] idlist = new string[a];
-        // idlist keeps the same order as check, which is the reverse of the on-screen order.
-        while (a-- > 0)
+        int index = checkedRows.Count;
+        string[] idlist = new string[index];
+        // idlist keeps the same order as checkedRows, which is the reverse of the on-screen order.
+        while (index-- > 0)
         {
-            idlist[a] = check[a].Friend.id;
-            Destroy(check[a].gameObject);
+            idlist[index] = checkedRows[index].Friend.id;
+            Destroy(checkedRows[index].gameObject);
         }
         _refreshFriends();
 
@@ -153,14 +153,14 @@ public class InvitationPopup : BasePopupView
     protected void onPressCheckButton(IEvent evt)
     {
         bool isAllCheck = true;
-        foreach (FriendInvit f in friendsList)
+        foreach (FriendInvit row in friendsList)
         {
-            if (!f.active && All)
+            if (!row.active && All)
             {
                 All = false;
                 return;
             }
-            else if (!f.active)
+            else if (!row.active)
             {
                 isAllCheck = false;
             }
