@@ -76,7 +76,7 @@ public class FBInviteCommand : EventCommand
     {
         if (dataInvite == null || dataInvite.friends == null || dataInvite.friends.Length == 0)
         {
-            Tracker.Instance.TrackVirality(0, userIds.ToArray().Length);
+            Tracker.Instance.TrackVirality(0, userIds.Count);
             facebook.AppRequest(new FacebookAppRequestData(dataInvite?.message,
                 null,
                 String.Empty,

@@ -83,18 +83,18 @@ public class InvitationPoupuMediator : EventMediator {
 		dispatcher.Dispatch(FacebookEvent.SHARE, ogDataAskBalloon);
 
 		// An empty selection sends no inbox messages but is still tracked with a count of 0.
-		foreach (string friend in friends){
+		foreach (string friendId in friends){
 			Message message = new Message();
 			message.sender = new Friend();
 			message.sender.name = PlayerPrefs.GetString("myName");
 			message.sender.id = FacebookAdapter.UserId;
 			message.sender.imgURL = PlayerPrefs.GetString("myUrlPicture");
 			message.type = "askBalloon";
-			message.receiverId = friend;
+			message.receiverId = friendId;
 			dispatcher.Dispatch(AppCenterEvent.SET_INBOX, message); 
 		}
 
-		Tracker.Instance.TrackVirality(3, System.Convert.ToDouble(friends.Length));
+		Tracker.Instance.TrackVirality(3, friends.Length);
 	}
 	
 	private void inviteFriends(string[] friends){
@@ -105,7 +105,7 @@ public class InvitationPoupuMediator : EventMediator {
 		InviteData data = new InviteData(message, title, null, friends, null);
 		dispatcher.Dispatch(FacebookEvent.INVITE, data);
 		
-		Tracker.Instance.TrackVirality(2, System.Convert.ToDouble(friends.Length));
+		Tracker.Instance.TrackVirality(2, friends.Length);
 	}
 	
 	protected void onFriendsSend(IEvent evt){

@@ -36,9 +36,9 @@ public class SetInboxCommand : EventCommand
         
         // Tracked when sent, before the server answers.
         if(message.type == "askBalloon"){
-			Tracker.Instance.TrackVirality(6, Convert.ToDouble(1));
+			Tracker.Instance.TrackVirality(6, 1);
 		}else if(message.type == "sendBalloon"){
-			Tracker.Instance.TrackVirality(5, Convert.ToDouble(1));
+			Tracker.Instance.TrackVirality(5, 1);
 		}
 
 	}
