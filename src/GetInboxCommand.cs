@@ -58,10 +58,10 @@ public class GetInboxCommand : EventCommand
 
         // Server messages are appended to existing ones, so a repeated fetch can list a message
         // twice.
-        foreach (JSONValue item in json)
+        foreach (JSONValue messageValue in json)
         {
             Message message = new Message();
-            JSONObject jsonMessage = JSONObject.Parse(item.ToString());
+            JSONObject jsonMessage = JSONObject.Parse(messageValue.ToString());
 
             message.type = jsonMessage.GetValue("type").Str;
 

@@ -22,14 +22,14 @@ public class InboxModel
 		this.userId = userId;
 		messages = new List<Message>();
 		JSONObject saved = StorageFactory.createPersistentData(StorageName(), true).Data as JSONObject;
-		JSONArray list = saved == null ? null : saved.GetArray("messages");
-		if (list == null)
+		JSONArray savedMessages = saved == null ? null : saved.GetArray("messages");
+		if (savedMessages == null)
 		{
 			return;
 		}
-		foreach (JSONValue item in list)
+		foreach (JSONValue savedMessage in savedMessages)
 		{
-			JSONObject json = item.Obj;
+			JSONObject json = savedMessage.Obj;
 			Message message = new Message();
 			message.type = json.GetString("type");
 			message.receiverId = json.GetString("receiverId");
@@ -48,13 +48,13 @@ public class InboxModel
 
 	public void save()
 	{
-		JSONArray list = new JSONArray();
+		JSONArray jsonMessages = new JSONArray();
 		foreach (Message message in messages)
 		{
-			list.Add(message.toJSON());
+			jsonMessages.Add(message.toJSON());
 		}
 		JSONObject data = new JSONObject();
-		data.Add("messages", list);
+		data.Add("messages", jsonMessages);
 		StorageFactory.createPersistentData(StorageName(), true).Save(data);
 	}
 

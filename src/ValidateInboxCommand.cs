@@ -59,8 +59,8 @@ public class ValidateInboxCommand : EventCommand
 
 			string msg = ServiceLocator.Instance.Localization.Get("Here's an extra balloon to help you reach the next level. Good luck!");
 			string caption = ServiceLocator.Instance.Localization.Get("Stupid Pigeon 3");
-            string[] array = new string[1] { message.sender.id };
-            InviteData inviteData = new InviteData(msg, caption, null, array, null);
+            string[] askerIds = new string[1] { message.sender.id };
+            InviteData inviteData = new InviteData(msg, caption, null, askerIds, null);
 
 			dispatcher.Dispatch(FacebookEvent.INVITE, inviteData);
 		}
