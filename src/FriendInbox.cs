@@ -74,8 +74,8 @@ public class FriendInbox : EventView {
 		picture.depth = 20;
 	}
 	
-	public void check(bool b) {
-		checkButton.transform.FindChild("Check").gameObject.SetActive(b);
-		active = b;
+	public void check(bool isChecked) {
+		checkButton.transform.FindChild("Check").gameObject.SetActive(isChecked);
+		active = isChecked;
 	}
 }

@@ -17,13 +17,13 @@ public class OGData {
     public string otherFbuid;
     public FacebookDelegate callback { get; set; }
 
-    public OGData(string Title, string Desc, string ImgURL, string Action, string Obj, bool Exp, string OtherFbuid, FacebookDelegate Callback=null) {
+    public OGData(string Title, string Desc, string ImgURL, string Action, string Obj, bool ExplicitOG, string OtherFbuid, FacebookDelegate Callback=null) {
         title = Title;
         desc = Desc;
         imgURL = ImgURL;
         action = Action;
         obj = Obj;
-        explicitOG = Exp;
+        explicitOG = ExplicitOG;
         otherFbuid = OtherFbuid;
         callback = Callback;
     }
@@ -31,13 +31,13 @@ public class OGData {
     /// <summary>
     /// Leaves otherFbuid null.
     /// </summary>
-    public OGData(string Title, string Desc, string ImgURL, string Action, string Obj, bool Exp, FacebookDelegate Callback=null) {
+    public OGData(string Title, string Desc, string ImgURL, string Action, string Obj, bool ExplicitOG, FacebookDelegate Callback=null) {
         title = Title;
         desc = Desc;
         imgURL = ImgURL;
         action = Action;
         obj = Obj;
-        explicitOG = Exp;
+        explicitOG = ExplicitOG;
         callback = Callback;
     }
 }
