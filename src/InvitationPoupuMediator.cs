@@ -74,10 +74,10 @@ public class InvitationPoupuMediator : EventMediator {
 		InviteData inviteData = new InviteData(messageAskBalloon, titleAskBalloon, null, friends, null);
 		dispatcher.Dispatch(FacebookEvent.INVITE, inviteData);
 		
-		string og_titreAskBalloon = ServiceLocator.Instance.Localization.Get("Explosive Balloon");
-		string og_messageAskBalloon = ServiceLocator.Instance.Localization.Get("More balloons to reach the next levels!");
+		string ogTitleAskBalloon = ServiceLocator.Instance.Localization.Get("Explosive Balloon");
+		string ogMessageAskBalloon = ServiceLocator.Instance.Localization.Get("More balloons to reach the next levels!");
 		
-		OGData ogDataAskBalloon = new OGData(og_titreAskBalloon, og_messageAskBalloon,
+		OGData ogDataAskBalloon = new OGData(ogTitleAskBalloon, ogMessageAskBalloon,
 		                                     "//" + Config.Instance.AppCenterUrl + "/img/SP3_Send_Ask_Balloon.png",
 		                                     "askfor", "balloons", false, null);
 		dispatcher.Dispatch(FacebookEvent.SHARE, ogDataAskBalloon);
