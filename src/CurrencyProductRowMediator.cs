@@ -75,15 +75,15 @@ public class CurrencyProductRowMediator : EventMediator
 		{
 			return;
 		}
-		int num = 0;
+		int amount = 0;
 		// Credits take precedence over bones. With neither, the quantity label is left as it was.
-		if (inAppPack.Products.TryGetValue("credits", out num))
+		if (inAppPack.Products.TryGetValue("credits", out amount))
 		{
-			this.View.quantity.text = num.ToString();
+			this.View.quantity.text = amount.ToString();
 		}
-		else if (inAppPack.Products.TryGetValue("bones", out num))
+		else if (inAppPack.Products.TryGetValue("bones", out amount))
 		{
-			this.View.quantity.text = num.ToString();
+			this.View.quantity.text = amount.ToString();
 		}
 		// Shown only when the discount is not empty and not "0"; a null Discount passes both
 		// checks and shows the badge.

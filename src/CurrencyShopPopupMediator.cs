@@ -50,26 +50,26 @@ public class CurrencyShopPopupMediator : EventMediator
 		{
 			return;
 		}
-		List<InAppPack> list = evt.data as List<InAppPack>;
+		List<InAppPack> packs = evt.data as List<InAppPack>;
 		// Rows are created in ascending Index order, which sets their order in the scroll content.
-		list.Sort(delegate(InAppPack a, InAppPack b)
+		packs.Sort(delegate(InAppPack a, InAppPack b)
 		{
 			return a.Index.CompareTo(b.Index);
 		});
-		if (list == null)
+		if (packs == null)
 		{
 			return;
 		}
-		foreach (InAppPack current in list)
+		foreach (InAppPack pack in packs)
 		{
 			// Each row is named after its ProductId, which is the name CurrencyProductRowMediator
 			// uses for its requests and filters.
-			GameObject original = Resources.Load<GameObject>("Prefabs/Views/Popups/InApp/ProductRow");
-			GameObject gameObject = UnityEngine.Object.Instantiate(original) as GameObject;
-			gameObject.name = current.ProductId;
-			this.View.scrollContent.AddChild(gameObject.transform);
-			NGUITools.BringForward(gameObject);
-			gameObject.transform.localScale = Vector3.one;
+			GameObject rowPrefab = Resources.Load<GameObject>("Prefabs/Views/Popups/InApp/ProductRow");
+			GameObject row = UnityEngine.Object.Instantiate(rowPrefab) as GameObject;
+			row.name = pack.ProductId;
+			this.View.scrollContent.AddChild(row.transform);
+			NGUITools.BringForward(row);
+			row.transform.localScale = Vector3.one;
 		}
 		// Scrollbars and position are refreshed after every row has been added.
 		this.View.scrollView.UpdateScrollbars();
