@@ -29,8 +29,8 @@ public class GameOverPopupView : BasePopupView
             tipsTitle.text = Branono.ServiceLocator.Instance.Localization.Get("Tips");
             // Unity's int Random.Range excludes the upper bound, so this yields 0, 1 or 2,
             // matching the three cases below.
-            int randNum = Random.Range(0, 3);
-            switch (randNum)
+            int tipIndex = Random.Range(0, 3);
+            switch (tipIndex)
             {
                 case 0:
                     tipsText.text = Branono.ServiceLocator.Instance.Localization.Get("The patch lets you go back to the level's last checkpoint.");
@@ -61,10 +61,9 @@ public class GameOverPopupView : BasePopupView
         {
             GameObject background = transform.FindChild("background").gameObject;
 
-            var manualWidth = transform.GetComponentInParent<UIRoot>().manualHeight;
-            // The variable holds UIRoot.manualHeight despite its name; it converts the NGUI sprite
-            // width into screen pixels.
-            var pixelSizeAdjustment = 1.5f * manualWidth / GetComponent<UIPanel>().GetViewSize().y;
+            var manualHeight = transform.GetComponentInParent<UIRoot>().manualHeight;
+            // The adjustment converts the NGUI sprite width into screen pixels.
+            var pixelSizeAdjustment = 1.5f * manualHeight / GetComponent<UIPanel>().GetViewSize().y;
             // Example: 1080 px screen, 600-unit sprite, adjustment 1.0 gives 972 / 600 = 1.62,
             // clamped to 1.2.
             popupRatio = (Screen.width * 0.9f) / (background.GetComponent<UISprite>().width / pixelSizeAdjustment);

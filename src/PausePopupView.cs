@@ -27,8 +27,8 @@ public class PausePopupView : BasePopupView
 		GameObject continueButton = transform.FindChild ("ContinueButton").gameObject;
 		UIEventListener.Get (continueButton).onClick += ContinueButtonClick;
 		
-		GameObject restarteButton = transform.FindChild ("RestartButton").gameObject;
-		UIEventListener.Get (restarteButton).onClick += RestartButtonClick;
+		GameObject restartButton = transform.FindChild ("RestartButton").gameObject;
+		UIEventListener.Get (restartButton).onClick += RestartButtonClick;
 		
 		GameObject quitButton = transform.FindChild ("QuitButton").gameObject;
 		UIEventListener.Get (quitButton).onClick += QuitButtonClick;
@@ -53,8 +53,8 @@ public class PausePopupView : BasePopupView
     {
         GameObject background = transform.FindChild("background").gameObject;
 
-        var manualWidth = transform.GetComponentInParent<UIRoot>().manualHeight;
-        var pixelSizeAdjustment = 1.5f * manualWidth / GetComponent<UIPanel>().GetViewSize().y;
+        var manualHeight = transform.GetComponentInParent<UIRoot>().manualHeight;
+        var pixelSizeAdjustment = 1.5f * manualHeight / GetComponent<UIPanel>().GetViewSize().y;
         // Example: a 720 px screen with a 500-unit sprite and an adjustment of 1 gives 648 / 500 =
         // 1.296, which is clamped to 1.2.
         popupRatio = (Screen.width * 0.9f) / (background.GetComponent<UISprite>().width / pixelSizeAdjustment);

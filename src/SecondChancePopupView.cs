@@ -27,8 +27,8 @@ public class SecondChancePopupView : BasePopupView
 		subtitle.text = Branono.ServiceLocator.Instance.Localization.Get("Would you like to use a patch and continue the game?");
 		tipsTitle.text = Branono.ServiceLocator.Instance.Localization.Get("Tips");
 		// Range(0,3) is exclusive at the top, so only the three tips below can be chosen.
-		int random = UnityEngine.Random.Range(0,3);
-		switch(random)
+		int tipIndex = UnityEngine.Random.Range(0,3);
+		switch(tipIndex)
 		{
 		case 0:
 			tipsText.text = Branono.ServiceLocator.Instance.Localization.Get("The patch lets you go back to the level's last checkpoint.");

@@ -16,18 +16,18 @@ public class WheelGainPopupView : BasePopupView
 		gainText.text = "Bravo tu as gagné ";
 		
 		// Values 0 to 3 map to the children gain1 to gain4 and to the matching text below.
-		int direction = UnityEngine.Random.Range(0,4);
-		NGUITools.SetActive(transform.FindChild("gain"+(direction+1)).gameObject, true);
-		if(direction == 0) {
+		int gainIndex = UnityEngine.Random.Range(0,4);
+		NGUITools.SetActive(transform.FindChild("gain"+(gainIndex+1)).gameObject, true);
+		if(gainIndex == 0) {
 			gainText.text += "des pièces d'or";
 		}
-		else if(direction == 1) {
+		else if(gainIndex == 1) {
 			gainText.text += " du super pouvoir";
 		}
-		else if(direction == 2) {
+		else if(gainIndex == 2) {
 			gainText.text += "des vies";
 		}
-		else if(direction == 3) {
+		else if(gainIndex == 3) {
 			gainText.text += "de la maniabilité";
 		}
 	}
