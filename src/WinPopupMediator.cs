@@ -26,22 +26,22 @@ public class WinPopupMediator : EventMediator
 		view.dispatcher.AddListener(BasePopupView.PRESS_CLOSE_BUTTON, OnContinueButtonClick);
 		
 		
-		UILabel l = view.transform.FindChild("timeSpentText").GetComponent<UILabel>();
+		UILabel timeLabel = view.transform.FindChild("timeSpentText").GetComponent<UILabel>();
 		// Time becomes mm:ss with zero padding, e.g. 125.4 s gives minutes 2 and seconds 5, shown
 		// as "02:05".
 		float minutes = Mathf.Floor(Mathf.Round(MoveScript.playedTime) / 60);
 		if (minutes < 10) {
-			l.text = "0" + minutes;
+			timeLabel.text = "0" + minutes;
 		} else {
-			l.text = "" + minutes;
+			timeLabel.text = "" + minutes;
 		}
 		
 		
 		float seconds = Mathf.Round(MoveScript.playedTime) - (minutes * 60);
 		if (seconds < 10) {
-			l.text = l.text + ":0" + seconds;
+			timeLabel.text = timeLabel.text + ":0" + seconds;
 		} else {
-			l.text = l.text + ":" + seconds;
+			timeLabel.text = timeLabel.text + ":" + seconds;
 		}
 		
 		// Every rounded second costs 465 points, starting from 99990, with 1000 as the floor. For
@@ -119,7 +119,7 @@ public class WinPopupMediator : EventMediator
 									"reach",
 									"new_level", true);
 		dispatcher.Dispatch(FacebookEvent.SHARE, data);
-		Tracker.Instance.TrackVirality(1, System.Convert.ToDouble(1));
+		Tracker.Instance.TrackVirality(1, 1);
 	}
 	
 	protected void onShare (IEvent evt) {
