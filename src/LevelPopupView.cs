@@ -155,10 +155,10 @@ public class LevelPopupView : BasePopupView
 	/// <summary>
 	/// Shows either the friends panel or the Facebook connect prompt, never both.
 	/// </summary>
-	public void connect (bool b)
+	public void connect (bool connected)
 	{
-        transform.FindChild("notConnected").gameObject.SetActive(!b);
-        transform.FindChild("connected").gameObject.SetActive(b);
+        transform.FindChild("notConnected").gameObject.SetActive(!connected);
+        transform.FindChild("connected").gameObject.SetActive(connected);
 	}
 
 

@@ -34,9 +34,9 @@ public class OnOffButton : MonoBehaviour {
 	
 	}
 
-	private void setLabel(string str, string hex){
+	private void setLabel(string key, string hex){
 		label.color = HexToColor (hex);
-		label.text = Branono.ServiceLocator.Instance.Localization.Get(str);
+		label.text = Branono.ServiceLocator.Instance.Localization.Get(key);
 	}
 
 	/// <summary>

@@ -97,15 +97,15 @@ public class SettingsPopupMediator : EventMediator
 	}
 	
 	protected void OnFacebookButtonClick (IEvent evt) {
-		string url = "m";
+		string subdomain = "m";
 		// Only fr_FR and es_ES have their own pages; every other language falls back to the
 		// default one.
 		if (ServiceLocator.Instance.Localization.LanguageFilename == "fr_FR") {
-			Application.OpenURL("http://" + url + ".facebook.com/examplegamefr");
+			Application.OpenURL("http://" + subdomain + ".facebook.com/examplegamefr");
 		} else if (ServiceLocator.Instance.Localization.LanguageFilename == "es_ES") {
-			Application.OpenURL("http://" + url + ".facebook.com/examplegamees");
+			Application.OpenURL("http://" + subdomain + ".facebook.com/examplegamees");
 		} else {
-			Application.OpenURL("http://" + url + ".facebook.com/examplegame");
+			Application.OpenURL("http://" + subdomain + ".facebook.com/examplegame");
 		}
 	}
 	
