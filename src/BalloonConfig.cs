@@ -186,116 +186,116 @@ public class BalloonConfig : ScriptableObject
 
 		// Saved data wins. The bundled resource is read only when saved data is missing or is an
 		// empty object.
-		var gDataManager = Branono.StorageFactory.createPersistentData("appcenter-balloon",true);
+		var storage = Branono.StorageFactory.createPersistentData("appcenter-balloon",true);
 		
-		var _jsonText = (gDataManager.Data as JSONObject);
+		var configData = (storage.Data as JSONObject);
 		
-		if(_jsonText==null || _jsonText.ToString()=="{}")
+		if(configData==null || configData.ToString()=="{}")
 		{
 			
-			TextAsset bindata= Resources.Load("BalloonConfig" ) as TextAsset;   
-			if(bindata==null)
+			TextAsset configAsset= Resources.Load("BalloonConfig" ) as TextAsset;   
+			if(configAsset==null)
 			{
 				// With neither source available, the defaults stay.
 				return;
 			}		
 			
-			_jsonText = JSONObject.Parse(bindata.text);
+			configData = JSONObject.Parse(configAsset.text);
 			
 			// The text has already been parsed, so the asset is no longer needed.
-			Resources.UnloadAsset(bindata);
+			Resources.UnloadAsset(configAsset);
 			
-			if(_jsonText == null)
+			if(configData == null)
 			{
 				return;
 			}
 		}
 		
 		//parsing du JSON
-		foreach(KeyValuePair<string, JSONValue> pair in _jsonText)
+		foreach(KeyValuePair<string, JSONValue> pair in configData)
 		{
 			// Each top-level value must be an object mapping key to number. Top-level keys not
 			// listed below are ignored.
-			JSONObject t = pair.Value.Obj;
+			JSONObject table = pair.Value.Obj;
 			switch(pair.Key)
 			{
 				
 				case "maniabilities" :
-					foreach(KeyValuePair<string, JSONValue> i in t)
+					foreach(KeyValuePair<string, JSONValue> entry in table)
 					{
 						// Int32.Parse throws on a non-numeric key. Levels outside 1 to 5 are added
 						// as new entries.
-						maniabilities[(int)System.Int32.Parse(i.Key)] = (float)i.Value.Number;
+						maniabilities[System.Int32.Parse(entry.Key)] = (float)entry.Value.Number;
 					}
 					break;
 				// The data key is singular here, unlike the field name.
 				case "powerDuration" :
-					foreach(KeyValuePair<string, JSONValue> i in t)
+					foreach(KeyValuePair<string, JSONValue> entry in table)
 					{
 						// Enum.Parse is case-sensitive and throws on a name that is not a
 						// BalloonType member.
-						powerDurations[(BalloonType)System.Enum.Parse(typeof(BalloonType),i.Key)] = (float)i.Value.Number;
+						powerDurations[(BalloonType)System.Enum.Parse(typeof(BalloonType),entry.Key)] = (float)entry.Value.Number;
 					}
 					break;				
 				case "startManiability" :
-					foreach(KeyValuePair<string, JSONValue> i in t)
+					foreach(KeyValuePair<string, JSONValue> entry in table)
 					{
 						// The int cast truncates toward zero, so 2.7 becomes 2.
-						startManiability[(BalloonType)System.Enum.Parse(typeof(BalloonType),i.Key)] = (int)i.Value.Number;
+						startManiability[(BalloonType)System.Enum.Parse(typeof(BalloonType),entry.Key)] = (int)entry.Value.Number;
 					}
 					break;				
 				case "startLive" :
-					foreach(KeyValuePair<string, JSONValue> i in t)
+					foreach(KeyValuePair<string, JSONValue> entry in table)
 					{
-						startLive[(BalloonType)System.Enum.Parse(typeof(BalloonType),i.Key)] = (int)i.Value.Number;
+						startLive[(BalloonType)System.Enum.Parse(typeof(BalloonType),entry.Key)] = (int)entry.Value.Number;
 					}
 					break;				
 				case "startPower" :
-					foreach(KeyValuePair<string, JSONValue> i in t)
+					foreach(KeyValuePair<string, JSONValue> entry in table)
 					{
-						startPower[(BalloonType)System.Enum.Parse(typeof(BalloonType),i.Key)] = (int)i.Value.Number;
+						startPower[(BalloonType)System.Enum.Parse(typeof(BalloonType),entry.Key)] = (int)entry.Value.Number;
 					}
 					break;				
 				case "maxManiability" :
-					foreach(KeyValuePair<string, JSONValue> i in t)
+					foreach(KeyValuePair<string, JSONValue> entry in table)
 					{
-						maxManiability[(BalloonType)System.Enum.Parse(typeof(BalloonType),i.Key)] = (int)i.Value.Number;
+						maxManiability[(BalloonType)System.Enum.Parse(typeof(BalloonType),entry.Key)] = (int)entry.Value.Number;
 					}
 					break;
 				case "maxQuantity" :
-					foreach(KeyValuePair<string, JSONValue> i in t)
+					foreach(KeyValuePair<string, JSONValue> entry in table)
 					{
-						maxQuantity[(BalloonType)System.Enum.Parse(typeof(BalloonType),i.Key)] = (int)i.Value.Number;
+						maxQuantity[(BalloonType)System.Enum.Parse(typeof(BalloonType),entry.Key)] = (int)entry.Value.Number;
 					}
 					break;
 				case "maxLive" :
-					foreach(KeyValuePair<string, JSONValue> i in t)
+					foreach(KeyValuePair<string, JSONValue> entry in table)
 					{
-						maxLive[(BalloonType)System.Enum.Parse(typeof(BalloonType),i.Key)] = (int)i.Value.Number;
+						maxLive[(BalloonType)System.Enum.Parse(typeof(BalloonType),entry.Key)] = (int)entry.Value.Number;
 					}
 					break;				
 				case "maxPower" :
-					foreach(KeyValuePair<string, JSONValue> i in t)
+					foreach(KeyValuePair<string, JSONValue> entry in table)
 					{
-						maxPower[(BalloonType)System.Enum.Parse(typeof(BalloonType),i.Key)] = (int)i.Value.Number;
+						maxPower[(BalloonType)System.Enum.Parse(typeof(BalloonType),entry.Key)] = (int)entry.Value.Number;
 					}
 					break;				
 				case "refillTime" :
-					foreach(KeyValuePair<string, JSONValue> i in t)
+					foreach(KeyValuePair<string, JSONValue> entry in table)
 					{
-						refillTime[(BalloonType)System.Enum.Parse(typeof(BalloonType),i.Key)] = (int)i.Value.Number;
+						refillTime[(BalloonType)System.Enum.Parse(typeof(BalloonType),entry.Key)] = (int)entry.Value.Number;
 					}
 					break;				
 				case "refillPrice" :
-					foreach(KeyValuePair<string, JSONValue> i in t)
+					foreach(KeyValuePair<string, JSONValue> entry in table)
 					{
-						refillPrice[(BalloonType)System.Enum.Parse(typeof(BalloonType),i.Key)] = (int)i.Value.Number;
+						refillPrice[(BalloonType)System.Enum.Parse(typeof(BalloonType),entry.Key)] = (int)entry.Value.Number;
 					}
 					break;				
 				case "price" :
-					foreach(KeyValuePair<string, JSONValue> i in t)
+					foreach(KeyValuePair<string, JSONValue> entry in table)
 					{
-						price[(BalloonType)System.Enum.Parse(typeof(BalloonType),i.Key)] = (int)i.Value.Number;
+						price[(BalloonType)System.Enum.Parse(typeof(BalloonType),entry.Key)] = (int)entry.Value.Number;
 					}
 					break;
 			}
