@@ -13,7 +13,7 @@ public class HudView : EventView
 	private UILabel _UITime;
 	private BalloonScript _BalloonScript;
 	private int _TimeToComplete;
-	private int _TimeElapsed;
+	private int _TimeLeft;
 	private float _TimePassed;
 
 	protected override void Awake(){
@@ -32,7 +32,7 @@ public class HudView : EventView
 		// One second is added so the first displayed value equals the level's full time; a level
 		// time of 0 gives 1, which the checks below treat as "no timer".
 		_TimeToComplete = Level.currentLevel.TimeToComplete + 1; //Add 1
-		_TimeElapsed = 0;
+		_TimeLeft = 0;
 		_TimePassed = 0;
 		
 		// hook up all button presses
@@ -90,11 +90,11 @@ public class HudView : EventView
 	/// Enables or disables touch on every 2D collider of the HUD except those under a popup, so an
 	/// open popup keeps its buttons.
 	/// </summary>
-	public void activeTouch (bool b)
+	public void activeTouch (bool enable)
 	{
 		foreach(BoxCollider2D collider in this.GetComponentsInChildren<BoxCollider2D>()){
 			if(!collider.GetComponentInParent<BasePopupView> ()){
-				collider.enabled = b;
+				collider.enabled = enable;
 			}
 		}
 	}
@@ -103,11 +103,11 @@ public class HudView : EventView
 	/// The labels are looked up by path on each call, so renaming the children breaks this method.
 	/// </summary>
 	public void update(Balloon balloon){
-		UILabel lifeUILabel = transform.FindChild("powerSprite/powerCount").GetComponent<UILabel>();
-		lifeUILabel.text = balloon.Power + "";
+		UILabel powerUILabel = transform.FindChild("powerSprite/powerCount").GetComponent<UILabel>();
+		powerUILabel.text = balloon.Power + "";
 
-		UILabel powerUILabel = transform.FindChild("livesSprite/livesCount").GetComponent<UILabel>();
-		powerUILabel.text = balloon.Lives + "";
+		UILabel livesUILabel = transform.FindChild("livesSprite/livesCount").GetComponent<UILabel>();
+		livesUILabel.text = balloon.Lives + "";
 	}
 
 	/// <summary>
@@ -123,18 +123,18 @@ public class HudView : EventView
 	private void _RefreshTime(){
 		// Work is done only when the whole remaining second changes; the cast truncates, so 12.7 s
 		// left shows 12.
-		if (_UITime == null || _TimeElapsed == (int)(_TimeToComplete - _TimePassed)) { //Refreh UI only if needed
+		if (_UITime == null || _TimeLeft == (int)(_TimeToComplete - _TimePassed)) { //Refreh UI only if needed
 			return;
 		} else
-			_TimeElapsed = (int)(_TimeToComplete - _TimePassed);
+			_TimeLeft = (int)(_TimeToComplete - _TimePassed);
 
 		// Above 20 s the label uses the default colour and normal pitch, 11 to 20 s orange at
 		// 1.25x, 10 s and below red at 1.5x.
-		if (_TimeElapsed > 20) {
+		if (_TimeLeft > 20) {
 			_UITime.color = ColorUtils.Create ();
 			if (AudioEngine.Instance.music != null)
 				AudioEngine.Instance.music.pitch = 1f;
-		} else if (_TimeElapsed > 10) {
+		} else if (_TimeLeft > 10) {
 			_UITime.color = ColorUtils.Create (220, 134, 23);
 			if (AudioEngine.Instance.music != null)
 				AudioEngine.Instance.music.pitch = 1.25f;
@@ -144,6 +144,6 @@ public class HudView : EventView
 				AudioEngine.Instance.music.pitch = 1.5f;
 		}
 
-		_UITime.text = TimeUtils.GetStringFromSecond(_TimeElapsed);
+		_UITime.text = TimeUtils.GetStringFromSecond(_TimeLeft);
 	}
 }
