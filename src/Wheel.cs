@@ -56,28 +56,28 @@ public class Wheel : EventView {
 		// Piece mix: six small coins, one big coin, one handling, one power, one life.
 		for(int i = 0;i < 10; i++)
 		{
-			Object go;
+			Object piecePrefab;
 			if(i < 6)
 			{
-				go = Resources.Load("Prefabs/Views/wheel/wheel_coin");
+				piecePrefab = Resources.Load("Prefabs/Views/wheel/wheel_coin");
 			}
 			else if(i == 6)
 			{
-				go = Resources.Load("Prefabs/Views/wheel/wheel_big_coin");
+				piecePrefab = Resources.Load("Prefabs/Views/wheel/wheel_big_coin");
 			}
 			else if(i == 7)
 			{
-				go = Resources.Load("Prefabs/Views/wheel/wheel_maneuvrability");
+				piecePrefab = Resources.Load("Prefabs/Views/wheel/wheel_maneuvrability");
 			}
 			else if(i == 8)
 			{
-				go = Resources.Load("Prefabs/Views/wheel/wheel_power");
+				piecePrefab = Resources.Load("Prefabs/Views/wheel/wheel_power");
 			}
 			else 
 			{
-				go = go = Resources.Load("Prefabs/Views/wheel/wheel_life");
+				piecePrefab = Resources.Load("Prefabs/Views/wheel/wheel_life");
 			}
-			preListWheelPieces.Add(go);
+			preListWheelPieces.Add(piecePrefab);
 		}
 		
 		// A random comparer gives an inconsistent order; sorting twice gives a rough shuffle, not
@@ -87,19 +87,19 @@ public class Wheel : EventView {
 		
 		for(int i = 0;i < preListWheelPieces.Count; i++)
 		{
-			GameObject go = (GameObject)Instantiate(preListWheelPieces[i],Vector3.zero,Quaternion.identity);
-			go.transform.parent = transform;
-			go.transform.localScale = new Vector3(-1,1,-1);
+			GameObject piece = (GameObject)Instantiate(preListWheelPieces[i],Vector3.zero,Quaternion.identity);
+			piece.transform.parent = transform;
+			piece.transform.localScale = new Vector3(-1,1,-1);
 			// Each piece is rotated i*36 degrees so the ten pieces fill the circle in list order,
 			// and Update maps angle/36 back to the child index.
-			go.transform.Rotate(new Vector3(0,-90,i*36));
-			go.transform.localPosition = Vector3.zero;
+			piece.transform.Rotate(new Vector3(0,-90,i*36));
+			piece.transform.localPosition = Vector3.zero;
 			
 			// The child name is what gets dispatched as the prize, so it must match the cases in
 			// SwitchToGain.
-			go.name = preListWheelPieces[i].name;
+			piece.name = preListWheelPieces[i].name;
 			// Layer 5 is Unity's built-in UI layer.
-			go.layer = 5;
+			piece.layer = 5;
 
 		}
 
