@@ -41,7 +41,7 @@ public class FtuView : EventView
         ratio = (768.0f / transform.parent.GetComponent<UIPanel>().GetViewSize().y) * transform.parent.FindChild("Camera").GetComponent<Camera>().orthographicSize;
         panelLocalSize = transform.parent.GetComponent<UIPanel>().GetViewSize() * ratio;
         ftuRunning = true;
-        descriptionText = (UILabel)transform.Find("header/descriptionText").GetComponent<UILabel>();
+        descriptionText = transform.Find("header/descriptionText").GetComponent<UILabel>();
         handSprite = transform.Find("hand");
         handSprite.GetComponent<UISprite>().enabled = false;
         headerSprite = transform.Find("header");
