@@ -18,10 +18,10 @@ public class LevelsManagerScript : MonoBehaviour {
 
 
 		// instantiate player balloon
-		GameObject instance = (GameObject) Instantiate(Resources.Load(Balloon.CurrentBalloon.prefabLocation), StarScript.lastCaughedStarPosition, Quaternion.identity);
+		GameObject balloon = (GameObject) Instantiate(Resources.Load(Balloon.CurrentBalloon.prefabLocation), StarScript.lastCaughedStarPosition, Quaternion.identity);
 
 		// let camera follow player balloon
-		Camera.main.GetComponent<CameraScript>().followObject = instance.transform.Find("ballon").gameObject;
+		Camera.main.GetComponent<CameraScript>().followObject = balloon.transform.Find("ballon").gameObject;
 	
 	}
 	

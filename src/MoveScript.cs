@@ -149,9 +149,9 @@ public class MoveScript : MonoBehaviour {
 			}
 		}
 		
-		foreach (GameObject item in movables) {
-			if(item){
-				item.rigidbody2D.AddForce(redCross * puissance);
+		foreach (GameObject movable in movables) {
+			if(movable){
+				movable.rigidbody2D.AddForce(redCross * puissance);
 			}
 		}
 
