@@ -18,7 +18,7 @@ public class LevelView : EventView
 	private Camera background;
 	
 	private float posMin;
-	private float posMax;
+	private float posRange;
 	
 	protected override void Awake() 
 	{	
@@ -31,16 +31,16 @@ public class LevelView : EventView
 		camera = GameObject.Find("Main Camera");
 		background = GameObject.Find("BackgroundCamera").GetComponent<Camera>();
 		posMin = bottom.transform.position.y;
-		// posMax is the distance between the beams, not a position, so the ratio runs 0 to 1
+		// posRange is the distance between the beams, not a position, so the ratio runs 0 to 1
 		// between them.
-		posMax = top.transform.position.y - bottom.transform.position.y;
+		posRange = top.transform.position.y - bottom.transform.position.y;
 	}
 	
 	private void Update() {
 		if(camera != null && background != null) {
 			// For example, with the bottom beam at 0, the top beam at 100 and the camera at 25,
 			// the ratio is 0.25. Lerp clamps values outside that range.
-			float colorRatio = (camera.transform.position.y - posMin)/posMax;
+			float colorRatio = (camera.transform.position.y - posMin)/posRange;
 			background.backgroundColor = Color.Lerp(colorBottom,colorTop, colorRatio);
 		}
 	}
@@ -56,9 +56,9 @@ public class LevelView : EventView
 	public void OnShowBannerFinish() {
 		GameObject hud = GameObject.Find("HUD");
 		if(hud != null && bannerIsShow == false) {
-			foreach (UISprite go in hud.GetComponentsInChildren<UISprite>()) {
-				go.topAnchor.absolute -= 100;
-				go.bottomAnchor.absolute -= 100;
+			foreach (UISprite sprite in hud.GetComponentsInChildren<UISprite>()) {
+				sprite.topAnchor.absolute -= 100;
+				sprite.bottomAnchor.absolute -= 100;
 			}
 			bannerIsShow = true;
 		}
@@ -70,9 +70,9 @@ public class LevelView : EventView
 	public void OnHideBannerFinish() {
 		GameObject hud = GameObject.Find("HUD");
 		if(hud != null && bannerIsShow == true) {
-			foreach (UISprite go in hud.GetComponentsInChildren<UISprite>()) {
-				go.topAnchor.absolute += 100;
-				go.bottomAnchor.absolute += 100;
+			foreach (UISprite sprite in hud.GetComponentsInChildren<UISprite>()) {
+				sprite.topAnchor.absolute += 100;
+				sprite.bottomAnchor.absolute += 100;
 			}
 			bannerIsShow = false;
 		}
