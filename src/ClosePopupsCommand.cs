@@ -8,17 +8,17 @@ public class ClosePopupsCommand : EventCommand
 	
 	public override void Execute()
 	{
-		GameObject[] list = GameObject.FindGameObjectsWithTag("Popup");
+		GameObject[] popups = GameObject.FindGameObjectsWithTag("Popup");
 		
-		foreach (GameObject obj in list) 
+		foreach (GameObject popup in popups) 
 		{	
 			// Popups that have a BasePopupView are closed through Hide; other tagged objects are
 			// destroyed outright.
-			if(obj.GetComponentInChildren<BasePopupView>()) {
-				obj.GetComponentInChildren<BasePopupView>().Hide();
+			if(popup.GetComponentInChildren<BasePopupView>()) {
+				popup.GetComponentInChildren<BasePopupView>().Hide();
 				
 			}else {
-				GameObject.Destroy(obj);
+				GameObject.Destroy(popup);
 			}
 		}
 	}

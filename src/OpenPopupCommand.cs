@@ -21,8 +21,8 @@ public class OpenPopupCommand : EventCommand
 			// Open popups are closed before the new one is added, so only one stays up.
 			dispatcher.Dispatch(PopupsEvent.WANT_TO_CLOSE_POPUPS);
 			// Popups are parented under the object named "HUD"; that object must be present.
-			GameObject obj = NGUITools.AddChild(GameObject.Find("HUD").gameObject, prefab);
-			NGUITools.BringForward(obj);
+			GameObject popup = NGUITools.AddChild(GameObject.Find("HUD").gameObject, prefab);
+			NGUITools.BringForward(popup);
 		}
 	}
 }
