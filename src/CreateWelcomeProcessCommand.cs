@@ -36,8 +36,8 @@ public class CreateWelcomeProcessCommand : Command
 		int tsRegister = ((UserDataModel)user).MyUser.TSRegister;
 		int tsCurrent = (int)DateUtils.TimeStamp();
 		int tsLaunch = 0;
-		// TSRegister is in Unix seconds, so d0 is the registration moment in UTC.
-		DateTime d0 = new DateTime(1970, 1, 1, 0, 0, 0).AddSeconds(tsRegister);
+		// TSRegister is in Unix seconds, so registerDate is the registration moment in UTC.
+		DateTime registerDate = new DateTime(1970, 1, 1, 0, 0, 0).AddSeconds(tsRegister);
 
 		for(int i = 0; i < data.Count; i++)
 		{
@@ -50,8 +50,8 @@ public class CreateWelcomeProcessCommand : Command
 
 			// Example: registered on day D at 22:00, WP1 fires on D+1 at 19:00; the time of day at
 			// registration is dropped.
-			DateTime debugDt = new DateTime(d0.Year, d0.Month, d0.Day, hours, 0, 0).AddDays(days);
-			tsLaunch = (int)DateUtils.TimeStamp(debugDt);
+			DateTime launchDate = new DateTime(registerDate.Year, registerDate.Month, registerDate.Day, hours, 0, 0).AddDays(days);
+			tsLaunch = (int)DateUtils.TimeStamp(launchDate);
 			// Cancelling first means running this again replaces earlier schedules rather than
 			// piling up duplicates.
 			notification.CancelLocalNotification(id);
@@ -63,7 +63,7 @@ public class CreateWelcomeProcessCommand : Command
 		}   
 
 		// add balloons availability wp, that we need to update each time we open the game.
-		DateTime balloonsDate = new DateTime(d0.Year, d0.Month, d0.Day, 13, 0, 0).AddDays(7);
+		DateTime balloonsDate = new DateTime(registerDate.Year, registerDate.Month, registerDate.Day, 13, 0, 0).AddDays(7);
 		int tsBalloons = (int)DateUtils.TimeStamp(balloonsDate);
 		
 		notification.CancelLocalNotification(NotificationConsts.ICON);

@@ -44,11 +44,11 @@ public class GameOverCommand : EventCommand
 				string title = localization.Get("Stupid Pigeon 3");
 				string msg = localization.Get("Your {0} is inflated again! It's waiting for you in the garage.").Replace("{0}", Balloon.CurrentBalloon.name);	
 				// Fires RestingRefillTime seconds after the death timestamp.
-				int shedDate = Balloon.CurrentBalloon.DeathTime + Balloon.CurrentBalloon.RestingRefillTime;
+				int refillDate = Balloon.CurrentBalloon.DeathTime + Balloon.CurrentBalloon.RestingRefillTime;
 				
 				// The id is offset by the balloon id so each balloon keeps one pending
 				// notification.
-				notification.ScheduleLocalNotification(NotificationConsts.BALLONS + Balloon.CurrentBalloon.Id, title, msg, "utm_source=notification&utm_medium=actions&utm_campaign=balloons", shedDate, 0);
+				notification.ScheduleLocalNotification(NotificationConsts.BALLONS + Balloon.CurrentBalloon.Id, title, msg, "utm_source=notification&utm_medium=actions&utm_campaign=balloons", refillDate, 0);
 			}
 			dispatcher.Dispatch(MoPubEvent.HIDE_BANNER);
 			dispatcher.Dispatch(PopupsEvent.WANT_TO_OPEN_POPUP, "SecondChancePopup");

@@ -16,15 +16,14 @@ public class GameWinCommand : EventCommand
 		Level.winLevels++;
 
 		Level.currentScore = new VOScore();
-		int score = (int)ScoreUtils.GetScoreFromTime(MoveScript.playedTime);
-		Level.currentScore.Score = score;
+		Level.currentScore.Score = (int)ScoreUtils.GetScoreFromTime(MoveScript.playedTime);
 		Level.currentScore.Time = MoveScript.playedTime;
 		
 		// A score of 0 marks a level never won; only its first win tracks reaching it.
 		if(Level.currentLevel.Score == 0){
 			Level.currentLevel.Score = Level.currentScore.Score;
 			Level.currentLevel.Time = Level.currentScore.Time;
-			Tracker.Instance.TrackReachLevel(Level.currentLevel.Id, Convert.ToDouble(Level.currentScore.Score));
+			Tracker.Instance.TrackReachLevel(Level.currentLevel.Id, Level.currentScore.Score);
 			Level.Save();
 		}else if(Level.currentScore.Score > Level.currentLevel.Score){
 			Level.currentLevel.Score = Level.currentScore.Score;
@@ -37,7 +36,7 @@ public class GameWinCommand : EventCommand
 			Balloon.Save();
 		}
 		
-		Tracker.Instance.TrackWinLevel(Convert.ToDouble(Level.currentScore.Score));
+		Tracker.Instance.TrackWinLevel(Level.currentScore.Score);
 		
 		dispatcher.Dispatch(MoPubEvent.HIDE_BANNER);
 		dispatcher.Dispatch(PopupsEvent.WANT_TO_OPEN_POPUP, "WinPopup");

@@ -33,8 +33,7 @@ public class StartLevelCommand : EventCommand
         AudioEngine.Instance.PlayMusic("Sounds/Bgm/2 music ingame", true, 1f);
 
 		// The balloon id is sent as the tracker's numeric value.
-		double char3count = Convert.ToDouble(Balloon.CurrentBalloon.Id);
-		Tracker.Instance.TrackStartPlay(Level.currentLevel.Id, char3count);
+		Tracker.Instance.TrackStartPlay(Level.currentLevel.Id, Balloon.CurrentBalloon.Id);
 		
 		Pub.Instance.gameCount ++;
 		
