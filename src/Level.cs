@@ -88,13 +88,13 @@ public class Level
 	private static void Load()
 	{
 		levels = new Dictionary<string, Level>();
-		JSONArray list = LevelConfig.INSTANCE.GetObject();
-		if (list == null)
+		JSONArray entries = LevelConfig.INSTANCE.GetObject();
+		if (entries == null)
 		{
 			return;
 		}
 		JSONObject saved = StorageFactory.createPersistentData(STORAGE_NAME, true).Data as JSONObject;
-		foreach (JSONValue entry in list)
+		foreach (JSONValue entry in entries)
 		{
 			// "001|60": the scene name, then the seconds allowed.
 			string[] parts = entry.Str.Split('|');

@@ -28,28 +28,28 @@ public class LevelConfig : ScriptableObject
 	public JSONArray GetObject()
 	{
 		
-		var gDataManager = Branono.StorageFactory.createPersistentData("appcenter-level",true);
+		var storage = Branono.StorageFactory.createPersistentData("appcenter-level",true);
 		
-		JSONArray _jsonArray;
-		if( gDataManager.Data==null ||gDataManager.Data.ToString()=="{}")
+		JSONArray levels;
+		if( storage.Data==null ||storage.Data.ToString()=="{}")
 		{
-			TextAsset bindata= Resources.Load("LevelConfig" ) as TextAsset;   
+			TextAsset bundled= Resources.Load("LevelConfig" ) as TextAsset;   
 			
-			if( bindata == null )
+			if( bundled == null )
 			{
 				return null;
 			}
 			
-			_jsonArray = JSONArray.Parse(bindata.text);
+			levels = JSONArray.Parse(bundled.text);
 			
-			Resources.UnloadAsset(bindata);
+			Resources.UnloadAsset(bundled);
 		}
 		else
 		{
 			// The saved "levels" value is serialized back to text and reparsed to obtain a
 			// JSONArray.
-			_jsonArray = JSONArray.Parse((gDataManager.Data as JSONObject).GetValue("levels").ToString());
+			levels = JSONArray.Parse((storage.Data as JSONObject).GetValue("levels").ToString());
 		}
-		return _jsonArray;
+		return levels;
 	}	
 }

@@ -64,14 +64,14 @@ public class GetBalloonDataCommand : EventCommand
 	{
 		Debug.Log("GetBalloonDataCommand.OnSuccessManiabilitie");
 
-		JSONArray jArray = JSONArray.Parse((string)result);
-		for (int i = 0; i < jArray.Length; i++)
+		JSONArray maniabilities = JSONArray.Parse((string)result);
+		for (int i = 0; i < maniabilities.Length; i++)
 		{
-			JSONObject value = jArray[i].Obj;
+			JSONObject maniability = maniabilities[i].Obj;
 
 			// Keyed by the "level" string. Values are read with the server's dot decimals in any
 			// culture; one that cannot be read throws before anything is saved or dispatched.
-			maniabilitiesJson.Add(value.GetString("level").ToString(), new JSONValue(float.Parse(value.GetString("value").ToString(), CultureInfo.InvariantCulture)));
+			maniabilitiesJson.Add(maniability.GetString("level").ToString(), new JSONValue(float.Parse(maniability.GetString("value").ToString(), CultureInfo.InvariantCulture)));
 		}
 
 		appCenterService.Get(HttpServiceComponent.Create("getBalloon", OnSuccessBalloon, OnErrorH), "balloon");
@@ -81,24 +81,24 @@ public class GetBalloonDataCommand : EventCommand
 	{
 		Debug.Log("GetBalloonDataCommand.OnSuccessBalloon");
 
-		JSONArray jArray = JSONArray.Parse((string)result);
-		for (int i = 0; i < jArray.Length; i++)
+		JSONArray balloons = JSONArray.Parse((string)result);
+		for (int i = 0; i < balloons.Length; i++)
 		{
-			JSONObject value = jArray[i].Obj;
+			JSONObject balloon = balloons[i].Obj;
 
 			// Each balloon id becomes a key in all ten stat maps, so the saved object is grouped
 			// by stat and then by balloon.
-			string balloonIndice = value.GetString("balloon");
-			powerDurationJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("powerduration").ToString(), CultureInfo.InvariantCulture)));
-			startManiabilityJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("startmaniability").ToString(), CultureInfo.InvariantCulture)));
-			startLiveJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("startlive").ToString(), CultureInfo.InvariantCulture)));
-			startPowerJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("startpower").ToString(), CultureInfo.InvariantCulture)));
-			maxManiabilityJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("maxmaniability").ToString(), CultureInfo.InvariantCulture)));
-			maxLiveJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("maxlive").ToString(), CultureInfo.InvariantCulture)));
-			maxPowerJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("maxpower").ToString(), CultureInfo.InvariantCulture)));
-			refillTimeJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("refilltime").ToString(), CultureInfo.InvariantCulture)));
-			refillPriceJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("refillprice").ToString(), CultureInfo.InvariantCulture)));
-			priceJson.Add(balloonIndice, new JSONValue(float.Parse(value.GetString("price").ToString(), CultureInfo.InvariantCulture)));
+			string balloonId = balloon.GetString("balloon");
+			powerDurationJson.Add(balloonId, new JSONValue(float.Parse(balloon.GetString("powerduration").ToString(), CultureInfo.InvariantCulture)));
+			startManiabilityJson.Add(balloonId, new JSONValue(float.Parse(balloon.GetString("startmaniability").ToString(), CultureInfo.InvariantCulture)));
+			startLiveJson.Add(balloonId, new JSONValue(float.Parse(balloon.GetString("startlive").ToString(), CultureInfo.InvariantCulture)));
+			startPowerJson.Add(balloonId, new JSONValue(float.Parse(balloon.GetString("startpower").ToString(), CultureInfo.InvariantCulture)));
+			maxManiabilityJson.Add(balloonId, new JSONValue(float.Parse(balloon.GetString("maxmaniability").ToString(), CultureInfo.InvariantCulture)));
+			maxLiveJson.Add(balloonId, new JSONValue(float.Parse(balloon.GetString("maxlive").ToString(), CultureInfo.InvariantCulture)));
+			maxPowerJson.Add(balloonId, new JSONValue(float.Parse(balloon.GetString("maxpower").ToString(), CultureInfo.InvariantCulture)));
+			refillTimeJson.Add(balloonId, new JSONValue(float.Parse(balloon.GetString("refilltime").ToString(), CultureInfo.InvariantCulture)));
+			refillPriceJson.Add(balloonId, new JSONValue(float.Parse(balloon.GetString("refillprice").ToString(), CultureInfo.InvariantCulture)));
+			priceJson.Add(balloonId, new JSONValue(float.Parse(balloon.GetString("price").ToString(), CultureInfo.InvariantCulture)));
 		}
 
 		objToSave.Add("maniabilities", maniabilitiesJson);
@@ -159,27 +159,27 @@ public class GetLevelDataCommand : EventCommand
 		Debug.Log("GetLevelDataCommand.OnSuccessLevel");
 
 		JSONObject objToSave = new JSONObject();
-        JSONArray jArray = JSONArray.Parse((string)result);
+        JSONArray levels = JSONArray.Parse((string)result);
 		// Each level goes to slot order-1, so orders must run 1..N with no repeats. An order
 		// outside that range throws, a duplicate overwrites a slot, and a gap leaves a slot unset.
-		JSONArray wjArray = new JSONArray(jArray.Length);
-		for (int i = 0; i < jArray.Length; i++)
+		JSONArray levelEntries = new JSONArray(levels.Length);
+		for (int i = 0; i < levels.Length; i++)
 		{
-			JSONObject currentObject = jArray[i].Obj;
-			int orderIndex = int.Parse(currentObject.GetString("order").ToString());
+			JSONObject level = levels[i].Obj;
+			int orderIndex = int.Parse(level.GetString("order").ToString());
 			// A missing level falls back to "00" plus the order, e.g. order 7 gives "007" and
 			// order 12 gives "0012".
-			String currentLevelSting = currentObject.ContainsKey("level") ? currentObject.GetString("level") : "00" + orderIndex;
-			string currentTime = currentObject.ContainsKey("time") ? currentObject.GetString("time") : "0";
+			String levelName = level.ContainsKey("level") ? level.GetString("level") : "00" + orderIndex;
+			string time = level.ContainsKey("time") ? level.GetString("time") : "0";
 			// An empty time counts as "0". Each entry is stored as "level|time", e.g. "007|0".
-			if (string.IsNullOrEmpty(currentTime))
+			if (string.IsNullOrEmpty(time))
 			{
-				currentTime = "0";
+				time = "0";
 			}
 
-			wjArray[orderIndex - 1] = currentLevelSting + "|" + currentTime;
+			levelEntries[orderIndex - 1] = levelName + "|" + time;
 		}
-		objToSave.Add("levels", wjArray);
+		objToSave.Add("levels", levelEntries);
 
 		IStorage persistentData = StorageFactory.createPersistentData("appcenter-level", true);
 		persistentData.Save(objToSave);
@@ -220,14 +220,14 @@ public class GetPubDataCommand : EventCommand
     public void OnSuccessH(object result)
     {
 		Debug.Log("GetPubDataCommand.OnSuccessH");
-		JSONArray jArray = JSONArray.Parse((string)result);
-		for (int i = 0; i < jArray.Length; i++)
+		JSONArray entries = JSONArray.Parse((string)result);
+		for (int i = 0; i < entries.Length; i++)
 		{
-			JSONObject currentObject = jArray[i].Obj;
-			string name = currentObject.GetString("name");
+			JSONObject entry = entries[i].Obj;
+			string name = entry.GetString("name");
 			// Each name/value pair is saved on its own before Pub reloads. A non-integer value
 			// throws and stops the loop.
-			int value = int.Parse(currentObject.GetString("value"));
+			int value = int.Parse(entry.GetString("value"));
 			Pub.Instance.Save(name, value);
 		}
 		Pub.Instance.Load();

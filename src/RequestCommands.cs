@@ -15,9 +15,9 @@ public class RequestPackCommand : EventCommand
 		if(evt.data == null)
 			return;
 		
-		// Data that is not a string gives a null pack_id.
-		string pack_id = evt.data as string;
-		dispatcher.Dispatch(ResponseEvent.PACK, InAppPacksModel.GetPack(pack_id));
+		// Data that is not a string gives a null packId.
+		string packId = evt.data as string;
+		dispatcher.Dispatch(ResponseEvent.PACK, InAppPacksModel.GetPack(packId));
 	}
 }
 
