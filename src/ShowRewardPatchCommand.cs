@@ -55,8 +55,8 @@ public class ShowRewardPatchCommand : EventCommand
     
     private void _Fail()
     {
-        LocalizationService Localization = ServiceLocator.Instance.Localization;
-        nativeUI.ShowAlertView(Localization.Get("Error"), Localization.Get("Check your network connection."), Localization.Get("Ok"));
+        LocalizationService localization = ServiceLocator.Instance.Localization;
+        nativeUI.ShowAlertView(localization.Get("Error"), localization.Get("Check your network connection."), localization.Get("Ok"));
         AdColony.OnAdAvailabilityChange = null;
         AdColony.OnV4VCResult = null;
         dispatcher.Dispatch(PopupsEvent.WANT_TO_CLOSE_POPUPS);

@@ -11,10 +11,10 @@ public class TimeUtils {
         // 125.7 gives 02:05; 6000 gives 100:00.
         int minutes = (int)(seconds / 60);
         int restSeconds = (int)(seconds - minutes * 60);
-        string s1 = minutes.ToString();
-        string s2 = restSeconds.ToString();
-        while (s1.Length < 2) s1 = '0' + s1;
-        while (s2.Length < 2) s2 = '0' + s2;
-        return s1 + ':' + s2;
+        string minutesText = minutes.ToString();
+        string secondsText = restSeconds.ToString();
+        while (minutesText.Length < 2) minutesText = '0' + minutesText;
+        while (secondsText.Length < 2) secondsText = '0' + secondsText;
+        return minutesText + ':' + secondsText;
     }
 }
