@@ -70,11 +70,11 @@ namespace UnityProjectTemplate
 			Debug.Log("Main :: OnTrackingRetrieved");
 			if (!string.IsNullOrEmpty(jsonScheme))
 			{
-				JSONObject gBaseObject = JSONObject.Parse(jsonScheme);
+				JSONObject scheme = JSONObject.Parse(jsonScheme);
 				// A query equal to the literal "(null)" is treated as absent.
-				if( gBaseObject.ContainsKey("query") && gBaseObject.GetString("query") != "(null)" )
+				if( scheme.ContainsKey("query") && scheme.GetString("query") != "(null)" )
 				{
-					Tracker.Instance.TrackSource(URLUtils.ExtractUTM(gBaseObject.GetString("query"), string.Empty));
+					Tracker.Instance.TrackSource(URLUtils.ExtractUTM(scheme.GetString("query"), string.Empty));
 				}
 			}
 		}
@@ -117,10 +117,10 @@ namespace UnityProjectTemplate
 		/// </summary>
 		public static void startNewScene()
 		{
-			GameObject _o = GameObject.Find("ContainerViewToRemove");
-			if(_o!=null)
+			GameObject oldContainer = GameObject.Find("ContainerViewToRemove");
+			if(oldContainer!=null)
 			{
-				Destroy(_o);
+				Destroy(oldContainer);
 			} 
 			else
 			{
@@ -130,29 +130,29 @@ namespace UnityProjectTemplate
 		
 		public static void activeNewScene()
 		{
-			GameObject _o = GameObject.Find("PigeonMain");
+			GameObject main = GameObject.Find("PigeonMain");
 			
-			GameObject _v = GameObject.Find("ContainerView");
-			if(_v!=null)
+			GameObject container = GameObject.Find("ContainerView");
+			if(container!=null)
 			{
-				Transform _n=_v.transform.FindChild("ActivatorView");
+				Transform activator=container.transform.FindChild("ActivatorView");
 				// Parenting under the persistent main object keeps the container across scene
 				// loads.
-				_v.transform.parent = _o.transform;
+				container.transform.parent = main.transform;
 				// Requires an ActivatorView child, because FindChild returns null when it is
 				// absent.
-				_n.gameObject.SetActive(true);
+				activator.gameObject.SetActive(true);
 			}
 		}
 		
 		public static void prepareSceneToRemove()
 		{
-			GameObject _v = GameObject.Find("ContainerView");
-			if(_v!=null)
+			GameObject container = GameObject.Find("ContainerView");
+			if(container!=null)
 			{
 				// After the rename, a later Find("ContainerView") returns the next scene's
 				// container rather than this one.
-				_v.name = "ContainerViewToRemove";
+				container.name = "ContainerViewToRemove";
 			}
 		}
 		
