@@ -40,7 +40,7 @@ public class MapView : EventView {
 		GameObject Part4Pref = Resources.Load<GameObject>("Prefabs/Views/Map/map_part_4");
 		posY = -395.0f;
 		spots = new List<GameObject>();
-		int random = 0;
+		int lastPart = 0;
 		// Parts are stacked in the iteration order of Level.Levels, so that order decides the
 		// visual order.
 		foreach(KeyValuePair<string,Level> pair in Level.Levels)
@@ -54,13 +54,13 @@ public class MapView : EventView {
 				// The upper bound of Range(int,int) is exclusive, so only parts 1 to 3 come out;
 				// part 4 is never picked. The loop rerolls so two neighbouring levels never share
 				// the same part.
-				int r = UnityEngine.Random.Range(1,nbParts);
-				while(r == random)
+				int partNumber = UnityEngine.Random.Range(1,nbParts);
+				while(partNumber == lastPart)
 				{
-					r = UnityEngine.Random.Range(1,4);
+					partNumber = UnityEngine.Random.Range(1,4);
 				}
-				random = r;
-				switch (r) {
+				lastPart = partNumber;
+				switch (partNumber) {
 				case 1:
 					placePart(Part1Pref,pair.Value);
 					break;
@@ -114,11 +114,11 @@ public class MapView : EventView {
 
 		posBackY += go.GetComponent<BoxCollider2D>().size.y;
 
-		int cpt = 1;
+		int backNumber = 1;
 
 		while(posBackY < posY + 76)
 		{
-			GameObject BackPref = Resources.Load<GameObject>("Prefabs/Views/Map/Backs/back"+cpt);
+			GameObject BackPref = Resources.Load<GameObject>("Prefabs/Views/Map/Backs/back"+backNumber);
 			
 			GameObject newPart = Instantiate(BackPref) as GameObject;
 			newPart.transform.parent = gameObject.transform;
@@ -126,16 +126,16 @@ public class MapView : EventView {
 			newPart.transform.localPosition = new Vector3(0,posBackY,0);
 			posBackY += newPart.GetComponent<BoxCollider2D>().size.y;
 			
-			cpt++;
-			// Background pieces cycle back1, back2, back3, then return to back1, because cpt
+			backNumber++;
+			// Background pieces cycle back1, back2, back3, then return to back1, because backNumber
 			// resets on reaching nbParts (4).
-			if(cpt == nbParts)
-				cpt = 1;
+			if(backNumber == nbParts)
+				backNumber = 1;
 		}
 	}
-	private void placePart(GameObject goBase, Level level = null)
+	private void placePart(GameObject prefab, Level level = null)
 	{
-		GameObject newPart = Instantiate(goBase) as GameObject;
+		GameObject newPart = Instantiate(prefab) as GameObject;
 		newPart.transform.parent = gameObject.transform;
 		newPart.transform.localScale = Vector3.one;
 		newPart.transform.localPosition = new Vector3(0,posY,0);
@@ -184,12 +184,12 @@ public class MapView : EventView {
 	/// </summary>
 	public void updateLevels()
 	{
-		Level iCurrentLevel = Level.getNextLevel();
+		Level nextLevel = Level.getNextLevel();
 
 		foreach(GameObject go in spots )
 		{
 			Level level = go.GetComponent<MapLevelScript>().Level;
-			go.gameObject.SetActive(level.Score != 0 || level == iCurrentLevel);
+			go.gameObject.SetActive(level.Score != 0 || level == nextLevel);
 		}
 	}
 
@@ -200,18 +200,18 @@ public class MapView : EventView {
 		dispatcher.Dispatch(PRESS_LEVEL, go.GetComponent<MapLevelScript>().Level);
 	}
 
-	public void activeTouch(bool b)
+	public void activeTouch(bool active)
 	{
 		// The scroll view is disabled along with the colliders so the map cannot be dragged behind
 		// a popup.
-		GetComponent<UIScrollView>().enabled = b;
+		GetComponent<UIScrollView>().enabled = active;
 		
 		
 		foreach(BoxCollider2D bc2D in GetComponentsInChildren<BoxCollider2D>())
 		{
 			if(!bc2D.GetComponentInParent<BasePopupView>())
 			{
-				bc2D.enabled = b;
+				bc2D.enabled = active;
 			}
 		}
 	}
