@@ -88,10 +88,10 @@ public class HomeView : EventView
 	/// </summary>
 	public void Connected()
 	{
-		GameObject btInfo = transform.FindChild("infoButton").gameObject;
+		GameObject infoButton = transform.FindChild("infoButton").gameObject;
 		GameObject facebookPopupButton = transform.FindChild("facebookPopupButton").gameObject;
 		
-		btInfo.SetActive(false);
+		infoButton.SetActive(false);
 		facebookPopupButton.SetActive(false);
 	}
 }

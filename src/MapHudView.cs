@@ -77,10 +77,10 @@ public class MapHudView : EventView {
 		miniHud.GetComponent<TweenPosition>().enabled = true;
 	}
 
-	public void connect(bool b)
+	public void connect(bool connected)
 	{
 		// The inbox button is only shown while connected.
-		inBoxBtn.SetActive(b);
+		inBoxBtn.SetActive(connected);
 	}
 
 	public void FacebookPopupButtonClick(GameObject go)
@@ -139,13 +139,13 @@ public class MapHudView : EventView {
 	/// Turns all 2D colliders under the HUD on or off, but leaves any that belong to a popup so an
 	/// open popup stays clickable.
 	/// </summary>
-	public void activeTouch(bool b)
+	public void activeTouch(bool active)
 	{
 		foreach(BoxCollider2D bc2D in GetComponentsInChildren<BoxCollider2D>())
 		{
 			if(!bc2D.GetComponentInParent<BasePopupView>())
 			{
-				bc2D.enabled = b;
+				bc2D.enabled = active;
 			}
 		}
 	}
