@@ -64,32 +64,32 @@ namespace SimpleJSON
 	public override void Serialize(System.IO.BinaryWriter aWriter)
 	{
 		// Scratch node, so the typed setters can be tried without overwriting this node's text.
-		var tmp = new JSONData("");
+		var scratch = new JSONData("");
 
-		tmp.AsInt = AsInt;
-		if (tmp.m_Data == this.m_Data)
+		scratch.AsInt = AsInt;
+		if (scratch.m_Data == this.m_Data)
 		{
 			aWriter.Write((byte)JSONBinaryTag.IntValue);
 			aWriter.Write(AsInt);
 			return;
 		}
-		tmp.AsFloat = AsFloat;
-		if (tmp.m_Data == this.m_Data)
+		scratch.AsFloat = AsFloat;
+		if (scratch.m_Data == this.m_Data)
 		{
 			aWriter.Write((byte)JSONBinaryTag.FloatValue);
 			aWriter.Write(AsFloat);
 			return;
 		}
-		tmp.AsDouble = AsDouble;
-		if (tmp.m_Data == this.m_Data)
+		scratch.AsDouble = AsDouble;
+		if (scratch.m_Data == this.m_Data)
 		{
 			aWriter.Write((byte)JSONBinaryTag.DoubleValue);
 			aWriter.Write(AsDouble);
 			return;
 		}
 
-		tmp.AsBool = AsBool;
-		if (tmp.m_Data == this.m_Data)
+		scratch.AsBool = AsBool;
+		if (scratch.m_Data == this.m_Data)
 		{
 			aWriter.Write((byte)JSONBinaryTag.BoolValue);
 			aWriter.Write(AsBool);
