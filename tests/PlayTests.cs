@@ -153,7 +153,7 @@ public class PlayTests
 			world.Run(2);
 			Balloon shield = Balloon.CurrentBalloon;
 			Assert.True(shield.DeathTime > 0);
-			var refill = ServiceLocator.Instance.Notification.Scheduled[10 + shield.Id];
+			var refill = ServiceLocator.Instance.Notification.Scheduled[NotificationConsts.BALLONS + shield.Id];
 			Assert.InRange(refill.Timestamp - shield.DeathTime - BalloonConfig.Instance.refillTime[BalloonType.SHIELD], -1, 0);
 			Assert.True(world.Shows("SecondChancePopup(Clone)"));
 			world.Click("validationButton", 2);
@@ -162,7 +162,7 @@ public class PlayTests
 			world.User.CoinCount = 45;
 			world.Click("validationButton", 3);
 			Assert.Equal(0, shield.DeathTime);
-			Assert.False(ServiceLocator.Instance.Notification.Scheduled.ContainsKey(10 + shield.Id));
+			Assert.False(ServiceLocator.Instance.Notification.Scheduled.ContainsKey(NotificationConsts.BALLONS + shield.Id));
 			Assert.Equal(5, world.User.CoinCount);
 			Assert.False(world.Shows("SecondChancePopup(Clone)"));
 		}
@@ -181,7 +181,7 @@ public class PlayTests
 			world.Run(2);
 			Assert.Equal(1, explosive.Quantity);
 			Assert.Equal(0, explosive.DeathTime);
-			Assert.False(ServiceLocator.Instance.Notification.Scheduled.ContainsKey(10 + explosive.Id));
+			Assert.False(ServiceLocator.Instance.Notification.Scheduled.ContainsKey(NotificationConsts.BALLONS + explosive.Id));
 			Assert.True(world.Shows("SecondChancePopup(Clone)"));
 		}
 	}

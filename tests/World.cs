@@ -71,7 +71,7 @@ public class World : IDisposable
 
 	public IEventDispatcher Dispatcher
 	{
-		get { return (IEventDispatcher)UnityProjectTemplate.Main.mainContext.dispatcher; }
+		get { return UnityProjectTemplate.Main.mainContext.dispatcher; }
 	}
 
 	public void Dispatch(object type, object data = null)
