@@ -67,10 +67,10 @@ public class Host
 	// One typed action; false once the user quits.
 	public static bool Do(string line)
 	{
-		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		if (w.Length == 0) return true;
-		string arg = line.Trim().Substring(w[0].Length).Trim();
-		switch (w[0])
+		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return true;
+		string arg = line.Trim().Substring(words[0].Length).Trim();
+		switch (words[0])
 		{
 		case "click":
 			GameObject go = GameObject.Find(arg);
@@ -82,21 +82,21 @@ public class Host
 		case "press":
 		case "drag":
 		case "release":
-			Engine.SetMouse(Number(w, 1), Number(w, 2), w[0] != "release");
+			Engine.SetMouse(Number(words, 1), Number(words, 2), words[0] != "release");
 			break;
 		case "contact":
-			GameObject a = GameObject.Find(w.Length > 1 ? w[1] : ""), b = GameObject.Find(w.Length > 2 ? w[2] : "");
-			if (a == null || b == null) Console.WriteLine("[host] no active object " + (a == null ? w[1] : w[2]));
+			GameObject a = GameObject.Find(words.Length > 1 ? words[1] : ""), b = GameObject.Find(words.Length > 2 ? words[2] : "");
+			if (a == null || b == null) Console.WriteLine("[host] no active object " + (a == null ? words[1] : words[2]));
 			else Engine.Contact(a, b);
 			break;
 		case "send":
 			// A message to a named object's scripts, as a level's hazard sends BalloonScript its Explode.
-			GameObject target = GameObject.Find(w.Length > 1 ? w[1] : "");
-			if (target == null || w.Length < 3) Console.WriteLine("[host] no active object " + arg);
-			else target.SendMessage(w[2]);
+			GameObject target = GameObject.Find(words.Length > 1 ? words[1] : "");
+			if (target == null || words.Length < 3) Console.WriteLine("[host] no active object " + arg);
+			else target.SendMessage(words[2]);
 			break;
 		case "wait":
-			Engine.Run(Number(w, 1));
+			Engine.Run(Number(words, 1));
 			break;
 		case "show":
 			Show();
@@ -109,14 +109,14 @@ public class Host
 			return true;
 		}
 		// A press or release is one frame, so that two taps can make a double tap.
-		Frames(w[0] == "press" || w[0] == "release" ? 1 : 3);
+		Frames(words[0] == "press" || words[0] == "release" ? 1 : 3);
 		return true;
 	}
 
-	static float Number(string[] w, int i)
+	static float Number(string[] words, int index)
 	{
-		float f;
-		return w.Length > i && float.TryParse(w[i], NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : 0;
+		float value;
+		return words.Length > index && float.TryParse(words[index], NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : 0;
 	}
 
 	// The active labels with their text, and the active objects that take clicks.
