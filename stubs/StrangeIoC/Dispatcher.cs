@@ -74,10 +74,10 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
 		{
 			if (callback != null && IndexOf(evt, callback) < 0)
 			{
-				Listener l = new Listener();
-				l.key = evt;
-				l.callback = callback;
-				listeners.Add(l);
+				Listener listener = new Listener();
+				listener.key = evt;
+				listener.callback = callback;
+				listeners.Add(listener);
 			}
 		}
 
@@ -105,20 +105,20 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
 				trigger(e);
 			}
 			// A listener may add or remove listeners while being called: walk a copy, skip the ones removed meanwhile.
-			foreach (Listener l in listeners.ToArray())
+			foreach (Listener listener in listeners.ToArray())
 			{
-				if (!Equals(l.key, eventType) || !listeners.Contains(l))
+				if (!Equals(listener.key, eventType) || !listeners.Contains(listener))
 				{
 					continue;
 				}
-				EventCallback withEvent = l.callback as EventCallback;
+				EventCallback withEvent = listener.callback as EventCallback;
 				if (withEvent != null)
 				{
 					withEvent(e);
 				}
 				else
 				{
-					((EmptyCallback)l.callback)();
+					((EmptyCallback)listener.callback)();
 				}
 			}
 		}

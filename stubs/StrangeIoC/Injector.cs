@@ -52,10 +52,10 @@ namespace strange.extensions.injector.impl
 		/// <summary>Binds a type under a name key (null for none); a binding with no target gives the bound type itself.</summary>
 		public InjectionBinding Bind(Type key, object name)
 		{
-			InjectionBinding b = new InjectionBinding();
-			b.type = key;
-			bindings[(key, name)] = b;
-			return b;
+			InjectionBinding binding = new InjectionBinding();
+			binding.type = key;
+			bindings[(key, name)] = binding;
+			return binding;
 		}
 
 		public T GetInstance<T>()
@@ -65,27 +65,27 @@ namespace strange.extensions.injector.impl
 
 		public object GetInstance(Type key, object name)
 		{
-			InjectionBinding b;
-			if (!bindings.TryGetValue((key, name), out b))
+			InjectionBinding binding;
+			if (!bindings.TryGetValue((key, name), out binding))
 			{
 				throw new InvalidOperationException("Injection: nothing bound to " + key + (name == null ? "" : " named " + name));
 			}
-			if (!b.hasValue)
+			if (!binding.hasValue)
 			{
-				object created = Activator.CreateInstance(b.type);
-				if (!b.singleton)
+				object created = Activator.CreateInstance(binding.type);
+				if (!binding.singleton)
 				{
 					return Inject(created, null);
 				}
-				b.value = created;
-				b.hasValue = true;
+				binding.value = created;
+				binding.hasValue = true;
 			}
-			if (!b.injected)
+			if (!binding.injected)
 			{
-				b.injected = true;
-				Inject(b.value, null);
+				binding.injected = true;
+				Inject(binding.value, null);
 			}
-			return b.value;
+			return binding.value;
 		}
 
 		/// <summary>Fills the [Inject] properties of target; an unnamed one whose type fits 'given' gets it (a mediator's view).</summary>
