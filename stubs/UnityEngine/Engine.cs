@@ -170,11 +170,11 @@ namespace UnityEngine
 		// Calls the most derived method of that name (any visibility); with an argument, a one-parameter method is preferred.
 		internal static object Send(Component c, string methodName, object arg, bool withArg)
 		{
-			MethodInfo m = FindMethod(c.GetType(), methodName, withArg);
-			if (m == null) return null;
+			MethodInfo method = FindMethod(c.GetType(), methodName, withArg);
+			if (method == null) return null;
 			try
 			{
-				return m.Invoke(c, m.GetParameters().Length == 1 ? new object[] { arg } : null);
+				return method.Invoke(c, method.GetParameters().Length == 1 ? new object[] { arg } : null);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -198,9 +198,9 @@ namespace UnityEngine
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (m.Name != methodName || m.IsGenericMethodDefinition) continue;
-					int n = m.GetParameters().Length;
-					if (n == 0) none = m;
-					else if (n == 1 && withArg) one = m;
+					int parameterCount = m.GetParameters().Length;
+					if (parameterCount == 0) none = m;
+					else if (parameterCount == 1 && withArg) one = m;
 				}
 				found = one ?? none;
 			}
@@ -215,17 +215,17 @@ namespace UnityEngine
 
 		internal static void CancelInvoke(MonoBehaviour owner, string methodName)
 		{
-			invokes.RemoveAll(i => i.owner == (object)owner && (methodName == null || i.methodName == methodName));
+			invokes.RemoveAll(invocation => invocation.owner == (object)owner && (methodName == null || invocation.methodName == methodName));
 		}
 
 		static void RunInvokes()
 		{
-			foreach (Invocation i in invokes.ToArray())
+			foreach (Invocation invocation in invokes.ToArray())
 			{
-				if (!invokes.Contains(i) || i.due > Time.time + 1e-4f) continue;
-				if (i.owner.engineDestroyed) { invokes.Remove(i); continue; }
-				invokes.Remove(i);
-				Send(i.owner, i.methodName, null, false);
+				if (!invokes.Contains(invocation) || invocation.due > Time.time + 1e-4f) continue;
+				if (invocation.owner.engineDestroyed) { invokes.Remove(invocation); continue; }
+				invokes.Remove(invocation);
+				Send(invocation.owner, invocation.methodName, null, false);
 			}
 		}
 
@@ -274,10 +274,10 @@ namespace UnityEngine
 				Finish(co);
 				return;
 			}
-			object y = co.routine.Current;
-			if (y is Coroutine) co.waitingFor = (Coroutine)y;
-			else if (y is IEnumerator) co.waitingFor = StartCoroutine(co.owner, (IEnumerator)y, null);
-			else if (y is WaitForSeconds) co.waitUntil = Time.time + ((WaitForSeconds)y).seconds;
+			object yielded = co.routine.Current;
+			if (yielded is Coroutine) co.waitingFor = (Coroutine)yielded;
+			else if (yielded is IEnumerator) co.waitingFor = StartCoroutine(co.owner, (IEnumerator)yielded, null);
+			else if (yielded is WaitForSeconds) co.waitUntil = Time.time + ((WaitForSeconds)yielded).seconds;
 		}
 
 		internal static void Destroy(Object obj, bool immediate)
@@ -341,7 +341,7 @@ namespace UnityEngine
 			if (c.engineOn) { c.engineOn = false; Send(c, "OnDisable", null, false); }
 			if (c.engineAwoken && c is MonoBehaviour) Send(c, "OnDestroy", null, false);
 			c.engineDestroyed = true;
-			invokes.RemoveAll(i => i.owner == (object)c);
+			invokes.RemoveAll(invocation => invocation.owner == (object)c);
 			foreach (Coroutine co in coroutines.ToArray()) if (co.owner == (object)c) Finish(co);
 		}
 
@@ -382,10 +382,10 @@ namespace UnityEngine
 			if (types.TryGetValue(name, out found)) return found;
 			for (int pass = 0; pass < 2 && found == null; pass++)
 			{
-				foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
 				{
-					if (!BuiltOnEngine(a)) continue;
-					foreach (Type t in LoadableTypes(a))
+					if (!BuiltOnEngine(assembly)) continue;
+					foreach (Type t in LoadableTypes(assembly))
 						if ((pass == 0 ? t.FullName == name : t.Name == name) && typeof(Component).IsAssignableFrom(t)) { found = t; break; }
 					if (found != null) break;
 				}
@@ -394,16 +394,16 @@ namespace UnityEngine
 			return found;
 		}
 
-		static bool BuiltOnEngine(Assembly a)
+		static bool BuiltOnEngine(Assembly assembly)
 		{
-			if (a == typeof(Engine).Assembly) return true;
-			foreach (AssemblyName n in a.GetReferencedAssemblies()) if (n.Name == typeof(Engine).Assembly.GetName().Name) return true;
+			if (assembly == typeof(Engine).Assembly) return true;
+			foreach (AssemblyName reference in assembly.GetReferencedAssemblies()) if (reference.Name == typeof(Engine).Assembly.GetName().Name) return true;
 			return false;
 		}
 
-		static Type[] LoadableTypes(Assembly a)
+		static Type[] LoadableTypes(Assembly assembly)
 		{
-			try { return a.GetTypes(); }
+			try { return assembly.GetTypes(); }
 			catch (ReflectionTypeLoadException e) { return Array.FindAll(e.Types, t => t != null); }
 		}
 	}
