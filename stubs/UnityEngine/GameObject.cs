@@ -26,10 +26,10 @@ namespace UnityEngine
 			if (!enginePrefab) Engine.Register(this);
 		}
 
-		internal void Attach(Component c)
+		internal void Attach(Component component)
 		{
-			c.engineGo = this;
-			engineComponents.Add(c);
+			component.engineGo = this;
+			engineComponents.Add(component);
 		}
 
 		public GameObject gameObject { get { return this; } }
@@ -43,8 +43,8 @@ namespace UnityEngine
 			get
 			{
 				if (engineDestroyed || engineDying || !engineActive) return false;
-				Transform p = transformComponent.parent;
-				return p == null || p.gameObject.activeInHierarchy;
+				Transform parent = transformComponent.parent;
+				return parent == null || parent.gameObject.activeInHierarchy;
 			}
 		}
 
@@ -63,21 +63,21 @@ namespace UnityEngine
 
 		public Component AddComponent(string className)
 		{
-			Type t = Engine.FindComponentType(className);
-			if (t == null)
+			Type type = Engine.FindComponentType(className);
+			if (type == null)
 			{
 				Debug.LogError("AddComponent: no component class named " + className);
 				return null;
 			}
-			return AddComponent(t);
+			return AddComponent(type);
 		}
 
 		public Component AddComponent(Type type)
 		{
-			Component c = (Component)Activator.CreateInstance(type, true);
-			Attach(c);
+			Component component = (Component)Activator.CreateInstance(type, true);
+			Attach(component);
 			Engine.Activate(this);
-			return c;
+			return component;
 		}
 
 		public Component GetComponent(Type type)
@@ -122,8 +122,8 @@ namespace UnityEngine
 			for (Transform t = transform; t != null; t = t.parent)
 			{
 				if (!t.gameObject.activeSelf) continue;
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
+				T found = t.gameObject.GetComponent<T>();
+				if (found != null) return found;
 			}
 			return default(T);
 		}

@@ -15,8 +15,8 @@ namespace UnityEngine
 
 		public static bool operator ==(Object x, Object y)
 		{
-			bool xn = IsNull(x), yn = IsNull(y);
-			if (xn || yn) return xn && yn;
+			bool xNull = IsNull(x), yNull = IsNull(y);
+			if (xNull || yNull) return xNull && yNull;
 			return ReferenceEquals(x, y);
 		}
 
@@ -91,14 +91,14 @@ namespace UnityEngine
 			foreach (Component c in source.engineComponents)
 			{
 				if (c is Transform) continue;
-				Component nc = (Component)Activator.CreateInstance(c.GetType(), true);
-				go.Attach(nc);
-				map[c] = nc;
+				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				go.Attach(copy);
+				map[c] = copy;
 			}
 			foreach (Transform child in source.transform.engineChildren.ToArray())
 			{
-				GameObject nc = Clone(child.gameObject, map);
-				nc.transform.EngineSetParent(go.transform);
+				GameObject childCopy = Clone(child.gameObject, map);
+				childCopy.transform.EngineSetParent(go.transform);
 			}
 			return go;
 		}
@@ -133,27 +133,27 @@ namespace UnityEngine
 			if (value == null) return false;
 			if (type.IsArray)
 			{
-				Array a = (Array)value;
-				Type et = type.GetElementType();
-				Array na = Array.CreateInstance(et, a.Length);
-				for (int i = 0; i < a.Length; i++)
+				Array array = (Array)value;
+				Type elementType = type.GetElementType();
+				Array arrayCopy = Array.CreateInstance(elementType, array.Length);
+				for (int i = 0; i < array.Length; i++)
 				{
-					if (!CopyValue(et, a.GetValue(i), map, out object e)) return false;
-					na.SetValue(e, i);
+					if (!CopyValue(elementType, array.GetValue(i), map, out object elementCopy)) return false;
+					arrayCopy.SetValue(elementCopy, i);
 				}
-				copy = na;
+				copy = arrayCopy;
 				return true;
 			}
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			{
-				Type et = type.GetGenericArguments()[0];
-				IList nl = (IList)Activator.CreateInstance(type);
-				foreach (object o in (IList)value)
+				Type elementType = type.GetGenericArguments()[0];
+				IList listCopy = (IList)Activator.CreateInstance(type);
+				foreach (object element in (IList)value)
 				{
-					if (!CopyValue(et, o, map, out object e)) return false;
-					nl.Add(e);
+					if (!CopyValue(elementType, element, map, out object elementCopy)) return false;
+					listCopy.Add(elementCopy);
 				}
-				copy = nl;
+				copy = listCopy;
 				return true;
 			}
 			return false;

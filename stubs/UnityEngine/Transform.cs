@@ -32,8 +32,8 @@ namespace UnityEngine
 			set
 			{
 				if (engineParent == null) { localPositionField = value; return; }
-				Vector3 v = Inverse(engineParent.rotation) * (value - engineParent.position);
-				localPositionField = Vector3.Scale(v, Reciprocal(engineParent.lossyScale));
+				Vector3 offset = Inverse(engineParent.rotation) * (value - engineParent.position);
+				localPositionField = Vector3.Scale(offset, Reciprocal(engineParent.lossyScale));
 			}
 		}
 
@@ -88,15 +88,15 @@ namespace UnityEngine
 		// A child path "a/b"; inactive children are found too.
 		public Transform Find(string name)
 		{
-			Transform t = this;
+			Transform node = this;
 			foreach (string part in name.Split('/'))
 			{
 				Transform next = null;
-				foreach (Transform c in t.engineChildren) if (c.gameObject.name == part) { next = c; break; }
+				foreach (Transform child in node.engineChildren) if (child.gameObject.name == part) { next = child; break; }
 				if (next == null) return null;
-				t = next;
+				node = next;
 			}
-			return t;
+			return node;
 		}
 
 		public Transform FindChild(string name) { return Find(name); }
