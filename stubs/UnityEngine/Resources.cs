@@ -33,15 +33,15 @@ namespace UnityEngine
 						if (!index.ContainsKey(key)) index[key] = file;
 					}
 			}
-			string k = path.Replace('\\', '/').ToLowerInvariant();
-			Object o;
-			if (loaded.TryGetValue(k, out o) && !o.engineDestroyed) return o;
-			string f;
-			if (!index.TryGetValue(k, out f)) return null;
-			if (f.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase)) o = Layout.Load(f);
-			else o = new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileNameWithoutExtension(f) };
-			loaded[k] = o;
-			return o;
+			string assetKey = path.Replace('\\', '/').ToLowerInvariant();
+			Object asset;
+			if (loaded.TryGetValue(assetKey, out asset) && !asset.engineDestroyed) return asset;
+			string assetFile;
+			if (!index.TryGetValue(assetKey, out assetFile)) return null;
+			if (assetFile.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase)) asset = Layout.Load(assetFile);
+			else asset = new TextAsset(File.ReadAllBytes(assetFile)) { name = Path.GetFileNameWithoutExtension(assetFile) };
+			loaded[assetKey] = asset;
+			return asset;
 		}
 
 		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
@@ -69,95 +69,95 @@ namespace UnityEngine
 			return root;
 		}
 
-		static GameObject Build(JsonElement e, Transform parent, List<KeyValuePair<Component, JsonElement>> pending, string file)
+		static GameObject Build(JsonElement node, Transform parent, List<KeyValuePair<Component, JsonElement>> pending, string file)
 		{
-			JsonElement v;
-			GameObject go = new GameObject(e.TryGetProperty("name", out v) ? v.GetString() : "GameObject", true);
-			if (e.TryGetProperty("tag", out v)) go.tag = v.GetString();
-			if (e.TryGetProperty("layer", out v)) go.layer = v.GetInt32();
-			if (e.TryGetProperty("active", out v)) go.engineActive = v.GetBoolean();
+			JsonElement value;
+			GameObject go = new GameObject(node.TryGetProperty("name", out value) ? value.GetString() : "GameObject", true);
+			if (node.TryGetProperty("tag", out value)) go.tag = value.GetString();
+			if (node.TryGetProperty("layer", out value)) go.layer = value.GetInt32();
+			if (node.TryGetProperty("active", out value)) go.engineActive = value.GetBoolean();
 			if (parent != null) go.transform.EngineSetParent(parent);
-			if (e.TryGetProperty("components", out v))
-				foreach (JsonProperty c in v.EnumerateObject())
+			if (node.TryGetProperty("components", out value))
+				foreach (JsonProperty entry in value.EnumerateObject())
 				{
-					Type t = Engine.FindComponentType(c.Name);
-					if (t == null) { Debug.LogError(file + ": no component class " + c.Name); continue; }
-					Component comp = go.GetComponent(t) as Transform;
+					Type componentType = Engine.FindComponentType(entry.Name);
+					if (componentType == null) { Debug.LogError(file + ": no component class " + entry.Name); continue; }
+					Component comp = go.GetComponent(componentType) as Transform;
 					if (comp == null)
 					{
-						comp = (Component)Activator.CreateInstance(t, true);
+						comp = (Component)Activator.CreateInstance(componentType, true);
 						go.Attach(comp);
 					}
-					pending.Add(new KeyValuePair<Component, JsonElement>(comp, c.Value));
+					pending.Add(new KeyValuePair<Component, JsonElement>(comp, entry.Value));
 				}
-			if (e.TryGetProperty("children", out v))
-				foreach (JsonElement child in v.EnumerateArray()) Build(child, go.transform, pending, file);
+			if (node.TryGetProperty("children", out value))
+				foreach (JsonElement child in value.EnumerateArray()) Build(child, go.transform, pending, file);
 			return go;
 		}
 
 		const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		// A field or a settable property of that name, most derived first, any visibility.
-		static void Set(Component c, string member, JsonElement value, string file)
+		static void Set(Component component, string member, JsonElement value, string file)
 		{
-			for (Type t = c.GetType(); t != null; t = t.BaseType)
+			for (Type t = component.GetType(); t != null; t = t.BaseType)
 			{
-				FieldInfo f = t.GetField(member, All);
-				if (f != null) { f.SetValue(c, Convert(f.FieldType, value, c, file)); return; }
-				PropertyInfo p = t.GetProperty(member, All);
-				if (p != null && p.CanWrite) { p.SetValue(c, Convert(p.PropertyType, value, c, file)); return; }
+				FieldInfo field = t.GetField(member, All);
+				if (field != null) { field.SetValue(component, Convert(field.FieldType, value, component, file)); return; }
+				PropertyInfo property = t.GetProperty(member, All);
+				if (property != null && property.CanWrite) { property.SetValue(component, Convert(property.PropertyType, value, component, file)); return; }
 			}
-			Debug.LogError(file + ": " + c.GetType().Name + " has no field or property " + member);
+			Debug.LogError(file + ": " + component.GetType().Name + " has no field or property " + member);
 		}
 
-		static object Convert(Type type, JsonElement v, Component holder, string file)
+		static object Convert(Type type, JsonElement value, Component holder, string file)
 		{
-			if (v.ValueKind == JsonValueKind.Null) return null;
+			if (value.ValueKind == JsonValueKind.Null) return null;
 			if (typeof(Object).IsAssignableFrom(type))
 			{
-				Transform t = Resolve(holder.transform, v.GetString());
-				if (t == null) { Debug.LogError(file + ": no object at path '" + v.GetString() + "' from " + holder.name); return null; }
-				if (type == typeof(GameObject)) return t.gameObject;
-				Component found = t.gameObject.GetComponent(type);
-				if (found == null) Debug.LogError(file + ": no " + type.Name + " on " + t.name);
+				Transform target = Resolve(holder.transform, value.GetString());
+				if (target == null) { Debug.LogError(file + ": no object at path '" + value.GetString() + "' from " + holder.name); return null; }
+				if (type == typeof(GameObject)) return target.gameObject;
+				Component found = target.gameObject.GetComponent(type);
+				if (found == null) Debug.LogError(file + ": no " + type.Name + " on " + target.name);
 				return found;
 			}
 			if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
 			{
-				Type et = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+				Type elementType = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
 				List<object> items = new List<object>();
-				foreach (JsonElement e in v.EnumerateArray()) items.Add(Convert(et, e, holder, file));
-				IList list = type.IsArray ? (IList)Array.CreateInstance(et, items.Count) : (IList)Activator.CreateInstance(type);
+				foreach (JsonElement e in value.EnumerateArray()) items.Add(Convert(elementType, e, holder, file));
+				IList list = type.IsArray ? (IList)Array.CreateInstance(elementType, items.Count) : (IList)Activator.CreateInstance(type);
 				for (int i = 0; i < items.Count; i++) if (type.IsArray) list[i] = items[i]; else list.Add(items[i]);
 				return list;
 			}
-			if (type.IsEnum) return Enum.Parse(type, v.GetString(), true);
-			if (type == typeof(string)) return v.GetString();
-			if (type == typeof(bool)) return v.GetBoolean();
+			if (type.IsEnum) return Enum.Parse(type, value.GetString(), true);
+			if (type == typeof(string)) return value.GetString();
+			if (type == typeof(bool)) return value.GetBoolean();
 			if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color) || type == typeof(Quaternion) || type == typeof(Rect))
 			{
-				float[] n = new float[4];
+				float[] numbers = new float[4];
 				int i = 0;
-				foreach (JsonElement e in v.EnumerateArray()) if (i < 4) n[i++] = e.GetSingle();
-				if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
-				if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n[2]);
-				if (type == typeof(Quaternion)) return Quaternion.Euler(n[0], n[1], n[2]);
-				if (type == typeof(Rect)) return new Rect(n[0], n[1], n[2], n[3]);
-				return new Color(n[0], n[1], n[2], i > 3 ? n[3] : 1);
+				foreach (JsonElement e in value.EnumerateArray()) if (i < 4) numbers[i++] = e.GetSingle();
+				if (type == typeof(Vector2)) return new Vector2(numbers[0], numbers[1]);
+				if (type == typeof(Vector3)) return new Vector3(numbers[0], numbers[1], numbers[2]);
+				if (type == typeof(Quaternion)) return Quaternion.Euler(numbers[0], numbers[1], numbers[2]);
+				if (type == typeof(Rect)) return new Rect(numbers[0], numbers[1], numbers[2], numbers[3]);
+				return new Color(numbers[0], numbers[1], numbers[2], i > 3 ? numbers[3] : 1);
 			}
-			return System.Convert.ChangeType(v.GetDouble(), type, System.Globalization.CultureInfo.InvariantCulture);
+			return System.Convert.ChangeType(value.GetDouble(), type, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		// "" = the holder itself; "a/b" = a child path; ".." steps up to the parent.
 		static Transform Resolve(Transform from, string path)
 		{
-			Transform t = from;
+			Transform node = from;
 			foreach (string part in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
 			{
-				t = part == ".." ? t.parent : t.Find(part);
-				if (t == null) return null;
+				node = part == ".." ? node.parent : node.Find(part);
+				if (node == null) return null;
 			}
-			return t;
+			return node;
 		}
 	}
 }
