@@ -21,8 +21,8 @@ namespace UnityEngine
 			{
 				foreach (GameObject go in GameObject.FindGameObjectsWithTag("MainCamera"))
 				{
-					Camera c = go.GetComponent<Camera>();
-					if (c != null && c.enabled) return c;
+					Camera camera = go.GetComponent<Camera>();
+					if (camera != null && camera.enabled) return camera;
 				}
 				return null;
 			}

@@ -61,8 +61,8 @@ namespace UnityEngine
 
 		Vector3 Clamp(Vector3 w)
 		{
-			float m = w.magnitude;
-			return m > maxAngularVelocity ? w * (maxAngularVelocity / m) : w;
+			float speed = w.magnitude;
+			return speed > maxAngularVelocity ? w * (maxAngularVelocity / speed) : w;
 		}
 
 		internal void Step(float dt)

@@ -37,20 +37,20 @@ namespace UnityEngine
 
 
 		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
+		public static string GetString(string key, string defaultValue) { object value; return Values.TryGetValue(key, out value) && value is string ? (string)value : defaultValue; }
 		public static void SetString(string key, string value) { Values[key] = value ?? ""; }
 
 		public static void SetInt(string key, int value) { Values[key] = value; }
 
 		public static void Save()
 		{
-			JsonObject o = new JsonObject();
+			JsonObject json = new JsonObject();
 			foreach (KeyValuePair<string, object> p in Values)
 			{
-				if (p.Value is int) o[p.Key] = (int)p.Value;
-				else o[p.Key] = (string)p.Value;
+				if (p.Value is int) json[p.Key] = (int)p.Value;
+				else json[p.Key] = (string)p.Value;
 			}
-			File.WriteAllText(FilePath, o.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
+			File.WriteAllText(FilePath, json.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
 		}
 	}
 }
