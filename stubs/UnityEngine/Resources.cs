@@ -53,7 +53,7 @@ namespace UnityEngine
 		}
 	}
 
-	// The view layout format (DESIGN.md "View layouts"): name, tag, layer, active, children, components {type: values}.
+	// The view layout format: name, tag, layer, active, children, components {type: values}.
 	static class Layout
 	{
 		internal static GameObject Load(string file)
