@@ -65,9 +65,9 @@ namespace Branono
 
 		static uint Read(byte[] data, int offset, bool swap)
 		{
-			uint v = BitConverter.ToUInt32(data, offset);
-			if (swap) v = (v >> 24) | ((v >> 8) & 0xff00) | ((v << 8) & 0xff0000) | (v << 24);
-			return v;
+			uint value = BitConverter.ToUInt32(data, offset);
+			if (swap) value = (value >> 24) | ((value >> 8) & 0xff00) | ((value << 8) & 0xff0000) | (value << 24);
+			return value;
 		}
 
 		static string ReadString(byte[] data, int entry, bool swap)

@@ -39,26 +39,26 @@ namespace Branono
 
 		public void ScheduleBadgeNumberUpdate(int id, int badgeNumber, int timestamp, int repeat)
 		{
-			LocalNotification n = new LocalNotification();
-			n.Id = id;
-			n.Badge = badgeNumber;
-			n.Timestamp = timestamp;
-			n.Repeat = repeat;
-			n.BadgeOnly = true;
-			scheduled[id] = n;
+			LocalNotification notification = new LocalNotification();
+			notification.Id = id;
+			notification.Badge = badgeNumber;
+			notification.Timestamp = timestamp;
+			notification.Repeat = repeat;
+			notification.BadgeOnly = true;
+			scheduled[id] = notification;
 			Debug.Log("NotificationService :: badge " + id + " = " + badgeNumber + " at " + timestamp + " repeat " + repeat);
 		}
 
 		public void ScheduleLocalNotification(int id, string title, string text, string launch, int timestamp, int badge = 0)
 		{
-			LocalNotification n = new LocalNotification();
-			n.Id = id;
-			n.Title = title;
-			n.Text = text;
-			n.Launch = launch;
-			n.Timestamp = timestamp;
-			n.Badge = badge;
-			scheduled[id] = n;
+			LocalNotification notification = new LocalNotification();
+			notification.Id = id;
+			notification.Title = title;
+			notification.Text = text;
+			notification.Launch = launch;
+			notification.Timestamp = timestamp;
+			notification.Badge = badge;
+			scheduled[id] = notification;
 			Debug.Log("NotificationService :: schedule " + id + " at " + timestamp + " [" + title + "] " + text);
 		}
 	}
