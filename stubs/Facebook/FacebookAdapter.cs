@@ -121,13 +121,13 @@ namespace Branono.Services
 				return;
 			}
 			string path = data.Query;
-			int query = path.IndexOf('?');
-			if (query >= 0)
+			int queryStart = path.IndexOf('?');
+			if (queryStart >= 0)
 			{
-				path = path.Substring(0, query);
+				path = path.Substring(0, queryStart);
 			}
-			string text = Read(path.TrimStart('/'));
-			Answer(data.Callback, text, text != null ? null : folder == null ? "No connection to Facebook" : "Graph path not found: " + data.Query);
+			string json = Read(path.TrimStart('/'));
+			Answer(data.Callback, json, json != null ? null : folder == null ? "No connection to Facebook" : "Graph path not found: " + data.Query);
 		}
 
 		public void AppRequest(FacebookAppRequestData data)

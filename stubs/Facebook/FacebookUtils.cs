@@ -15,16 +15,16 @@ namespace Branono.Utils
 			}
 			using (JsonDocument doc = JsonDocument.Parse(result.Text))
 			{
-				JsonElement root = doc.RootElement, list;
+				JsonElement root = doc.RootElement, data;
 				if (root.TryGetProperty("permissions", out JsonElement permissions))
 				{
 					root = permissions;
 				}
-				if (root.ValueKind != JsonValueKind.Object || !root.TryGetProperty("data", out list) || list.ValueKind != JsonValueKind.Array)
+				if (root.ValueKind != JsonValueKind.Object || !root.TryGetProperty("data", out data) || data.ValueKind != JsonValueKind.Array)
 				{
 					return false;
 				}
-				foreach (JsonElement entry in list.EnumerateArray())
+				foreach (JsonElement entry in data.EnumerateArray())
 				{
 					if (Text(entry, "permission") == permission && Text(entry, "status") == "granted")
 					{
