@@ -88,7 +88,7 @@ public class Level
 	private static void Load()
 	{
 		levels = new Dictionary<string, Level>();
-		JSONArray entries = LevelConfig.INSTANCE.GetObject();
+		JSONArray entries = LevelConfig.INSTANCE.GetLevels();
 		if (entries == null)
 		{
 			return;

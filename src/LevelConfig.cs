@@ -25,7 +25,7 @@ public class LevelConfig : ScriptableObject
 	/// Returns the level list from saved data under "levels", otherwise from the bundled resource.
 	/// Returns null if neither exists.
 	/// </summary>
-	public JSONArray GetObject()
+	public JSONArray GetLevels()
 	{
 		
 		var storage = Branono.StorageFactory.createPersistentData("appcenter-level",true);

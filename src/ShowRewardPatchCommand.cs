@@ -34,7 +34,7 @@ public class ShowRewardPatchCommand : EventCommand
             // These are assigned with "=", which replaces any handlers already set on AdColony.
             // Both outcome paths set them back to null.
             AdColony.OnAdAvailabilityChange = OnAdAvailabilityChange;
-            AdColony.OnV4VCResult = UpdateCurrencyText;
+            AdColony.OnV4VCResult = OnV4VCResult;
             AdColony.ShowV4VC(true, Pub.Instance.GetPubZoneID());
         }
         else
@@ -75,7 +75,7 @@ public class ShowRewardPatchCommand : EventCommand
         }
     }
     
-    public void UpdateCurrencyText(bool success,string currencyName,int currencyAwarded)
+    public void OnV4VCResult(bool success,string currencyName,int currencyAwarded)
     {
         _Success(currencyAwarded);
     }
