@@ -57,7 +57,7 @@ public class MapView : EventView {
 				int partNumber = UnityEngine.Random.Range(1,nbParts);
 				while(partNumber == lastPart)
 				{
-					partNumber = UnityEngine.Random.Range(1,4);
+					partNumber = UnityEngine.Random.Range(1,nbParts);
 				}
 				lastPart = partNumber;
 				switch (partNumber) {
