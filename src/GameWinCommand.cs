@@ -1,4 +1,3 @@
-using System;
 using strange.extensions.command.impl;
 using UnityEngine;
 using Branono;

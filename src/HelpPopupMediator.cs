@@ -3,7 +3,6 @@ using Branono.Services;
 using Branono.Tasks;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using strange.extensions.command.impl;
 using Boomlagoon.JSON;
